@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DungeonStatSetting : MonoBehaviour {
+
+	void Start () {
+		
+	}
+
+	void Update () {
+		
+	}
+}

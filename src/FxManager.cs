@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FxManager : MonoBehaviour
+{
+    void Start ()
+    {
+    }
+
+	void Update ()
+    {
+	}
+}

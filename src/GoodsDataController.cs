@@ -1,0 +1,86 @@
+/// <summary>
+/// 상점 물품 구매시 상점을 새로시작했을때 저장된 파일로부터 정보를 불러옴
+/// 
+/// </summary>
+
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+
+
+public class GoodsDataController : SingletonComponent<GoodsDataController>
+{
+
+    public int magiciteGoodsStep
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("MagiciteGoodsStep", 1);
+        }
+
+        set
+        {
+            PlayerPrefs.SetInt("MagiciteGoodsStep", value);
+        }
+    }
+
+    public void SaveMagiciteGoods(int no, MagiciteGoodsData data)
+    {
+        PlayerPrefs.SetInt("MagiciteGoodsList" + no, data.id);
+    }
+
+    public MagiciteGoodsData LoadMagiciteGoods(int no)
+    {
+        int goodsId = PlayerPrefs.GetInt("MagiciteGoodsList" + no, 0);
+
+        if (goodsId == 0)
+        {
+            return SetMagiciteGoods(no);
+        }
+
+        MagiciteGoodsData data = LoadMagiciteGoodsData.instance.dicData[goodsId];
+
+        return data;
+    }
+
+    public MagiciteGoodsData SetMagiciteGoods(int no)
+    {
+        List<MagiciteGoodsData> avaliableList = new List<MagiciteGoodsData>();        
+        List<int> idList = new List<int>();
+
+        for (int i = 0; i < ConstantData.magicite_goods_list_count; i++)
+        {
+            idList.Add(PlayerPrefs.GetInt("MagiciteGoodsList" + i, 0));
+        }
+
+        foreach (System.Collections.Generic.KeyValuePair<int, MagiciteGoodsData> Instance in LoadMagiciteGoodsData.instance.dicData)
+        {
+            if (Instance.Value.step <= magiciteGoodsStep && Instance.Value.step >= magiciteGoodsStep-2)
+            {                
+                if (!SingletonComponent<SkillDataController>.Instance.LoadSkillUnlockInfo(Instance.Value.goods_id))
+                {                    
+                    bool overlaped = false;
+                    for(int i = 0; i < ConstantData.magicite_goods_list_count; i++)
+                    {
+                        if (i != no)
+                        {
+                            if (Instance.Value.id == idList[i])
+                            {
+                                overlaped = true;                         
+                            }
+                        }
+                    }
+                    if (overlaped == false)
+                    {
+                        avaliableList.Add(Instance.Value);
+                    }
+                }
+            }
+        }
+
+        int randomNumber = UnityEngine.Random.Range(0, avaliableList.Count);        
+        SaveMagiciteGoods(no, avaliableList[randomNumber]);
+
+        return avaliableList[randomNumber];
+    }
+}

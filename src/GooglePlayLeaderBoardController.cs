@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class GooglePlayLeaderBoardController : SingletonComponent<GooglePlayLeaderBoardController>
+{
+    public void SaveLeaderBoardScore(ArchievementData.Type type)
+    {
+        switch (type)
+        {
+            case ArchievementData.Type.arrival_episode:
+                int i = SingletonComponent<ArchievementDataController>.Instance.arrival_episode;
+                Social.ReportScore(i, "LEADERBOARD_ID_ARRIVAL_EPISODE", (bool success) =>
+                {
+                });
+                break;
+            case ArchievementData.Type.clear_area_count:
+                int j = SingletonComponent<ArchievementDataController>.Instance.clear_area_count;
+                Social.ReportScore(j, "LEADERBOARD_ID_CLEAR_AREA_COUNT", (bool success) =>
+                {
+                });
+                break;
+            default:
+                break;
+        }
+    }
+}

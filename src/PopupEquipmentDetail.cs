@@ -1,0 +1,366 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PopupEquipmentDetail : MonoBehaviour
+{
+    public Image equipmentIconImg;
+    public Image equipmentSlotBg;
+    public Image equipmentSlotFrame;
+    public Text equipmentNameAndGradeText;
+    public Text equipmentTierText;
+    public Text[] equipmentStatText;
+
+    public GameObject associateSkillPanel;
+    public Image associateSkillIconImg;
+    public Image associateSkillSlotImg;
+    public Text associateSkillName;
+    public Text[] associateSkillDesc;
+    public Button equipUnequipButton;
+    public Text equipUnequipButtonText;
+    public Button upgradeButton;
+    public Text upgradeButtonText;
+    public Button sellButton;
+    public Text sellButtonText;
+
+    private Equipment data;
+
+
+
+    public void SetPopupEquipmentDetail(Equipment data)
+    {
+        this.data = data;
+        equipmentIconImg.sprite = Resources.Load<Sprite>("Sprites/Icons/Equipment/" + data.icon_resource);
+        equipmentSlotFrame.sprite = Resources.Load<Sprite>("Sprites/Icons/Equipment/Slot/" + data.tier);
+        equipmentSlotBg.sprite = Resources.Load<Sprite>("Sprites/Icons/Equipment/Slot/Bg/" + data.tier);
+        equipmentNameAndGradeText.text = LoadStringData.instance.LoadStringDataFromXML(data.str_name) + " +" + data.grade;
+        equipmentTierText.text = LoadStringData.instance.LoadStringDataFromXML(data.tier);
+
+        SetEquipmentStat();
+
+        if (data.associateSkill == string.Empty)
+        {
+            associateSkillPanel.SetActive(false);
+            for (int i = 0; i < associateSkillDesc.Length; i++)
+                associateSkillDesc[i].enabled = false;
+        }
+
+        else
+        {
+            associateSkillPanel.SetActive(true);
+
+            for (int i = 0; i < associateSkillDesc.Length; i++)
+            {
+                if (i < data.associateSkillType.Length)
+                {
+                    associateSkillDesc[i].enabled = true;
+                }
+                else
+                    associateSkillDesc[i].enabled = false;
+            }
+            associateSkillIconImg.sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/" + LoadSkillData.instance.dicSkills[data.associateSkill].iconResource);
+            associateSkillSlotImg.sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/Slot/" + LoadSkillData.instance.dicSkills[data.associateSkill].condition);
+            associateSkillName.text = LoadStringData.instance.LoadStringDataFromXML(LoadSkillData.instance.dicSkills[data.associateSkill].str_name);
+
+            for (int i = 0; i < data.associateSkillType.Length; i++)
+            {
+                switch (data.associateSkillType[i])
+                {
+                    case Equipment.AssociateSkillType.conditionDetail:
+                        if (LoadSkillData.instance.dicSkills[data.associateSkill].condition == "time")
+                        {
+                            if (data.associateSkillValue[i] < 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_time") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+                            else if (data.associateSkillValue[i] > 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_time") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+
+                            if (data.associateSkillValuePercent[i] < 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_time") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+                            else if (data.associateSkillValuePercent[i] > 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_time") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+
+                        }
+
+                        else if (LoadSkillData.instance.dicSkills[data.associateSkill].condition == "attackCount")
+                        {
+                            if (data.associateSkillValue[i] < 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_attack_count") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+                            else if (data.associateSkillValue[i] > 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_attack_count") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+
+                            if (data.associateSkillValuePercent[i] < 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_attack_count") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+                            else if (data.associateSkillValuePercent[i] > 0)
+                                associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_attack_count") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+                        }
+
+                        break;
+
+                    case Equipment.AssociateSkillType.value:
+                        if (data.associateSkillValue[i] < 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+                        else if (data.associateSkillValue[i] > 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+
+                        if (data.associateSkillValuePercent[i] < 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+                        else if (data.associateSkillValuePercent[i] > 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+
+                        break;
+
+                    case Equipment.AssociateSkillType.valuePercent:
+                        if (data.associateSkillValue[i] < 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+                        else if (data.associateSkillValue[i] > 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+
+                        if (data.associateSkillValuePercent[i] < 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+                        else if (data.associateSkillValuePercent[i] > 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_power") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+
+
+                        break;
+
+                    case Equipment.AssociateSkillType.durationTime:
+                        if (data.associateSkillValue[i] < 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_duration") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+                        else if (data.associateSkillValue[i] > 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_duration") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValue[i]));
+
+                        if (data.associateSkillValuePercent[i] < 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_duration") + " -" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+                        else if (data.associateSkillValuePercent[i] > 0)
+                            associateSkillDesc[i].text = LoadStringData.instance.LoadStringDataFromXML("str_desc_associate_skill_duration") + " +" + FloatToString.GetN1(Mathf.Abs(data.associateSkillValuePercent[i])) + "%";
+
+                        break;
+                }
+            }
+
+        }
+
+        if (!data.isEquip)
+        {
+            equipUnequipButtonText.text = LoadStringData.instance.LoadStringDataFromXML("equip");
+        }
+
+        else
+        {
+            equipUnequipButtonText.text = LoadStringData.instance.LoadStringDataFromXML("unequip");
+        }
+        upgradeButtonText.text = LoadStringData.instance.LoadStringDataFromXML("upgrade");
+        sellButtonText.text = LoadStringData.instance.LoadStringDataFromXML("sell");
+
+
+
+        equipUnequipButton.onClick.RemoveAllListeners();
+        equipUnequipButton.onClick.AddListener(() =>
+        {
+            ClickEquipUnEuqipButton();
+        });
+        upgradeButton.onClick.RemoveAllListeners();
+        upgradeButton.onClick.AddListener(() =>
+        {
+            ClickUpgradeButton();
+        });
+        sellButton.onClick.RemoveAllListeners();
+        sellButton.onClick.AddListener(() =>
+        {
+            ClickSellButton();
+        });
+    }
+
+    public void SetEquipmentStat()
+    {
+
+        int equipCount = 0;
+        if (data.hp > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("hp");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.hp);
+            equipCount++;
+        }
+
+        if (data.hp_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("hp");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.hp_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.ad > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ad");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ad);
+            equipCount++;
+        }
+
+        if (data.ad_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ad");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.ad_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.ap > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("atk");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ap);
+            equipCount++;
+        }
+
+        if (data.ap_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ap");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.ap_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.p_def > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("p_def");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.p_def) + "%";
+            equipCount++;
+        }
+
+        if (data.p_def_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("p_def");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.p_def_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.m_def > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("m_def");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.m_def);
+            equipCount++;
+        }
+
+        if (data.m_def_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("m_def");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.m_def_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.atkspd > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("atkspd");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.atkspd);
+            equipCount++;
+        }
+
+        if (data.atkspd_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("atkspd");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.atkspd_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.crit_prob > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_prob");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_prob) + "%";
+            equipCount++;
+        }
+
+        if (data.crit_prob_percent > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_prob");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_prob_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.crit_dmg > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_dmg");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_dmg) + "%";
+            equipCount++;
+        }
+
+        if (data.crit_dmg_percent > 0.01f)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_dmg");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_dmg_percent) + "%";
+            equipCount++;
+        }
+
+        if (data.skill_count > 0)
+        {
+            equipmentStatText[equipCount].gameObject.SetActive(true);
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("skill_count");
+            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + data.skill_count;
+            equipCount++;
+        }
+    }
+
+    public void ClickEquipUnEuqipButton()
+    {
+        if (!data.isEquip)
+        {
+            EquipmentController.instance.EquipEquipment(data);
+        }
+
+        else if (data.isEquip)
+        {
+            EquipmentController.instance.UnequipEuipment(data);
+        }
+        EquipmentTapManager.instance.SetCurrentParticipateHeroEquipments();
+        EquipmentTapManager.instance.SetHeroStatusValue();
+        EquipmentTapManager.instance.SetPossessEquipments();
+        BackKeyManager.instance.UseBackKey();
+    }
+
+    public void ClickUpgradeButton()
+    {
+        bool isGradeMax = true;
+        foreach (var data in LoadEquipmentUpgradeData.instance.dicData)
+        {
+            if (data.Value.tier == this.data.tier)
+            {
+                if (data.Value.grade - 1 == this.data.grade)
+                {
+                    PopupManager.instance.OpenEquipmentUpgradePopup(data.Value, this.data);
+                    isGradeMax = false;
+                }
+            }
+        }
+
+        if (isGradeMax)
+        {
+            PopupManager.instance.CautionBar("already_max_grade");
+        }
+    }
+
+    public void ClickSellButton()
+    {
+
+        foreach (var data in LoadEquipmentUpgradeData.instance.dicData)
+        {
+            if (data.Value.tier == this.data.tier)
+            {
+                if (data.Value.grade == this.data.grade)
+                {
+                    PopupManager.instance.OpenEquipmentSellPopup(data.Value, this.data);
+                }
+            }
+        }
+    }
+}
