@@ -1,0 +1,35 @@
+/*
+ * Added by AdventureEnemySpawner to the stage's last-listed boss. When it dies, the boss kill
+ * counter goes up by one and the stage manager opens the next stage, or clears the area when no
+ * stage is left.
+ */
+using UnityEngine;
+
+[RequireComponent(typeof(Stat))]
+public class CheckAdventureLastBossDied : MonoBehaviour
+{
+    private Stat stat;
+
+    /// <summary>
+    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
+    /// </summary>
+    private void Awake()
+    {
+        stat = GetComponent<Stat>();
+        stat.CharacterDie += LastBossDied;
+    }
+
+    private void LastBossDied()
+    {
+        // Achievement: one more boss killed.
+        ArchievementDataController.Instance.SaveArchievementDataValue(ArchievementData.Type.kill_boss_enemy_count, ArchievementDataController.Instance.kill_boss_enemy_count + 1);
+
+        // The last boss is down, so the stage is over.
+        AdventureStageManager.instance.OpenNextAdventureStage();
+    }
+
+    private void OnDestroy()
+    {
+        stat.CharacterDie -= LastBossDied;
+    }
+}
