@@ -54,7 +54,7 @@ static class Ui
 				{
 					if (typeof(Selectable).IsAssignableFrom(f.FieldType) != buttons || Array.IndexOf(placeholderTypes, f.FieldType) < 0)
 						continue;
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
+					if ((!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetCustomAttribute<HideInInspector>() != null)
 						continue;
 					if (f.GetValue(c) as UnityEngine.Object != null)
 						continue;
@@ -108,7 +108,7 @@ static class Ui
 	}
 
 	// A plain label from a field name: "goodsInfoButton" gives "goods info".
-	static string Words(string field)
+	public static string Words(string field)
 	{
 		foreach (string suffix in new[] { "Button", "Btn", "Toggle", "Tgl" })
 			if (field.EndsWith(suffix) && field.Length > suffix.Length)

@@ -43,7 +43,7 @@ public class SkillDataController : SingletonComponent<SkillDataController>
         PlayerPrefs.SetInt("SkillUnlockInfo" + id, 1);
         int possess_skill_count = SingletonComponent<ArchievementDataController>.Instance.LoadArchievementDataValue(ArchievementData.Type.possess_skill_count);
         SingletonComponent<ArchievementDataController>.Instance.SaveArchievementDataValue(ArchievementData.Type.possess_skill_count, possess_skill_count + 1);
-        SkillAdded();
+        if (SkillAdded != null) SkillAdded();
     }
 
     // 스킬해방정보 불러오기

@@ -171,6 +171,8 @@ namespace UnityEngine
     {
         public Keyframe[] keys;
 
+        public AnimationCurve() { keys = new Keyframe[0]; }
+
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)

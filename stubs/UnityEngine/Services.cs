@@ -166,7 +166,7 @@ namespace UnityEngine
                 if (!loaded.TryGetValue(key, out placeholder))
                 {
                     placeholder = (Object)Activator.CreateInstance(typeof(T));
-                    placeholder.name = path;
+                    placeholder.name = Path.GetFileName(path);
                     loaded[key] = placeholder;
                 }
                 return (T)placeholder;
