@@ -102,7 +102,7 @@ public static class Display
             return;
         }
         Text text = t.GetComponent<Text>();
-        if (text != null && text.enabled && text.text.Trim().Length > 0)
+        if (text != null && text.enabled && text.color.a > 0 && text.text.Trim().Length > 0)
             screen.Append(' ', depth).Append(text.text.Replace("\n", " / ")).Append('\n');
         foreach (Transform child in t)
             Walk(child, screen, depth + (text != null ? 1 : 0));

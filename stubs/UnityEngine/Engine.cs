@@ -52,6 +52,10 @@ namespace UnityEngine
 
         public static void Reset(string saveFile = null)
         {
+            // What the old world held counts as destroyed, so static instances left on it read null.
+            foreach (GameObject root in roots)
+                foreach (Component c in root.GetComponentsInChildren<Component>(true))
+                    c.destroyed = c.gameObject.destroyed = true;
             roots.Clear();
             behaviours.Clear();
             states.Clear();
