@@ -141,9 +141,22 @@ static class LobbyPrefabs
 		});
 		pm.popupLotteryShop = Popup<PopupLotteryShop>("Popup Lottery Shop", c =>
 		{
+			c.popupTitle = Ui.Text("popupTitle", c.transform, "");
 			c.goodsBars = new GoodsBar[4];
 			for (int i = 0; i < c.goodsBars.Length; i++)
-				c.goodsBars[i] = Ui.Add<GoodsBar>(Ui.Make("Goods Bar " + (i + 1), c.transform));
+				c.goodsBars[i] = Ui.Add<GoodsBar>(Ui.Make("Goods Bar " + (i + 1), c.transform), b =>
+				{
+					b.goodsImg = Ui.Make("goodsImg", b.transform).AddComponent<Image>();
+					b.goodsTitle = Ui.Text("goodsTitle", b.transform, "");
+					b.goodsDesc = Ui.Text("goodsDesc", b.transform, "");
+					// The price, or the time left while the button is off, is shown on the button.
+					var button = Ui.Make("purchaseButton", b.transform);
+					button.AddComponent<Image>();
+					b.purchaseButton = button.AddComponent<Button>();
+					b.goodsCostIcon = Ui.Make("goodsCostIcon", button.transform).AddComponent<Image>();
+					b.goodsCostValue = Ui.Text("goodsCostValue", button.transform, "");
+					b.timeText = Ui.Text("timeText", button.transform, "");
+				});
 		});
 		pm.popupSkillShop = Popup<PopupSkillShop>("Popup Skill Shop", c =>
 		{
@@ -156,7 +169,12 @@ static class LobbyPrefabs
 			foreach (string type in Enum.GetNames(typeof(PopupEquipmentShop.Type)))
 				Ui.Call(Ui.Button("Sort " + type, c.transform, "Show " + Ui.Words(type), null), c, "SortIcons", type);
 			c.listChangeBtn = Ui.Button("listChangeBtn", c.transform, "Change list", c.ChangeList);
-			c.goodsIcon = Popup<EquipmentGoodsIcon>("Equipment Goods Icon");
+			// The sold mark is hidden until a purchase shows it; its picture is stood in for by a caption.
+			c.goodsIcon = Popup<EquipmentGoodsIcon>("Equipment Goods Icon", g =>
+			{
+				g.lockedImg = Ui.Make("lockedImg", g.transform, false).AddComponent<Image>();
+				Ui.Text("Text", g.lockedImg.transform, "Sold");
+			});
 		});
 		pm.popupPurchaseGoods = Popup<PopupPurchaseGoods>("Popup Purchase Goods");
 		pm.cautionBar = Ui.Prefab("Caution Bar");
@@ -208,7 +226,9 @@ static class LobbyPrefabs
 		return Popup<SkillIconController>("Skill Icon", c =>
 		{
 			c.lockedSkillImgColor = new Color(0.3f, 0.3f, 0.3f, 1f);
-			c.skillDetailPopup = Ui.Button("skillDetailPopup", c.transform, "Skill", null);
+			c.skillDetailPopup = Ui.Button("skillDetailPopup", c.transform, "Skill icon", null);
+			// The ribbon's picture, in words.
+			c.equippedRibbon = Ui.Text("equippedRibbon", c.transform, "Equipped").gameObject;
 			c.conditionIcon = ConditionIcon(c.transform);
 		});
 	}

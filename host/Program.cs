@@ -98,7 +98,8 @@ public static class Display
             items.Add(control);
             Toggle toggle = control as Toggle;
             screen.Append(' ', depth).Append('[').Append(items.Count).Append("] ")
-                .Append(toggle != null ? (toggle.isOn ? "(on) " : "(off) ") : "").Append(Label(t)).Append('\n');
+                .Append(toggle != null ? (toggle.isOn ? "(on) " : "(off) ") : "").Append(control.interactable ? "" : "(greyed) ")
+                .Append(Label(t)).Append('\n');
             return;
         }
         Text text = t.GetComponent<Text>();
@@ -122,8 +123,16 @@ public static class Display
         if (number < 1 || number > items.Count) return "no control " + number + " on the last show";
         Selectable control = items[number - 1];
         if (control == null || !control.isActiveAndEnabled) return "control " + number + " is no longer on the screen";
-        if (control is Button button) button.Press();
-        else ((Toggle)control).Press();
+        // As Unity's event system does, a handler's exception is logged and the game goes on.
+        try
+        {
+            if (control is Button button) button.Press();
+            else ((Toggle)control).Press();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
         return "";
     }
 }

@@ -134,6 +134,9 @@ public static class SceneBuilder
 			c.rightArrow = Ui.Button("rightArrow", board, "Hero >", c.ClickRightArrow);
 			c.hireButton = Ui.Button("hireButton", board, "Hire", c.HireHero);
 			Ui.Text("Cost", c.hireButton.transform, "");
+			// Its price is shown on the level-up button, as the hire price is on the hire button.
+			c.levelupButton = Ui.Button("levelupButton", board, "Level up", null);
+			c.levelupCostText = Ui.Text("levelupCostText", c.levelupButton.transform, "");
 			c.participationButton = Ui.Button("participationButton", board, "Participate", c.ParticipateHero);
 			c.participationRibbon = Ui.Make("participationRibbon", board).AddComponent<Image>();
 			c.participationText = Ui.Text("participationText", c.participationRibbon.transform, "");

@@ -58,7 +58,7 @@ public class AdventureStageManager : MonoBehaviour
     private int currentStageNo;
     /// <summary>
     /// Index of the next background prefab placed while scrolling; it wraps to 0 at
-    /// background.Count and is not reset when a new area opens.
+    /// background.Count and is reset when a new area opens.
     /// </summary>
     private int currentBgNo;
 
@@ -289,7 +289,7 @@ public class AdventureStageManager : MonoBehaviour
             // Only on reaching a new episode: arrivalEpisode rises by one, the episode achievement
             // counter advances, and every Google achievement whose type_detail equals the new
             // episode count is reported at 100. The leaderboard score is then sent.
-            if (currentEpiNo + 1 > DataController.Instance.arrivalEpisode)
+            if (currentEpiNo + 1 > DataController.Instance.arrivalEpisode && currentEpiNo + 1 <= LoadAdventureEpisodeData.instance.dicData.Count)
             {
                 DataController.Instance.arrivalEpisode += 1;
 
@@ -369,6 +369,7 @@ public class AdventureStageManager : MonoBehaviour
     public void SetBackground(int epiNo)
     {
         background.Clear();
+        currentBgNo = 0;
 
         for (int i = 0; i < LoadAdventureEpisodeData.instance.dicData[epiNo].bg.Length; i++)
         {

@@ -26,6 +26,7 @@ public class AreaIcon : MonoBehaviour
         else
         {
             this.lockedIcon.SetActive(true);
+            this.areaButton.onClick.RemoveAllListeners();
         }
     }
 }

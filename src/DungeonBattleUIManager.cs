@@ -245,12 +245,12 @@ public class DungeonBattleUIManager : MonoBehaviour {
 
 	/// <summary>
 	/// Undoes SetHeroUI and SetEnemyUI: destroys the icons, unsubscribes the handlers (the enemy's
-	/// only if a boss spawned), hides the enemy widgets and shows the property bar again. heroStat
-	/// must already be set, so the hero must have spawned.
+	/// only if a boss spawned, the hero's only if it spawned), hides the enemy widgets and shows the
+	/// property bar again.
 	/// </summary>
 	public void ExitDungeon() {
 		DestroySkillObject();
-		heroStat.StatChange -= HeroStatChange;
+		if (heroStat != null) heroStat.StatChange -= HeroStatChange;
 		if (enemyStat != null) enemyStat.StatChange -= EnemyStatChange;
 		enemyName.gameObject.SetActive(false);
 		enemyHpSlider.gameObject.SetActive(false);

@@ -188,7 +188,7 @@ public class DungeonManager : MonoBehaviour {
 	/// <summary>
 	/// Counts whole seconds of scaled time, so double speed halves the real duration. For example,
 	/// 90 shows 01:30 and drops by one per wait down to 00:01, then 00:00 is shown. Reaching zero
-	/// only updates the text.
+	/// loses the run, as the hero's death does.
 	/// </summary>
 	private IEnumerator RunLimitTime() {
 		float limitTime = dungeonData.clear_limit_time;
@@ -200,6 +200,7 @@ public class DungeonManager : MonoBehaviour {
 		}
 
 		DungeonBattleUIManager.instance.SetLimitTime(0);
+		FailDungeon();
 	}
 
 	/// <summary>
@@ -216,6 +217,7 @@ public class DungeonManager : MonoBehaviour {
 
 	// 던전 클리어 조건 달성
 	public IEnumerator ClearDungeon() {
+		StopCoroutine(runLimitTime);
 		// One scaled second at 0.2 speed lasts about five real seconds of slow motion; the scale
 		// is then set to 1.0 whatever the double-speed choice was.
 		Time.timeScale = 0.2f;
@@ -226,8 +228,8 @@ public class DungeonManager : MonoBehaviour {
 		PopupManager.instance.OpenClearDungeonPopup(true , booties);
 		player.GetComponent<CharacterFsm>().firstSearchTarget = false;
 		if (DungeonBattleEnd != null) DungeonBattleEnd();
-		// Records this dungeon's id as the reached step.
-		SingletonComponent<DungeonDataController>.Instance.dungeonStep = dungeonData.id;
+		// Records this dungeon's id as the reached step, unless a higher step is already open.
+		if (SingletonComponent<DungeonDataController>.Instance.dungeonStep < dungeonData.id) SingletonComponent<DungeonDataController>.Instance.dungeonStep = dungeonData.id;
 	}
 
 	// 던전 실패
@@ -261,10 +263,11 @@ public class DungeonManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Stops the scenery and countdown loops before destroying the objects they read, lets the HUD
-	/// and spawner clean up, then switches the lobby to its first menu.
+	/// Stops every loop of the run (a hero still to appear included) before destroying the objects
+	/// they read, lets the HUD and spawner clean up, then switches the lobby to its first menu.
 	/// </summary>
 	public void ReturnToLobby() {
+		StopAllCoroutines();
 		StartCoroutine( LoadingDirectionManager.instance.LoadingDirection( GameManager.instance.basicBgms[ 0 ] ) );
 		StopCoroutine(bgAndPlatformGenerator);
 		StopCoroutine(runLimitTime);

@@ -153,6 +153,7 @@ public class EquipmentController : MonoBehaviour {
 
         SingletonComponent<EquipmentDataController>.Instance.SavePossessEquipmentEquip(data);
         SingletonComponent<CharacterStatSetting>.Instance.SetEquipmentStat();
+        AddAssociateSkill();
     }
 
     public void UnequipEuipment(Equipment data) {
@@ -178,6 +179,7 @@ public class EquipmentController : MonoBehaviour {
         AddDataPossessEquipments(data);
         SingletonComponent<EquipmentDataController>.Instance.SavePossessEquipmentUnEquip(data);
         SingletonComponent<CharacterStatSetting>.Instance.SetEquipmentStat();
+        AddAssociateSkill();
     }
 
     public void EquipmentUpgrade(Equipment data) {

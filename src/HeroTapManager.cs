@@ -98,18 +98,7 @@ public class HeroTapManager : MonoBehaviour
     // Set Top Board(Hero Info)
     public void SetHeroBoard()
     {
-        // Points currentSelectedHero at the participating hero's index and saves that hero as the
-        // selected one, so the arrows start from it.
-        for (int i = 0; i < heroIds.Count; i++)
-        {
-            if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() == heroIds[i])
-            {
-                currentSelectedHero = i;
-                SingletonComponent<DataController>.Instance.SaveCurrentSelectedHero(heroIds[i]);
-            }
-        }
-
-        // heroIds is extended only here, after the index search above. Its order follows the
+        // heroIds is extended only here, before the index search below. Its order follows the
         // dictionary's enumeration, and only entries whose camp is "hero" are kept.
         if (isFirstOpen)
         {
@@ -125,6 +114,17 @@ public class HeroTapManager : MonoBehaviour
         else
         {
             SetCurrentSelectHero(SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero());
+        }
+
+        // Points currentSelectedHero at the participating hero's index and saves that hero as the
+        // selected one, so the arrows start from it.
+        for (int i = 0; i < heroIds.Count; i++)
+        {
+            if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() == heroIds[i])
+            {
+                currentSelectedHero = i;
+                SingletonComponent<DataController>.Instance.SaveCurrentSelectedHero(heroIds[i]);
+            }
         }
 
         isFirstOpen = false;

@@ -1,6 +1,7 @@
 /*
  * Loads the localized string table from the string_data XML into dicStrings at wake time. It then
- * picks a display language from Application.systemLanguage and hands it to DataController.
+ * takes the saved language choice, or with none saved picks one from Application.systemLanguage
+ * and hands it to DataController.
  * LoadStringDataFromXML returns the text for an id in the current language.
  */
 using System.Collections.Generic;
@@ -41,8 +42,15 @@ public class LoadStringData : MonoBehaviour {
 
         MakeStringDataXML();
 
-		// Korean devices get Korean and all others get English, so Japanese is never picked here;
-		// this runs on every wake and passes the result to SaveLanguageType each time.
+		// A saved choice wins, so the language picked in the popup survives the restart it causes.
+		if (PlayerPrefs.HasKey("language"))
+		{
+			language = SingletonComponent<DataController>.Instance.LoadLanguageType();
+			return;
+		}
+
+		// With none saved yet, Korean devices get Korean and all others get English, so Japanese is
+		// never picked here; the result is passed to SaveLanguageType.
 		switch (Application.systemLanguage)
 		{
 			case SystemLanguage.Korean:

@@ -117,11 +117,7 @@ public class MagiciteGoodsIcon : MonoBehaviour
         }
         else
         {
-            purchaseBtn.onClick.RemoveAllListeners();
-            purchaseBtn.onClick.AddListener(() =>
-            {
-                PopupManager.instance.CautionBar("need_more_magicite");
-            });
+            PopupManager.instance.CautionBar("need_more_magicite");
         }
     }
 
@@ -143,11 +139,7 @@ public class MagiciteGoodsIcon : MonoBehaviour
         }
         else
         {
-            purchaseBtn.onClick.RemoveAllListeners();
-            purchaseBtn.onClick.AddListener(() =>
-            {
-                PopupManager.instance.CautionBar("need_more_magicite");
-            });
+            PopupManager.instance.CautionBar("need_more_magicite");
         }
     }
 }

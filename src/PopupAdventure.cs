@@ -45,12 +45,13 @@ public class PopupAdventure : MonoBehaviour
         if (isFirstOpen)
         {
             arrivalAreaNo = SingletonComponent<DataController>.Instance.LoadArrivalArea(epiNo);
-            areaNo = arrivalAreaNo;
             SetAreaInfo(arrivalAreaNo);
+            areaNo = arrivalAreaNo;
             isFirstOpen = false;
             
         }
-        SetAreaInfo(1);
+        else areaNo = 1;
+        SetAreaInfo(areaNo);
     }
 
     public void SetAreaInfo(int _areaNo)
@@ -63,6 +64,7 @@ public class PopupAdventure : MonoBehaviour
                 maxAreaNo = tiData.Value.area;
             }
         }
+        if (arrivalAreaNo > maxAreaNo) arrivalAreaNo = maxAreaNo;
         areaText.text = _areaNo + " / " + maxAreaNo;
     }
 

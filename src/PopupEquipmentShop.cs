@@ -187,7 +187,7 @@ public class PopupEquipmentShop : MonoBehaviour
 				}
 				GameObject spawnedIcon = Instantiate (goodsIcon, listTrf);
 				spawnedIcon.GetComponent<RectTransform> ().anchoredPosition = new Vector2 (30 + 185 * posX, -260 * posY);
-				spawnedIcon.GetComponent<EquipmentGoodsIcon> ().SetIcon (equipmentGoodsList [i], i);
+				spawnedIcon.GetComponent<EquipmentGoodsIcon> ().SetIcon (equipmentGoodsList [i], data.IndexOf (equipmentGoodsList [i]));
 				equipmentGoods.Add (spawnedIcon);
 				posX++;
 			}

@@ -80,7 +80,7 @@ public class PopupEquipmentUpgrade : MonoBehaviour {
 
 			float lottery = Random.Range(0, 100);
 			//확률 내일때는
-			if (lottery <= data.prob) {
+			if (lottery < data.prob) {
 				yield return StartCoroutine(SuccessUpgrade (equipmentData));
 			} else {
 				yield return StartCoroutine(FailUpgrade (equipmentData));

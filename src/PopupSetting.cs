@@ -92,6 +92,7 @@ public class PopupSetting : MonoBehaviour {
 	/// </summary>
 	public void RunAppraisal()
 	{
+		Application.OpenURL ("market://details?id=" + Application.identifier);
 	}
 
 	public void OpenLanguagePopup()

@@ -132,13 +132,13 @@ public class Skill : MonoBehaviour
             for(int i = 0; i < skillDatas[id].hitTypeDetailAgent.Length; i++) {
                 hitTypeDetailAgent[i] = (HitTypeDetailAgent)System.Enum.Parse(typeof(HitTypeDetailAgent), skillDatas[id].hitTypeDetailAgent[i]);
             }
-            prob = skillDatas[id].prob;
-            value = skillDatas[id].value;
-            valuePercent = skillDatas[id].valuePercent;
-            durationTime = skillDatas[id].durationTime;
+            prob = (float[])skillDatas[id].prob.Clone();
+            value = (float[])skillDatas[id].value.Clone();
+            valuePercent = (float[])skillDatas[id].valuePercent.Clone();
+            durationTime = (float[])skillDatas[id].durationTime.Clone();
             dotCount = skillDatas[id].dotCount;
-            pushForceX = skillDatas[id].pushForceX;
-            pushForceY = skillDatas[id].pushForceY;
+            pushForceX = (float[])skillDatas[id].pushForceX.Clone();
+            pushForceY = (float[])skillDatas[id].pushForceY.Clone();
             summonPosX = skillDatas[id].summonPosX;
         }
     }

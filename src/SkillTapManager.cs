@@ -161,9 +161,9 @@ public class SkillTapManager : MonoBehaviour
         }
 
         // With no equipped skill, a notice is shown in place of the slots.
+        zeroEquipSkillText.gameObject.SetActive(skillCount <= 0);
         if (skillCount <= 0)
         {
-            zeroEquipSkillText.gameObject.SetActive(true);
             zeroEquipSkillText.text = LoadStringData.instance.LoadStringDataFromXML("text_zero_equip_skill");
         }
     }
@@ -245,6 +245,7 @@ public class SkillTapManager : MonoBehaviour
         // downLineCount starts at -1 because index 0 always opens a row and raises it to 0.
         int downLineCount = -1;
         int width = 0;
+        content.sizeDelta = new Vector2(content.sizeDelta.x, 0);
 
         for (int i = 0; i < skillList.Count; i++)
         {

@@ -139,7 +139,7 @@ public class Stat : MonoBehaviour {
     public void TakeHeal(float value, bool isCrit){
         if(!immuneHeal){
             if(currentHp < maxHp){
-                currentHp += value;
+                currentHp = Mathf.Min(currentHp + value, maxHp);
             }
             else{
                 currentHp = maxHp;

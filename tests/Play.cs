@@ -16,7 +16,7 @@ public static class Play
     }
 
     // Starts the program on a save file (a new one by default) and lets the opening finish.
-    public static string Start(string save = null, float seconds = 15f)
+    public static string Start(string save = null, float seconds = 40f)
     {
         save = save ?? NewSave();
         Program.Start(save);

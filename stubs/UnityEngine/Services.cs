@@ -195,6 +195,8 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string lastOpenedURL;
+        // The app's package name (bundle id); none is given in src, so a plain placeholder.
+        public static string identifier = "com.example.idlerpg";
 
         public static string persistentDataPath
         {
