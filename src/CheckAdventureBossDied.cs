@@ -4,28 +4,11 @@
  */
 using UnityEngine;
 
-[RequireComponent(typeof(Stat))]
-public class CheckAdventureBossDied : MonoBehaviour
+public class CheckAdventureBossDied : CheckCharacterDied
 {
-    private Stat stat;
-
-    /// <summary>
-    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
-    /// </summary>
-    private void Awake()
-    {
-        stat = GetComponent<Stat>();
-        stat.CharacterDie += BossDied;
-    }
-
-    private void BossDied()
+    protected override void CharacterDied()
     {
         // Achievement: one more boss killed.
         ArchievementDataController.Instance.SaveArchievementDataValue(ArchievementData.Type.kill_boss_enemy_count, ArchievementDataController.Instance.kill_boss_enemy_count + 1);
-    }
-
-    private void OnDestroy()
-    {
-        stat.CharacterDie -= BossDied;
     }
 }

@@ -5,31 +5,14 @@
  */
 using UnityEngine;
 
-[RequireComponent(typeof(Stat))]
-public class CheckAdventureLastBossDied : MonoBehaviour
+public class CheckAdventureLastBossDied : CheckCharacterDied
 {
-    private Stat stat;
-
-    /// <summary>
-    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
-    /// </summary>
-    private void Awake()
-    {
-        stat = GetComponent<Stat>();
-        stat.CharacterDie += LastBossDied;
-    }
-
-    private void LastBossDied()
+    protected override void CharacterDied()
     {
         // Achievement: one more boss killed.
         ArchievementDataController.Instance.SaveArchievementDataValue(ArchievementData.Type.kill_boss_enemy_count, ArchievementDataController.Instance.kill_boss_enemy_count + 1);
 
         // The last boss is down, so the stage is over.
         AdventureStageManager.instance.OpenNextAdventureStage();
-    }
-
-    private void OnDestroy()
-    {
-        stat.CharacterDie -= LastBossDied;
     }
 }

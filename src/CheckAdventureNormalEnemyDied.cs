@@ -4,28 +4,11 @@
  */
 using UnityEngine;
 
-[RequireComponent(typeof(Stat))]
-public class CheckAdventureNormalEnemyDied : MonoBehaviour
+public class CheckAdventureNormalEnemyDied : CheckCharacterDied
 {
-    private Stat stat;
-
-    /// <summary>
-    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
-    /// </summary>
-    private void Awake()
-    {
-        stat = GetComponent<Stat>();
-        stat.CharacterDie += NormalEnemyDied;
-    }
-
-    private void NormalEnemyDied()
+    protected override void CharacterDied()
     {
         // Achievement: one more normal enemy killed.
         ArchievementDataController.Instance.SaveArchievementDataValue(ArchievementData.Type.kill_normal_enemy_count, ArchievementDataController.Instance.kill_normal_enemy_count + 1);
-    }
-
-    private void OnDestroy()
-    {
-        stat.CharacterDie -= NormalEnemyDied;
     }
 }

@@ -4,27 +4,10 @@
  */
 using UnityEngine;
 
-[RequireComponent(typeof(Stat))]
-public class CheckAdventurePlayerDied : MonoBehaviour
+public class CheckAdventurePlayerDied : CheckCharacterDied
 {
-    private Stat stat;
-
-    /// <summary>
-    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
-    /// </summary>
-    private void Awake()
-    {
-        stat = GetComponent<Stat>();
-        stat.CharacterDie += PlayerDied;
-    }
-
-    private void PlayerDied()
+    protected override void CharacterDied()
     {
         AdventureStageManager.instance.FailedClearArea();
-    }
-
-    private void OnDestroy()
-    {
-        stat.CharacterDie -= PlayerDied;
     }
 }

@@ -5,30 +5,13 @@
  */
 using UnityEngine;
 
-[RequireComponent(typeof(Stat))]
-public class CheckDungeonBossDied : MonoBehaviour
+public class CheckDungeonBossDied : CheckCharacterDied
 {
-    private Stat stat;
-
-    /// <summary>
-    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
-    /// </summary>
-    private void Awake()
-    {
-        stat = GetComponent<Stat>();
-        stat.CharacterDie += BossDied;
-    }
-
-    private void BossDied()
+    protected override void CharacterDied()
     {
         // Achievement: one more dungeon monster killed.
         ArchievementDataController.Instance.SaveArchievementDataValue(ArchievementData.Type.kill_dungeon_monster_count, ArchievementDataController.Instance.kill_dungeon_monster_count + 1);
 
         DungeonManager.instance.StartCoroutine(DungeonManager.instance.ClearDungeon());
-    }
-
-    private void OnDestroy()
-    {
-        stat.CharacterDie -= BossDied;
     }
 }

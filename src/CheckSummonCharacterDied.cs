@@ -7,24 +7,13 @@
  */
 using UnityEngine;
 
-[RequireComponent(typeof(Stat))]
-public class CheckSummonCharacterDied : MonoBehaviour
+public class CheckSummonCharacterDied : CheckCharacterDied
 {
-    private Stat stat;
     /// <summary>
     /// The summon skill and the index of its summon hit, as SummonCharacter passed them.
     /// </summary>
     private Skill summonSkill;
     private int summonHitNo;
-
-    /// <summary>
-    /// Subscribes as soon as it is added, so a death in the same frame is not missed.
-    /// </summary>
-    private void Awake()
-    {
-        stat = GetComponent<Stat>();
-        stat.CharacterDie += SummonCharacterDied;
-    }
 
     public void SetInfo(Skill skill, int hitNo)
     {
@@ -32,12 +21,7 @@ public class CheckSummonCharacterDied : MonoBehaviour
         summonHitNo = hitNo;
     }
 
-    private void SummonCharacterDied()
+    protected override void CharacterDied()
     {
-    }
-
-    private void OnDestroy()
-    {
-        stat.CharacterDie -= SummonCharacterDied;
     }
 }
