@@ -13,7 +13,6 @@ public class AdventureTests
     static AdventureStageManager Stage { get { return AdventureStageManager.instance; } }
     static DataController Data { get { return DataController.Instance; } }
     static float CameraX { get { return Stage.battleCamera.transform.position.x; } }
-    static bool MenuOn(string menu) { return LobbyManager.Instance.lobbyMenuObjs[Array.IndexOf(LobbyManager.Instance.lobbyMenu, menu)].activeSelf; }
     static bool Shows(string text) { return Play.Show().Contains(text); }
 
     // A fresh start with the knight at the given level (the first area takes ~35 s at 30), chance fixed.
@@ -22,44 +21,6 @@ public class AdventureTests
         Play.Start();
         Data.SaveHiredHeroLevel(ConstantData.firstHeroId, level);
         Random.InitState(1);
-    }
-
-    // Taps the control whose whole label is the text; nth counts such controls on the screen (-1: the last).
-    static void Tap(string label, int nth = 0)
-    {
-        MatchCollection found = Regex.Matches(Play.Show(), @"^\s*\[(\d+)\] (\(o[nf]+\) )?" + Regex.Escape(label) + "$", RegexOptions.Multiline);
-        Assert.True(found.Count > 0, "no control '" + label + "' on the screen:\n" + Play.Show());
-        Assert.Equal("", Program.Command("tap " + found[nth < 0 ? found.Count - 1 : nth].Groups[1].Value));
-    }
-
-    // Runs game time until the condition holds, failing after the limit.
-    static void WaitFor(Func<bool> done, float limit, string what)
-    {
-        for (float t = 0; !done(); t += 0.2f)
-        {
-            Assert.True(t < limit, what + ": not within " + limit + " s\n" + Play.Show());
-            Play.Wait(0.2f);
-        }
-    }
-
-    // What the program writes (ads, logged exceptions) while it runs the action.
-    static string Output(Action action)
-    {
-        TextWriter outWas = Console.Out, errorWas = Console.Error;
-        var written = new StringWriter();
-        Console.SetOut(written);
-        Console.SetError(written);
-        try { action(); }
-        finally { Console.SetOut(outWas); Console.SetError(errorWas); }
-        return written.ToString();
-    }
-
-    // Seeds the chance so that the next draws are the wished ones (the wish makes them as the code does).
-    static void Seed(Func<bool> wish)
-    {
-        int seed = 0;
-        for (Random.InitState(seed); !wish(); Random.InitState(++seed)) { }
-        Random.InitState(seed);
     }
 
     static List<GameObject> Roots(string prefix)
@@ -71,27 +32,27 @@ public class AdventureTests
     public void AdventureTabPagesEpisodesAndOnlyReachedAreasEnterTheirBattle()
     {
         Start(1);
-        Tap("Adventure");
+        Play.TapExact("Adventure");
         AreaIcon[] areas = UnityEngine.Object.FindObjectOfType<AdventureTapManager>().areaButtons.Select(b => b.GetComponent<AreaIcon>()).ToArray();
         Assert.Contains("Green Meadow", Play.Show());
         Assert.False(areas[0].lockedIcon.activeSelf);
         Assert.True(areas[1].lockedIcon.activeSelf);
 
-        Tap("Episode >");
+        Play.TapExact("Episode >");
         Assert.Contains("Dark Cave", Play.Show());
         Assert.True(areas[0].lockedIcon.activeSelf && areas[1].lockedIcon.activeSelf);
         // A locked icon keeps no click of the episode shown before it.
-        Tap("1");
+        Play.TapExact("1");
         Play.Wait(4);
-        Assert.True(MenuOn("Adventure") && Stage.player == null);
+        Assert.True(Play.MenuOn("Adventure") && Stage.player == null);
 
-        Tap("Episode >");
+        Play.TapExact("Episode >");
         Assert.Contains("Green Meadow", Play.Show());
-        Tap("2");
-        Assert.True(MenuOn("Adventure"));
-        Tap("1");
-        Assert.True(MenuOn("Battle Adventure"));
-        WaitFor(() => Stage.player != null, 4, "the hero");
+        Play.TapExact("2");
+        Assert.True(Play.MenuOn("Adventure"));
+        Play.TapExact("1");
+        Assert.True(Play.MenuOn("Battle Adventure"));
+        Play.Until(() => Stage.player != null, 4, 0.2f);
         Assert.Equal(1, Stage.currentEpiNo);
         Assert.Equal(1, Stage.currentAreaNo);
     }
@@ -103,22 +64,22 @@ public class AdventureTests
         Data.arrivalEpisode = 2;
         Data.SaveArrivalArea(1, 3);
         Data.SaveArrivalArea(2, 2);
-        Tap("Adventure");
-        Tap("Choose episode");
+        Play.TapExact("Adventure");
+        Play.TapExact("Choose episode");
         PopupAdventure popup = UnityEngine.Object.FindObjectOfType<PopupAdventure>();
         // First open: the reached episode at its reached area.
         Assert.Equal("Dark Cave", popup.epiName.text);
         Assert.Equal("2 / 2", popup.areaText.text);
         // Another episode starts at its area 1; a finished episode's arrows stop at its last area.
-        Tap("< Episode", -1);
+        Play.TapExact("< Episode", -1);
         Assert.Equal("Green Meadow", popup.epiName.text);
         Assert.Equal("1 / 2", popup.areaText.text);
-        Tap("Area >");
+        Play.TapExact("Area >");
         Assert.Equal("2 / 2", popup.areaText.text);
-        Tap("Area >");
+        Play.TapExact("Area >");
         Assert.Equal("1 / 2", popup.areaText.text);
-        Tap("Enter");
-        Assert.True(MenuOn("Battle Adventure"));
+        Play.TapExact("Enter");
+        Assert.True(Play.MenuOn("Battle Adventure"));
         Assert.Null(UnityEngine.Object.FindObjectOfType<PopupAdventure>());
         Assert.Equal(1, Stage.currentEpiNo);
         Assert.Equal(1, Stage.currentAreaNo);
@@ -131,14 +92,14 @@ public class AdventureTests
         RewardMessenger.Instance.DeliverReward(RewardMessenger.Instance.SetReward("first_clear_1_2"));
         EquipmentController.instance.EquipEquipment(EquipmentController.instance.possessEquipments.Single(e => e.equipment_id == "eq_sword_common"));
         SkillDataController.Instance.SaveEquipSkill(ConstantData.firstHeroId, 0, "sk_fire_dot");
-        Tap("Adventure");
-        Tap("1");
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
         Assert.True(LoadingDirectionManager.instance.loadingObj.activeSelf);
         Assert.Equal("bgm_meadow", SoundManager.instance.bgmPlayer.clip.name);
         Assert.Equal(new[] { "bg_meadow_1(Clone)", "bg_meadow_2(Clone)" }, Roots("bg_").Select(o => o.name));
         Assert.Equal(15, Roots("platform_grass").Count);
 
-        WaitFor(() => Stage.player != null, 4, "the hero");
+        Play.Until(() => Stage.player != null, 4, 0.2f);
         Assert.False(LoadingDirectionManager.instance.loadingObj.activeSelf);
         Assert.False(Stage.gameSpeedUpBtn.gameObject.activeSelf);
         Stat hero = Stage.player.GetComponent<Stat>();
@@ -151,7 +112,7 @@ public class AdventureTests
         // Each stage: its normal enemies on their timers; its boss only once the last of them is down.
         var seen = new List<GameObject>();
         var names = new List<string>();
-        WaitFor(() =>
+        Play.Until(() =>
         {
             foreach (GameObject enemy in AdventureEnemySpawner.instance.allEnemiesList.Where(e => e != null && !seen.Contains(e)))
             {
@@ -166,7 +127,7 @@ public class AdventureTests
                 names.Add(enemy.name.Replace("(Clone)", ""));
             }
             return Shows("next area");
-        }, 70, "the area clear");
+        }, 70, 0.2f);
         Assert.Equal(new[] { "slime", "slime", "slime", "king_slime" }, names.Take(4));
         Assert.All(names.Skip(4).Take(3), n => Assert.Contains(n, new[] { "slime", "goblin" }));
         Assert.Equal(new[] { "king_slime" }, names.Skip(7));
@@ -185,16 +146,16 @@ public class AdventureTests
     public void EachAreaScrollsItsBackgroundsFromTheFirstAgain()
     {
         Start(30);
-        Tap("Adventure");
-        Tap("1");
-        WaitFor(() => Stage.player != null && CameraX > 9f, 30, "one background passing behind");
-        Tap("Pause");
-        Tap("OK");
-        Assert.True(MenuOn("Home"));
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
+        Play.Until(() => Stage.player != null && CameraX > 9f, 30, 0.2f);
+        Play.TapExact("Pause");
+        Play.TapExact("OK");
+        Assert.True(Play.MenuOn("Home"));
 
-        Tap("Adventure");
-        Tap("1");
-        WaitFor(() => Stage.player != null && CameraX > 9f, 30, "one background passing behind");
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
+        Play.Until(() => Stage.player != null && CameraX > 9f, 30, 0.2f);
         Assert.Equal(new[] { "bg_meadow_2(Clone)", "bg_meadow_1(Clone)" }, Roots("bg_").Select(o => o.name));
     }
 
@@ -204,16 +165,16 @@ public class AdventureTests
         Start(1);
         SkillDataController.Instance.SaveEquipSkill(ConstantData.firstHeroId, 0, "sk_heal");
         // The speed-up ad of the lottery shop opens the x2 window.
-        Tap("Lottery Shop");
-        Tap("Watch Ad", 2);
+        Play.TapExact("Lottery Shop");
+        Play.TapExact("Watch Ad", 2);
         Play.Key("Escape");
-        Tap("Adventure");
-        Tap("1");
-        WaitFor(() => Shows("800 / 800"), 4, "the hero's hp");
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
+        Play.Until(() => Shows("800 / 800"), 4, 0.2f);
         AdventureBattleUIManager hud = AdventureBattleUIManager.instance;
         Assert.Equal(new[] { "30", "10%", "1", "50 %" }, new[] { hud.heroAdText.text, hud.heroPDefText.text, hud.heroAtkSpdText.text, hud.heroCritDmgText.text });
         Assert.Equal(2f, Time.timeScale);
-        Tap("x2");
+        Play.TapExact("x2");
         Assert.Equal("x1", hud.gameSpeedUpBtxText.text);
         Assert.Equal(1f, Time.timeScale);
 
@@ -227,23 +188,23 @@ public class AdventureTests
         Assert.InRange(healIcon.cooldownStencil.fillAmount, 0.5f, 0.75f);
 
         // Auto off (saved): the ready heal waits for its icon to be tapped.
-        Tap("Auto Skill");
+        Play.TapExact("Auto Skill");
         Assert.False(SkillDataController.Instance.LoadAutoUseCondition());
-        WaitFor(() => heal.isWaiting, 6, "the heal ready");
+        Play.Until(() => heal.isWaiting, 6, 0.2f);
         Play.Wait(2);
         Assert.True(heal.isWaiting);
         Assert.False(healIcon.cooldownText.gameObject.activeSelf);
         healIcon.button.Press();
-        WaitFor(() => !heal.isWaiting, 10, "the heal used");
+        Play.Until(() => !heal.isWaiting, 10, 0.2f);
         Play.Wait(0.1f);
         Assert.True(healIcon.cooldownText.gameObject.activeSelf);
 
         // Damage and healing float as numbers over the characters.
-        WaitFor(() => Stage.player.GetComponent<DamageCountController>().damageCountText.Any(t => t.enabled && Regex.IsMatch(t.text, @"^(Crit )?-?[\d,]+$")), 5, "a floating number");
+        Play.Until(() => Stage.player.GetComponent<DamageCountController>().damageCountText.Any(t => t.enabled && Regex.IsMatch(t.text, @"^(Crit )?-?[\d,]+$")), 5, 0.2f);
 
-        Tap("Pause");
-        Tap("OK");
-        Assert.True(MenuOn("Home"));
+        Play.TapExact("Pause");
+        Play.TapExact("OK");
+        Assert.True(Play.MenuOn("Home"));
         Assert.True(Stage.player == null);
         Play.Wait(1.5f);
         Assert.Empty(Roots("slime"));
@@ -255,9 +216,9 @@ public class AdventureTests
     {
         Start(30);
         int tickets = DungeonDataController.Instance.dungeonTicketCount;
-        Tap("Adventure");
-        Tap("1");
-        WaitFor(() => Shows("next area"), 60, "the area clear");
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
+        Play.Until(() => Shows("next area"), 60, 0.2f);
         Assert.InRange(Stage.clearGold, 100, 199);
         Assert.Equal(Stage.clearGold + Stage.clearRewards.Where(r => r.target == "gold").Sum(r => r.amount), Data.gold);
         Assert.Equal(Stage.clearRewards.Where(r => r.target == "crystal").Sum(r => r.amount), Data.crystal);
@@ -271,16 +232,16 @@ public class AdventureTests
         Assert.Equal(Stage.clearGold.ToString(), popup.getGoldValue.text);
 
         // Retry: an interstitial 6 % of the time (here the draw falls in); no first-clear rewards again.
-        Seed(() => Random.Range(0, 100) <= 5);
-        Assert.Contains("interstitial shown", Output(() => Tap("retry")));
+        Play.Seed(() => Random.Range(0, 100) <= 5);
+        Assert.Contains("interstitial shown", Play.Output(() => Play.TapExact("retry")));
         Assert.Null(UnityEngine.Object.FindObjectOfType<PopupClearAdventure>());
-        WaitFor(() => Shows("next area"), 60, "the second clear");
+        Play.Until(() => Shows("next area"), 60, 0.2f);
         Assert.DoesNotContain(Stage.clearRewards, r => r.target == "dungeon_ticket");
         Assert.Equal(tickets + 3, DungeonDataController.Instance.dungeonTicketCount);
         Assert.Equal(2, ArchievementDataController.Instance.clear_area_count);
 
-        Tap("next area");
-        WaitFor(() => Stage.player != null, 4, "the hero");
+        Play.TapExact("next area");
+        Play.Until(() => Stage.player != null, 4, 0.2f);
         Assert.Equal(1, Stage.currentEpiNo);
         Assert.Equal(2, Stage.currentAreaNo);
     }
@@ -289,11 +250,11 @@ public class AdventureTests
     public void DeadHeroReturnsToTheLobbyWithNothingPaid()
     {
         Start(1);
-        Tap("Adventure");
-        Tap("1");
-        WaitFor(() => Stage.player != null, 4, "the hero");
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
+        Play.Until(() => Stage.player != null, 4, 0.2f);
         Stage.player.GetComponent<Stat>().currentHp = 1;
-        WaitFor(() => MenuOn("Home"), 20, "the return to the lobby");
+        Play.Until(() => Play.MenuOn("Home"), 20, 0.2f);
         Assert.Null(UnityEngine.Object.FindObjectOfType<PopupClearAdventure>());
         Assert.True(Stage.player == null);
         Assert.Equal(0, Data.gold);
@@ -309,22 +270,22 @@ public class AdventureTests
         Data.arrivalEpisode = 2;
         Data.SaveArrivalArea(1, 3);
         Data.SaveArrivalArea(2, 2);
-        Tap("Adventure");
-        Tap("2");
-        WaitFor(() => Shows("next area"), 80, "the area clear");
+        Play.TapExact("Adventure");
+        Play.TapExact("2");
+        Play.Until(() => Shows("next area"), 80, 0.2f);
         // Two stages of four normal enemies; the second stage's first-listed boss only counts its kill.
         Assert.Equal(8, ArchievementDataController.Instance.kill_normal_enemy_count);
         Assert.Equal(3, ArchievementDataController.Instance.kill_boss_enemy_count);
         Assert.Equal(2, Data.arrivalEpisode);
 
-        Tap("next area");
+        Play.TapExact("next area");
         Assert.Contains("There are no more areas to explore.", Play.Show());
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<PopupClearAdventure>());
         // Lobby: an interstitial 31 % of the time (here the draw falls out).
-        Seed(() => Random.Range(0, 100) > 30);
-        Assert.DoesNotContain("interstitial", Output(() => Tap("lobby")));
-        Assert.True(MenuOn("Home"));
-        Assert.DoesNotContain("Exception", Output(() => Tap("Adventure")));
+        Play.Seed(() => Random.Range(0, 100) > 30);
+        Assert.DoesNotContain("interstitial", Play.Output(() => Play.TapExact("lobby")));
+        Assert.True(Play.MenuOn("Home"));
+        Assert.DoesNotContain("Exception", Play.Output(() => Play.TapExact("Adventure")));
         Assert.Contains("Dark Cave", Play.Show());
         Assert.All(UnityEngine.Object.FindObjectOfType<AdventureTapManager>().areaButtons, b => Assert.False(b.GetComponent<AreaIcon>().lockedIcon.activeSelf));
     }
@@ -335,19 +296,19 @@ public class AdventureTests
         Play.Start();
         Func<string[]> rewards = () => Stage.clearRewards.Select(r => r.target + (string.IsNullOrEmpty(r.target_id) ? "" : " " + r.target_id) + " " + r.amount).ToArray();
         // clear_reward_prob 40|20|10 against a roll of 0..99: up to 40 the first, up to 60 the second, above 70 none.
-        Seed(() => Random.Range(100, 200) == 150 && Random.Range(0, 100) <= 40);
+        Play.Seed(() => Random.Range(100, 200) == 150 && Random.Range(0, 100) <= 40);
         Stage.SetClearRewards(1, 1);
         Assert.Equal(150, Stage.clearGold);
         Assert.Equal(new[] { "gold 100", "gold 300", "crystal 50", "dungeon_ticket 3" }, rewards());
-        Seed(() => { Random.Range(100, 200); int roll = Random.Range(0, 100); return roll > 40 && roll <= 60; });
+        Play.Seed(() => { Random.Range(100, 200); int roll = Random.Range(0, 100); return roll > 40 && roll <= 60; });
         Stage.SetClearRewards(1, 1);
         Assert.Equal("crystal 5", rewards()[0]);
 
         Data.SaveArrivalArea(1, 2);
-        Seed(() => { Random.Range(100, 200); return Random.Range(0, 100) > 70; });
+        Play.Seed(() => { Random.Range(100, 200); return Random.Range(0, 100) > 70; });
         Stage.SetClearRewards(1, 1);
         Assert.Empty(rewards());
-        Seed(() => { Random.Range(150, 300); return Random.Range(0, 100) > 70; });
+        Play.Seed(() => { Random.Range(150, 300); return Random.Range(0, 100) > 70; });
         Stage.SetClearRewards(1, 2);
         Assert.Equal(new[] { "equipment eq_sword_common 1", "skill sk_fire_dot 1" }, rewards());
     }

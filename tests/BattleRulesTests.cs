@@ -54,12 +54,6 @@ public class BattleRulesTests
 
     static void Equip(string skill) { SingletonComponent<SkillDataController>.Instance.SaveEquipSkill(10001, 0, skill); }
 
-    static void Until(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++) Engine.Step();
-        Assert.True(done(), "not within " + seconds + " s");
-    }
-
     static float X(Component c) { return c.transform.position.x; }
 
     [Fact]
@@ -69,7 +63,7 @@ public class BattleRulesTests
         Play.Tap("Adventure");
         Play.Tap("1");
         var enemies = AdventureEnemySpawner.instance.allEnemiesList;
-        Until(() => enemies.Count > 0, 5f);
+        Play.Until(() => enemies.Count > 0, 5f);
         Stat hero = AdventureStageManager.instance.player.GetComponent<Stat>(), slime = enemies[0].GetComponent<Stat>();
         float heroX = X(hero), slimeX = X(slime);
         Play.Wait(0.5f);
@@ -77,15 +71,15 @@ public class BattleRulesTests
         Assert.Same(hero.GetComponent<Collider2D>(), slime.GetComponent<SearchTarget>().closestTarget);
         Assert.True(X(hero) > heroX && X(slime) < slimeX && slime.transform.localScale.x < 0);
         // The knight stops 1.5 away (its attackRange), the slime walks on to its own 1.2.
-        Until(() => slime.GetComponent<SkillController>().isAttackState, 4f);
+        Play.Until(() => slime.GetComponent<SkillController>().isAttackState, 4f);
         Assert.InRange(X(slime) - X(hero), 1.1f, 1.2f);
         Assert.True(hero.GetComponent<SkillController>().isAttackState);
         int deaths = 0;
         slime.CharacterDie += () => deaths++;
-        Until(() => slime.currentHp <= 0, 5f);
+        Play.Until(() => slime.currentHp <= 0, 5f);
         Assert.True(hero.currentHp < hero.maxHp);
-        Until(() => !slime.GetComponent<Collider2D>().enabled, 0.1f);
-        Until(() => slime == null, 1.1f);
+        Play.Until(() => !slime.GetComponent<Collider2D>().enabled, 0.1f);
+        Play.Until(() => slime == null, 1.1f);
         Assert.Equal(1, deaths);
     }
 
@@ -100,17 +94,17 @@ public class BattleRulesTests
         var hits = new List<string>();
         goblin.HpChange += (value, isCrit) => hits.Add(value + (isCrit ? " crit" : ""));
         // Every strike crits: 30 ad x 1.5 = 45, all of it taken by the barrier.
-        Until(() => goblin.barrier < 60, 2f);
+        Play.Until(() => goblin.barrier < 60, 2f);
         Assert.Equal(15f, goblin.barrier);
         Assert.Equal(140f, goblin.currentHp);
         Assert.Empty(hits);
         // The next 45: 15 to the barrier, 30 less the goblin's 5 % defence.
-        Until(() => hits.Count == 1, 1.5f);
+        Play.Until(() => hits.Count == 1, 1.5f);
         Assert.Equal(0f, goblin.barrier);
         Assert.Equal("28.5 crit", hits[0]);
         // Defence is clamped at 100, and a hit still takes 1.
         Give(goblin, b => b.SetBuff(Detail.p_def, 1000, 0, 60, ""));
-        Until(() => hits.Count == 2, 1.5f);
+        Play.Until(() => hits.Count == 2, 1.5f);
         Assert.Equal("1 crit", hits[1]);
         Assert.Equal(110.5f, goblin.currentHp, 3);
     }
@@ -191,10 +185,10 @@ public class BattleRulesTests
         Assert.Equal(665f, knight.currentHp, 3);
         var heals = new List<float>();
         knight.HpChange += (value, isCrit) => { if (value < 0) heals.Add(Time.time - start); };
-        Until(() => heals.Count == 1, 10f);
+        Play.Until(() => heals.Count == 1, 10f);
         Assert.InRange(heals[0], 8f, 9.5f);
         Assert.Equal(791f, knight.currentHp, 3);
-        Until(() => heals.Count == 2, 10f);
+        Play.Until(() => heals.Count == 2, 10f);
         Assert.Equal(800f, knight.currentHp);
     }
 
@@ -214,7 +208,7 @@ public class BattleRulesTests
         Play.Wait(0.2f);
         Assert.Equal(20f, knight.crit_prob);
         float barrier = 0;
-        Until(() =>
+        Play.Until(() =>
         {
             if (attackedAtGuard < 0 && skills.useSkillList.Contains(guard)) attackedAtGuard = attacked;
             barrier = Math.Max(barrier, knight.barrier);
@@ -234,7 +228,7 @@ public class BattleRulesTests
         CharacterFsm fsm = slime.GetComponent<CharacterFsm>();
         SkillController skills = slime.GetComponent<SkillController>();
         float x = 0;
-        Until(() => { if (!fsm.isPushed) x = X(slime); return fsm.isPushed; }, 6f);
+        Play.Until(() => { if (!fsm.isPushed) x = X(slime); return fsm.isPushed; }, 6f);
         Play.Wait(0.6f);
         // The bash's push of 2 along the knight's facing, doubled, runs down over half a second.
         Assert.InRange(X(slime) - x, 0.9f, 1f);
@@ -242,18 +236,18 @@ public class BattleRulesTests
         Assert.False(skills.isAttackState);
         Play.Wait(0.5f);
         Assert.False(fsm.isPushed);
-        Until(() => fsm.isStunned, 4f);
+        Play.Until(() => fsm.isStunned, 4f);
         Transform head = slime.transform.Find("anchor").Find("head");
-        Until(() => head.childCount > 0, 0.2f);
+        Play.Until(() => head.childCount > 0, 0.2f);
         Assert.Equal("stun(Clone)", head.GetChild(0).name);
         Assert.False(skills.isAttackState);
         var knightHits = Hits(knight);
         Play.Wait(1.3f);
         Assert.True(fsm.isStunned);
         Assert.Empty(knightHits);
-        Until(() => !fsm.isStunned, 0.3f);
-        Until(() => head.childCount == 0, 0.2f);
-        Until(() => knightHits.Count > 0, 4f);
+        Play.Until(() => !fsm.isStunned, 0.3f);
+        Play.Until(() => head.childCount == 0, 0.2f);
+        Play.Until(() => knightHits.Count > 0, 4f);
     }
 
     [Fact]
@@ -272,7 +266,7 @@ public class BattleRulesTests
         knight.GetComponent<SkillController>().NormalAttackCalled += () => attacks++;
         CharacterFsm fsm = slime.GetComponent<CharacterFsm>();
         float start = Time.time;
-        Until(() =>
+        Play.Until(() =>
         {
             Assert.False(fsm.isPushed || fsm.isStunned);
             return Time.time - start > 9.5f;
@@ -282,7 +276,7 @@ public class BattleRulesTests
         Assert.Equal(new float[] { 525, 35, 0.8f }, new[] { slime.currentHp, slime.ad, slime.atkSpd });
         Play.Wait(1f);
         Assert.False(slime.immunePDmg || slime.immuneStun || slime.immunePush || slime.immuneBuff || slime.immuneDebuff);
-        Until(() => slime.currentHp < 525f, 2f);
+        Play.Until(() => slime.currentHp < 525f, 2f);
     }
 
     [Fact]
@@ -292,7 +286,7 @@ public class BattleRulesTests
         Stat mage = Spawn(10003, "Player", 0f, 3), golem = Dummy(20103, 3f, 5);
         float start = Time.time;
         Stat wolf = null;
-        Until(() => (wolf = Engine.Roots.Select(r => r.GetComponent<Stat>()).FirstOrDefault(s => s != null && s.id == 30001)) != null, 18f);
+        Play.Until(() => (wolf = Engine.Roots.Select(r => r.GetComponent<Stat>()).FirstOrDefault(s => s != null && s.id == 30001)) != null, 18f);
         // Queued at 15 s, it waits for the action under way and any skill queued before it.
         Assert.InRange(Time.time - start, 15f, 17.5f);
         Assert.True(wolf.CompareTag("Player") && wolf.GetComponent<SearchTarget>().target == Range.Target.Enemy);
@@ -301,7 +295,7 @@ public class BattleRulesTests
         Assert.NotNull(wolf.GetComponent<CheckSummonCharacterDied>());
         // The wolf's strike: 12 + 2 levels x 1.5 ad, less the golem's 15 % defence (or its crit).
         var hits = Hits(golem);
-        Until(() => hits.Any(h => Math.Abs(h - 12.75f) < 0.01f || Math.Abs(h - 19.125f) < 0.01f), 3f);
+        Play.Until(() => hits.Any(h => Math.Abs(h - 12.75f) < 0.01f || Math.Abs(h - 19.125f) < 0.01f), 3f);
     }
 
     [Fact]
@@ -312,9 +306,9 @@ public class BattleRulesTests
         Stat near = Spawn(20001, "Enemy", 1f, 30), far = Spawn(20001, "Enemy", 1.8f, 30);
         Spawn(10003, "Player", 100f);
         Stat first = Spawn(20001, "Enemy", 103f, 30), second = Spawn(20001, "Enemy", 103.4f, 30);
-        Until(() => near.currentHp < near.maxHp, 2f);
+        Play.Until(() => near.currentHp < near.maxHp, 2f);
         Assert.Equal(far.maxHp, far.currentHp);
-        Until(() => first.currentHp < first.maxHp, 2f);
+        Play.Until(() => first.currentHp < first.maxHp, 2f);
         Assert.True(second.currentHp < second.maxHp);
     }
 }

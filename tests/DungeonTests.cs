@@ -49,19 +49,6 @@ public class DungeonTests
         Tap("Enter", dungeon);
     }
 
-    // Runs game time until the condition holds, at most the given seconds.
-    static void Until(Func<bool> done, float seconds)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.5f)
-            Play.Wait(0.5f);
-        Assert.True(done(), "still waiting after " + seconds + " s:\n" + Play.Show());
-    }
-
-    static bool On(string menu)
-    {
-        return LobbyManager.Instance.lobbyMenuObjs[Array.IndexOf(LobbyManager.Instance.lobbyMenu, menu)].activeSelf;
-    }
-
     static int Count(string name)
     {
         return Engine.Roots.Count(r => r != null && r.name == name + "(Clone)");
@@ -71,8 +58,8 @@ public class DungeonTests
 
     static void AssertBackInTheLobby()
     {
-        Assert.True(On("Home"));
-        Assert.False(On("Battle Dungeon"));
+        Assert.True(Play.MenuOn("Home"));
+        Assert.False(Play.MenuOn("Battle Dungeon"));
         Assert.True(DungeonManager.instance.player == null);
         Assert.Equal(0, Count("knight") + Count("golem") + Count("dragon"));
         Assert.Equal("bgm_lobby", SoundManager.instance.bgmPlayer.clip.name);
@@ -150,13 +137,13 @@ public class DungeonTests
         Assert.Contains("Your hero level is too low.", Play.Show());
         Tap("Enter", 1);
         Assert.Contains("Not enough dungeon tickets.", Play.Show());
-        Assert.True(On("Dungeon"));
+        Assert.True(Play.MenuOn("Dungeon"));
 
         Data.SaveHiredHeroLevel(ConstantData.firstHeroId, 5);
         Dungeons.dungeonTicketCount = 1;
         Tap("Enter", 2);
-        Assert.True(On("Battle Dungeon"));
-        Assert.False(On("Dungeon"));
+        Assert.True(Play.MenuOn("Battle Dungeon"));
+        Assert.False(Play.MenuOn("Dungeon"));
         Assert.Equal(0, Dungeons.dungeonTicketCount);
     }
 
@@ -225,7 +212,7 @@ public class DungeonTests
     {
         Start(heroLevel: 80, tickets: 1);
         Enter(2);
-        Until(() => ClearPopup != null, 40);
+        Play.Until(() => ClearPopup != null, 40, 0.5f);
         Assert.Equal(60, Data.magicite);
         Assert.Equal(30, Data.crystal);
         Assert.True(SingletonComponent<SkillDataController>.Instance.LoadSkillUnlockInfo("sk_iron_skin"));
@@ -251,12 +238,12 @@ public class DungeonTests
         Dungeons.dungeonStep = 2;
         Row(1, d => { d.clear_limit_time = 20; return d; });
         Enter(1);
-        Until(() => ClearPopup != null, 40);
+        Play.Until(() => ClearPopup != null, 40, 0.5f);
         Assert.Equal(2, Dungeons.dungeonStep);
         // The countdown would have reached zero by now: the won run stays on its popup.
         Play.Wait(20f);
         Assert.NotNull(ClearPopup);
-        Assert.True(On("Battle Dungeon"));
+        Assert.True(Play.MenuOn("Battle Dungeon"));
         Assert.Contains("Victory", Play.Show());
     }
 
@@ -266,10 +253,10 @@ public class DungeonTests
         Start(tickets: 1);
         Row(1, d => { d.enemy_level = 100; return d; });
         Enter(1);
-        Until(() => DungeonManager.instance.player != null, 5);
+        Play.Until(() => DungeonManager.instance.player != null, 5, 0.5f);
         Stat hero = DungeonManager.instance.player.GetComponent<Stat>();
-        Until(() => hero.currentHp <= 0, 30);
-        Assert.True(On("Battle Dungeon"));
+        Play.Until(() => hero.currentHp <= 0, 30, 0.5f);
+        Assert.True(Play.MenuOn("Battle Dungeon"));
         Play.Wait(2f);
         AssertBackInTheLobby();
         Assert.Null(ClearPopup);
@@ -284,7 +271,7 @@ public class DungeonTests
         Start(tickets: 1);
         Row(1, d => { d.clear_limit_time = 3; return d; });
         Enter(1);
-        Until(() => Count("golem") == 1, 10);
+        Play.Until(() => Count("golem") == 1, 10, 0.5f);
         Stat hero = DungeonManager.instance.player.GetComponent<Stat>();
         Assert.Contains("00:03", Play.Show());
         Play.Wait(3.1f);

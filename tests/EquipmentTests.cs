@@ -21,24 +21,6 @@ public class EquipmentTests
 
     static int Count(string label) { return ControlsLabelled(label).Count; }
 
-    // Taps the control whose label is exactly this text: the first, the nth, or the last (-1).
-    static void Press(string label, int nth = 0)
-    {
-        List<Match> found = ControlsLabelled(label);
-        Assert.True(found.Count > System.Math.Max(nth, 0), "no control '" + label + "' #" + nth + " on the screen:\n" + Play.Show());
-        Assert.Equal("", Program.Command("tap " + found[nth < 0 ? found.Count - 1 : nth].Groups[1].Value));
-    }
-
-    // The next Random.Range(0, 100) gives this roll.
-    static void NextRoll(int roll)
-    {
-        for (int seed = 0; ; seed++)
-        {
-            Random.InitState(seed);
-            if (Random.Range(0, 100) == roll) { Random.InitState(seed); return; }
-        }
-    }
-
     static void SetShop(params int[] keys)
     {
         for (int i = 0; i < keys.Length; i++) PlayerPrefs.SetInt("EquipmentShopGoods" + i, keys[i]);
@@ -67,12 +49,12 @@ public class EquipmentTests
         Play.Tap("Home"); Play.Tap("Equipment");
         Assert.Equal(3, Count("Item"));
         Assert.DoesNotContain("You have no equipment.", Play.Show());
-        Press("Show weapon"); Assert.Equal(2, Count("Item"));
-        Press("Show helmet"); Assert.Equal(1, Count("Item"));
-        Press("Show ring"); Assert.Equal(0, Count("Item"));
+        Play.TapExact("Show weapon"); Assert.Equal(2, Count("Item"));
+        Play.TapExact("Show helmet"); Assert.Equal(1, Count("Item"));
+        Play.TapExact("Show ring"); Assert.Equal(0, Count("Item"));
         Assert.Contains("You have no equipment.", Play.Show());
 
-        Press("Show weapon"); Press("Item", 1); Press("Equip");
+        Play.TapExact("Show weapon"); Play.TapExact("Item", 1); Play.TapExact("Equip");
         Equipment sword = EquipmentController.instance.equipWeapon;
         Assert.Equal("eq_sword_rare", sword.equipment_id);
         float share = sword.ad;
@@ -87,20 +69,20 @@ public class EquipmentTests
         Play.Start();
         Give("eq_sword_common"); Give("eq_sword_legend");
         Play.Tap("Equipment");
-        Press("Item"); Press("Equip");
+        Play.TapExact("Item"); Play.TapExact("Equip");
         Assert.Equal("eq_sword_common", EquipmentController.instance.equipWeapon.equipment_id);
-        Press("Item");
+        Play.TapExact("Item");
         Assert.Contains(Name("eq_sword_legend") + " +0", Play.Show());
-        Press("Equip");
+        Play.TapExact("Equip");
         Assert.Equal("eq_sword_legend", EquipmentController.instance.equipWeapon.equipment_id);
         Assert.Equal(new[] { 0, 1 }, new[] { 0, 1 }.Select(i => PlayerPrefs.GetInt("PossessEquipmentEquipHero" + i)));
-        Press("Item");
+        Play.TapExact("Item");
         Assert.Contains(Name("eq_sword_common") + " +0", Play.Show());
         Play.Key("Escape");
 
-        Press("Weapon slot");
+        Play.TapExact("Weapon slot");
         Assert.Contains(Name("eq_sword_legend"), Play.Show());
-        Press("Unequip");
+        Play.TapExact("Unequip");
         Assert.Null(EquipmentController.instance.equipWeapon);
         Assert.Equal(2, Count("Item"));
         Assert.Contains("Attack\n30\n", Play.Show());
@@ -114,32 +96,32 @@ public class EquipmentTests
         Give("eq_sword_legend");
         Money.gold = 1000; Money.magicite = 100;
         Play.Tap("Equipment");
-        Press("Item"); Press("Upgrade");
+        Play.TapExact("Item"); Play.TapExact("Upgrade");
         string screen = Play.Show();
         Assert.Contains("Success Chance 75%", screen);
         Assert.Contains("400", screen);
         Assert.Contains("\n10\n", screen);
 
-        NextRoll(75);   // a roll of 75 is outside a 75 % chance (0..74)
-        Press("Upgrade", -1);
+        Play.Seed(() => Random.Range(0, 100) == 75);   // a roll of 75 is outside a 75 % chance (0..74)
+        Play.TapExact("Upgrade", -1);
         Assert.Contains("Upgrade Failed", Play.Show());
         Assert.Equal(new[] { 600, 90 }, new[] { Money.gold, Money.magicite });
-        Press("OK");
+        Play.TapExact("OK");
         Assert.Equal(0, PlayerPrefs.GetInt("PossessEquipmentGrade0"));
         Assert.Contains(Name("eq_sword_legend") + " +0", Play.Show());
 
-        Press("Upgrade");
-        NextRoll(74);
-        Press("Upgrade", -1);
+        Play.TapExact("Upgrade");
+        Play.Seed(() => Random.Range(0, 100) == 74);
+        Play.TapExact("Upgrade", -1);
         Assert.Contains("Upgrade Succeeded", Play.Show());
-        Press("OK");
+        Play.TapExact("OK");
         Assert.Equal(new[] { 200, 80 }, new[] { Money.gold, Money.magicite });
         Assert.Equal(1, PlayerPrefs.GetInt("PossessEquipmentGrade0"));
         Assert.Equal(1, Count("Item | +1"));
 
         PlayerPrefs.SetInt("PossessEquipmentGrade0", 10);
         Play.Tap("Home"); Play.Tap("Equipment");
-        Press("Item | +10"); Press("Upgrade");
+        Play.TapExact("Item | +10"); Play.TapExact("Upgrade");
         Assert.Contains("Already at the maximum grade.", Play.Show());
         Assert.Single(ControlsLabelled("Upgrade"));
     }
@@ -150,17 +132,17 @@ public class EquipmentTests
         Play.Start();
         Give("eq_ring_common"); Give("eq_amulet_rare");
         Play.Tap("Equipment");
-        Press("Item"); Press("Sell");
+        Play.TapExact("Item"); Play.TapExact("Sell");
         Assert.Contains("Sell Price", Play.Show());
-        Press("Sell", -1);
+        Play.TapExact("Sell", -1);
         Assert.Equal(new[] { 50, 0 }, new[] { Money.gold, Money.crystal });
         Assert.Equal(1, Count("Item"));
         Assert.DoesNotContain("Sell Price", Play.Show());
 
-        Press("Item"); Press("Sell"); Press("Sell", -1);
+        Play.TapExact("Item"); Play.TapExact("Sell"); Play.TapExact("Sell", -1);
         Assert.Contains("This is rare or better equipment. Sell it anyway?", Play.Show());
         Assert.Equal(1, Count("Item"));
-        Press("OK");
+        Play.TapExact("OK");
         Assert.Equal(new[] { 150, 5 }, new[] { Money.gold, Money.crystal });
         Assert.Equal(1, PlayerPrefs.GetInt("PossessEquipmentSold1"));
         Assert.Contains("You have no equipment.", Play.Show());
@@ -181,18 +163,18 @@ public class EquipmentTests
         Assert.Equal(keys, Shop());
         Assert.Equal(6, Count("purchase"));
 
-        Press("Show weapon");
+        Play.TapExact("Show weapon");
         Assert.Equal(keys.Count(k => LoadEquipmentData.instance.dicEquipments[LoadEquipmentGoodsData.instance.dicData[k].goods_id].part_type == "weapon"), Count("purchase"));
-        Press("Show all");
-        Press("goods info");
+        Play.TapExact("Show all");
+        Play.TapExact("goods info");
         Assert.Contains(Name(LoadEquipmentGoodsData.instance.dicData[keys[0]].goods_id), Play.Show());
         Play.Key("Escape");
 
-        Press("Change List");
+        Play.TapExact("Change List");
         Assert.Equal(10, Money.crystal);
         Assert.Equal(6, Count("purchase"));
         keys = Shop();
-        Press("Change List");
+        Play.TapExact("Change List");
         Assert.Contains("Not enough crystals.", Play.Show());
         Assert.Equal(10, Money.crystal);
         Assert.Equal(keys, Shop());
@@ -212,24 +194,24 @@ public class EquipmentTests
         Money.gold = 1000;
         Play.Tap("Equipment Shop");
         Assert.DoesNotContain("Sold", Play.Show());
-        Press("purchase");
+        Play.TapExact("purchase");
         Assert.Contains(Name("eq_sword_common") + "\n300", Play.Show());
-        Press("Cancel");
+        Play.TapExact("Cancel");
         Assert.Equal(1000, Money.gold);
 
-        Press("purchase"); Press("OK");
+        Play.TapExact("purchase"); Play.TapExact("OK");
         Assert.Equal(700, Money.gold);
         Assert.Equal(0, Shop()[0]);
         Assert.Equal(5, Count("purchase"));
         Assert.Contains("Sold", Play.Show());
         Assert.Equal("eq_sword_common", EquipmentController.instance.possessEquipments.Single().equipment_id);
 
-        Press("purchase", 2);   // slot 3, an armor for 300 gold, with 700 left
-        Press("OK");
-        Press("purchase", 3);   // slot 5, a ring for 200 gold, with 400 left
-        Press("OK");
+        Play.TapExact("purchase", 2);   // slot 3, an armor for 300 gold, with 700 left
+        Play.TapExact("OK");
+        Play.TapExact("purchase", 3);   // slot 5, a ring for 200 gold, with 400 left
+        Play.TapExact("OK");
         Money.gold = 100;
-        Press("purchase");      // slot 1, a helmet for 250 gold
+        Play.TapExact("purchase");      // slot 1, a helmet for 250 gold
         Assert.Contains("Not enough gold.", Play.Show());
         Assert.Equal(0, Count("OK"));
         Assert.Equal(new[] { 0, 2, 5, 0, 7, 0 }, Shop());
@@ -242,14 +224,14 @@ public class EquipmentTests
         SetShop(1, 2, 5, 3, 7, 4);
         Play.Key("S");
         Play.Tap("Equipment Shop");
-        Press("Show weapon");
-        Press("purchase", 1); Press("OK");   // the second weapon listed: slot 2
+        Play.TapExact("Show weapon");
+        Play.TapExact("purchase", 1); Play.TapExact("OK");   // the second weapon listed: slot 2
         Assert.Equal(new[] { 1, 2, 0, 3, 7, 4 }, Shop());
 
-        Press("Show all");
-        Press("purchase"); Press("OK");      // slot 0
-        Press("Show all");
-        Press("purchase"); Press("OK");      // now listed first: slot 1
+        Play.TapExact("Show all");
+        Play.TapExact("purchase"); Play.TapExact("OK");      // slot 0
+        Play.TapExact("Show all");
+        Play.TapExact("purchase"); Play.TapExact("OK");      // now listed first: slot 1
         Assert.Equal(new[] { 0, 0, 0, 3, 7, 4 }, Shop());
         Assert.Equal(new[] { "eq_helmet_common", "eq_sword_common", "eq_sword_rare" },
             EquipmentController.instance.possessEquipments.Select(e => e.equipment_id).OrderBy(s => s));
@@ -268,10 +250,10 @@ public class EquipmentTests
         float[] pushX = (float[])table["sk_knight_bash"].pushForceX.Clone();
         Give("eq_sword_legend");
         Play.Tap("Equipment");
-        Press("Item"); Press("Equip");
+        Play.TapExact("Item"); Play.TapExact("Equip");
 
         Play.Tap("Adventure");
-        Press("1");
+        Play.TapExact("1");
         Play.Wait(6);
         Skill[] skills = AdventureStageManager.instance.player.GetComponentsInChildren<Skill>(true);
         Skill bash = skills.Single(s => s.id == "sk_knight_bash");
@@ -332,12 +314,12 @@ public class EquipmentTests
         PlayerPrefs.SetInt("PossessEquipmentGrade0", 4);
         Money.gold = 1999; Money.magicite = 100;
         Play.Tap("Equipment");
-        Press("Item | +4"); Press("Upgrade");
+        Play.TapExact("Item | +4"); Play.TapExact("Upgrade");
         Assert.Contains("Success Chance 55%", Play.Show());   // the grade 5 row: 2000 gold, 50 magicite
-        Press("Upgrade", -1);
+        Play.TapExact("Upgrade", -1);
         Assert.Contains("Not enough gold.", Play.Show());
         Money.gold = 2000; Money.magicite = 49;
-        Press("Upgrade", -1);
+        Play.TapExact("Upgrade", -1);
         Assert.Contains("Not enough magicite.", Play.Show());
         Assert.Equal(new[] { 2000, 49 }, new[] { Money.gold, Money.magicite });
         Assert.Equal(4, PlayerPrefs.GetInt("PossessEquipmentGrade0"));
@@ -352,18 +334,18 @@ public class EquipmentTests
         PlayerPrefs.SetInt("PossessEquipmentGrade0", 3);
         PlayerPrefs.SetInt("PossessEquipmentGrade1", 10);
         Play.Tap("Equipment");
-        Press("Item | +10"); Press("Sell");
+        Play.TapExact("Item | +10"); Play.TapExact("Sell");
         PopupEquipmentSell sell = Object.FindObjectOfType<PopupEquipmentSell>();
         Assert.False(sell.property1ValueText.enabled);   // no crystal for common
-        Press("Sell", -1);
+        Play.TapExact("Sell", -1);
         Assert.Equal(new[] { 300, 0 }, new[] { Money.gold, Money.crystal });
 
-        Press("Item | +3"); Press("Sell"); Press("Sell", -1);
-        Press("Cancel");
+        Play.TapExact("Item | +3"); Play.TapExact("Sell"); Play.TapExact("Sell", -1);
+        Play.TapExact("Cancel");
         Assert.Equal(1, Count("Item | +3"));
         Assert.Equal(300, Money.gold);
         Assert.Contains("Sell Price\n35\n800", Play.Show());   // crystal, then gold
-        Press("Sell", -1); Press("OK");
+        Play.TapExact("Sell", -1); Play.TapExact("OK");
         Assert.Equal(new[] { 1100, 35 }, new[] { Money.gold, Money.crystal });
     }
 }

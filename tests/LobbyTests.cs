@@ -11,17 +11,6 @@ public class LobbyTests
     static string HeroName { get { return HeroTapManager.instance.heroName.text; } }
     static string Str(string key) { return LoadStringData.instance.LoadStringDataFromXML(key); }
 
-    // What the engine stand-in writes to the console while the action runs.
-    static string Console(Action action)
-    {
-        TextWriter old = System.Console.Out;
-        var written = new StringWriter();
-        System.Console.SetOut(written);
-        try { action(); }
-        finally { System.Console.SetOut(old); }
-        return written.ToString();
-    }
-
     [Fact]
     public void BottomMenuSwitchesMenusEachBuildingItsContentAndHomeShowsTheParticipatingHero()
     {
@@ -252,11 +241,11 @@ public class LobbyTests
     {
         Play.Start();
         Play.Tap("Setting");
-        string written = Console(() => Play.Tap("Google Play sign in"));
+        string written = Play.Output(() => Play.Tap("Google Play sign in"));
         Assert.True(written.IndexOf("signed out") < written.IndexOf("signed in"), written);
         Assert.True(Social.localUser.authenticated);
-        Assert.Contains("[Play Games] achievements:", Console(() => Play.Tap("Google Play achievements")));
-        Assert.Contains("[Play Games] leaderboards:", Console(() => Play.Tap("Google Play leaderboard")));
+        Assert.Contains("[Play Games] achievements:", Play.Output(() => Play.Tap("Google Play achievements")));
+        Assert.Contains("[Play Games] leaderboards:", Play.Output(() => Play.Tap("Google Play leaderboard")));
     }
 
     // The mend of RunAppraisal.

@@ -34,6 +34,47 @@ public static class Play
         Assert.Equal("", Program.Command("tap " + match.Groups[1].Value));
     }
 
+    // Taps the control whose whole label is the text: the first, the nth (from 0), or the last (-1).
+    public static void TapExact(string label, int nth = 0)
+    {
+        MatchCollection found = Regex.Matches(Display.Show(), @"^\s*\[(\d+)\] (\(o[nf]+\) )?" + Regex.Escape(label) + "$", RegexOptions.Multiline);
+        Assert.True(found.Count > Math.Max(nth, 0), "no control '" + label + "' #" + nth + " on the screen:\n" + Display.Show());
+        Assert.Equal("", Program.Command("tap " + found[nth < 0 ? found.Count - 1 : nth].Groups[1].Value));
+    }
+
+    // Runs game time, a step (one frame by default) at a time, until the condition holds; fails after the seconds.
+    public static void Until(Func<bool> done, float seconds, float step = Engine.FrameTime)
+    {
+        for (float t = 0; t < seconds && !done(); t += step) Engine.Run(step);
+        Assert.True(done(), "not within " + seconds + " s:\n" + Display.Show());
+    }
+
+    // Whether the lobby shows that menu.
+    public static bool MenuOn(string menu)
+    {
+        return LobbyManager.Instance.lobbyMenuObjs[Array.IndexOf(LobbyManager.Instance.lobbyMenu, menu)].activeSelf;
+    }
+
+    // What the program writes (ads, logged errors) while it runs the action.
+    public static string Output(Action action)
+    {
+        TextWriter outWas = Console.Out, errorWas = Console.Error;
+        var written = new StringWriter();
+        Console.SetOut(written);
+        Console.SetError(written);
+        try { action(); }
+        finally { Console.SetOut(outWas); Console.SetError(errorWas); }
+        return written.ToString();
+    }
+
+    // Seeds UnityEngine.Random so that the draws the wish makes come out as wished, for the code to make them.
+    public static void Seed(Func<bool> wish)
+    {
+        int seed = 0;
+        for (UnityEngine.Random.InitState(seed); !wish(); UnityEngine.Random.InitState(++seed)) { }
+        UnityEngine.Random.InitState(seed);
+    }
+
     public static void Key(string key) { Program.Command("key " + key); }
 
     public static void Wait(float seconds) { Engine.Run(seconds); }

@@ -33,34 +33,6 @@ public class ShopAndAdTests
         Assert.Equal("", Program.Command("tap " + m.Groups[1].Value));
     }
 
-    static void TapExact(string label)
-    {
-        Match m = Regex.Match(Play.Show(), @"^\s*\[(\d+)\] " + Regex.Escape(label) + "$", RegexOptions.Multiline);
-        Assert.True(m.Success, "no control '" + label + "'");
-        Assert.Equal("", Program.Command("tap " + m.Groups[1].Value));
-    }
-
-    static void WaitFor(string text, float most)
-    {
-        for (float t = 0; t < most && !Play.Show().Contains(text); t += 1)
-            Play.Wait(1);
-        Assert.Contains(text, Play.Show());
-    }
-
-    // Seeds UnityEngine.Random so that its next Range(0, 100) is one that `want` accepts.
-    static void SeedNextRoll(Func<int, bool> want)
-    {
-        for (int seed = 0; ; seed++)
-        {
-            UnityEngine.Random.InitState(seed);
-            if (want(UnityEngine.Random.Range(0, 100)))
-            {
-                UnityEngine.Random.InitState(seed);
-                return;
-            }
-        }
-    }
-
     static string[] Possessed()
     {
         return EquipmentDataController.Instance.LoadPossessEquipment().Select(e => e.equipment_id).ToArray();
@@ -69,16 +41,6 @@ public class ShopAndAdTests
     static string Name(string equipmentId)
     {
         return LoadStringData.instance.LoadStringDataFromXML(LoadEquipmentData.instance.dicEquipments[equipmentId].str_name);
-    }
-
-    static string Console(Action run)
-    {
-        TextWriter old = System.Console.Out;
-        StringWriter capture = new StringWriter();
-        System.Console.SetOut(capture);
-        try { run(); }
-        finally { System.Console.SetOut(old); }
-        return capture.ToString();
     }
 
     static void OpenShop()
@@ -101,7 +63,7 @@ public class ShopAndAdTests
     {
         Play.Start();
         OpenShop();
-        Assert.Contains("[ad] Unity Ads video shown", Console(() => TapBar("Free Gold")));
+        Assert.Contains("[ad] Unity Ads video shown", Play.Output(() => TapBar("Free Gold")));
         Assert.Equal(500, Data.gold);
         Assert.Equal(10, Data.crystal);
         Assert.Matches("^(10:00|09:59)$", BarLine("Free Gold"));
@@ -126,7 +88,7 @@ public class ShopAndAdTests
     {
         Play.Start();
         OpenShop();
-        Assert.Contains("[ad] rewarded ad shown", Console(() => TapBar("Free Equipment Chest")));
+        Assert.Contains("[ad] rewarded ad shown", Play.Output(() => TapBar("Free Equipment Chest")));
         string drawn = Assert.Single(Possessed());
         Assert.Contains(drawn, Group1);
         Assert.Matches("^(10:00|09:59)$", BarLine("Free Equipment Chest"));
@@ -153,7 +115,7 @@ public class ShopAndAdTests
         Play.Tap("Close (back panel)");
 
         Play.Tap("Adventure");
-        TapExact("1");
+        Play.TapExact("1");
         Play.Wait(5);
         Assert.Equal(2f, Time.timeScale);
         Assert.Contains("] x2", Play.Show());
@@ -163,7 +125,7 @@ public class ShopAndAdTests
         Play.Tap("OK");
         Play.Wait(3);
         Play.Tap("Adventure");
-        TapExact("1");
+        Play.TapExact("1");
         Play.Wait(5);
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("] x2", Play.Show());
@@ -254,22 +216,22 @@ public class ShopAndAdTests
     public void BannerIsRequestedOnceAndShownASecondLater()
     {
         typeof(GoogleAdsmobController).GetField("isAdsBannerSet", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-        string log = Console(() =>
+        string log = Play.Output(() =>
         {
             Program.Start(Play.NewSave());
             Play.Wait(0.9f);
             Assert.NotNull(GoogleAdsmobController.instance.banner);
         });
         Assert.DoesNotContain("banner shown", log);
-        Assert.Contains("banner shown", Console(() => Play.Wait(0.2f)));
+        Assert.Contains("banner shown", Play.Output(() => Play.Wait(0.2f)));
 
         // Choosing a language reloads the scene; its new controller asks for no second banner.
-        log = Console(() =>
+        log = Play.Output(() =>
         {
             Play.Wait(40);
             Play.Tap("Setting");
             Play.Tap("Language");
-            TapExact("English");
+            Play.TapExact("English");
             Play.Wait(2);
         });
         Assert.Null(GoogleAdsmobController.instance.banner);
@@ -290,27 +252,27 @@ public class ShopAndAdTests
         Play.Start();
         object first = Interstitial();
         Play.Tap("Adventure");
-        TapExact("1");
-        WaitFor("] retry", 150);
+        Play.TapExact("1");
+        Play.Until(() => Play.Show().Contains("] retry"), 150, 1);
 
-        SeedNextRoll(n => n == 5);
-        Assert.Contains("[ad] interstitial shown", Console(() => Play.Tap("retry")));
+        Play.Seed(() => UnityEngine.Random.Range(0, 100) == 5);
+        Assert.Contains("[ad] interstitial shown", Play.Output(() => Play.Tap("retry")));
         object second = Interstitial();
         Assert.NotSame(first, second);
 
         Play.Wait(5);
         Play.Tap("Pause");
-        SeedNextRoll(n => n > 30);
-        Assert.DoesNotContain("[ad] interstitial", Console(() => Play.Tap("OK")));
+        Play.Seed(() => UnityEngine.Random.Range(0, 100) > 30);
+        Assert.DoesNotContain("[ad] interstitial", Play.Output(() => Play.Tap("OK")));
         Assert.Same(second, Interstitial());
 
         Play.Wait(3);
         Play.Tap("Adventure");
-        TapExact("1");
+        Play.TapExact("1");
         Play.Wait(5);
         Play.Tap("Pause");
-        SeedNextRoll(n => n == 30);
-        Assert.Contains("[ad] interstitial shown", Console(() => Play.Tap("OK")));
+        Play.Seed(() => UnityEngine.Random.Range(0, 100) == 30);
+        Assert.Contains("[ad] interstitial shown", Play.Output(() => Play.Tap("OK")));
         Assert.NotSame(second, Interstitial());
     }
 
@@ -323,13 +285,13 @@ public class ShopAndAdTests
         for (int i = 0; i < 5; i++)
             Play.Tap("Level Up");
         Play.Tap("Adventure");
-        TapExact("1");
-        WaitFor("] next area", 150);
+        Play.TapExact("1");
+        Play.Until(() => Play.Show().Contains("] next area"), 150, 1);
         Assert.Equal(1, Social.Scores["LEADERBOARD_ID_CLEAR_AREA_COUNT"]);
         Assert.Empty(Social.Progress);
 
         Play.Tap("next area");
-        WaitFor("] next area", 150);
+        Play.Until(() => Play.Show().Contains("] next area"), 150, 1);
         Assert.Equal(2, Social.Scores["LEADERBOARD_ID_CLEAR_AREA_COUNT"]);
         Assert.Equal(1, Social.Scores["LEADERBOARD_ID_ARRIVAL_EPISODE"]);
         Assert.Equal(100, Social.Progress[GPGSIds.achievement]);
@@ -339,8 +301,8 @@ public class ShopAndAdTests
         Play.Wait(3);
         Play.Tap("Home");
         Play.Tap("Setting");
-        Assert.Contains("achievements:\n  " + GPGSIds.achievement + ": 100%", Console(() => Play.Tap("Google Play achievements")).Replace("\r", ""));
-        string boards = Console(() => Play.Tap("Google Play leaderboard")).Replace("\r", "");
+        Assert.Contains("achievements:\n  " + GPGSIds.achievement + ": 100%", Play.Output(() => Play.Tap("Google Play achievements")).Replace("\r", ""));
+        string boards = Play.Output(() => Play.Tap("Google Play leaderboard")).Replace("\r", "");
         Assert.Contains("  LEADERBOARD_ID_CLEAR_AREA_COUNT: 2", boards);
         Assert.Contains("  LEADERBOARD_ID_ARRIVAL_EPISODE: 1", boards);
     }

@@ -19,15 +19,6 @@ public class SkillTests
         Play.Tap("Skill");
     }
 
-    // Taps the nth control whose label is exactly the text (Play.Tap takes the first that holds it).
-    static void TapExact(string label, int nth = 1)
-    {
-        string screen = Play.Show();
-        MatchCollection found = Regex.Matches(screen, @"^\s*\[(\d+)\] " + Regex.Escape(label) + "$", RegexOptions.Multiline);
-        Assert.True(found.Count >= nth, "no control number " + nth + " labelled '" + label + "':\n" + screen);
-        Assert.Equal("", Program.Command("tap " + found[nth - 1].Groups[1].Value));
-    }
-
     // The skill ids that the icons under a list show (the icon sprite is named after the skill).
     static List<string> Listed<T>(Transform list) where T : Component
     {
@@ -48,8 +39,8 @@ public class SkillTests
     // From the tab: the nth skill icon, its popup's Equip, then the slot.
     static void Equip(int icon, int slot)
     {
-        TapExact("Skill icon", icon);
-        TapExact("Equip");
+        Play.TapExact("Skill icon", icon - 1);
+        Play.TapExact("Equip");
         Play.Tap("Skill slot " + slot);
     }
 
@@ -79,7 +70,7 @@ public class SkillTests
     public void SkillDetailPopupShowsTheSkillAndClosesWithTheBackKey()
     {
         StartOnSkillTab();
-        TapExact("Skill icon", 1);
+        Play.TapExact("Skill icon");
         string screen = Play.Show();
         Assert.Contains("First Aid", screen);
         Assert.Contains("Restores 20 + 8% of max HP.", screen);
@@ -93,8 +84,8 @@ public class SkillTests
     public void EquipModeEquipsTheChosenSkillIntoASlot()
     {
         StartOnSkillTab();
-        TapExact("Skill icon", 1);
-        TapExact("Equip");
+        Play.TapExact("Skill icon");
+        Play.TapExact("Equip");
         string screen = Play.Show();
         Assert.Contains("Choose a slot to equip.", screen);
         Assert.DoesNotContain("Gold", screen);
@@ -164,8 +155,8 @@ public class SkillTests
         StartOnSkillTab();
         // The data reset key locks every skill while the tab still lists them.
         Play.Key("Q");
-        TapExact("Skill icon", 1);
-        TapExact("Equip");
+        Play.TapExact("Skill icon");
+        Play.TapExact("Equip");
         string screen = Play.Show();
         Assert.Contains("This skill is locked.", screen);
         Assert.DoesNotContain("Choose a slot to equip.", screen);
@@ -273,7 +264,7 @@ public class SkillTests
     {
         Play.Start(null, 40);
         OpenShop();
-        TapExact("icon", 1);
+        Play.TapExact("icon");
         string screen = Play.Show();
         Assert.Contains("Ignite", screen);
         Assert.Contains("Skill points: 2", screen);
@@ -293,7 +284,7 @@ public class SkillTests
         foreach (var (filter, id, name) in bought)
         {
             Play.Tap(filter);
-            TapExact("purchase");
+            Play.TapExact("purchase");
             Assert.Contains(name, Play.Show());
             Play.Tap("OK");
             Assert.True(Skills.LoadSkillUnlockInfo(id));
@@ -318,7 +309,7 @@ public class SkillTests
         foreach (var (filter, caution) in new[] { ("Show time", "Not enough gold."), ("Show passive", "Not enough crystals."), ("Show attacked count", "Not enough magicite.") })
         {
             Play.Tap(filter);
-            TapExact("purchase");
+            Play.TapExact("purchase");
             Assert.Contains(caution, Play.Show());
             Assert.DoesNotContain("] OK", Play.Show());
         }
@@ -332,7 +323,7 @@ public class SkillTests
         Play.Start(null, 40);
         Data.gold = 800;
         OpenShop();
-        TapExact("purchase", 1);
+        Play.TapExact("purchase");
         Data.gold = 799;
         Play.Tap("OK");
         string screen = Play.Show();
@@ -344,7 +335,7 @@ public class SkillTests
         Assert.DoesNotContain("] OK", Play.Show());
         Assert.Equal(799, Data.gold);
         Data.gold = 800;
-        TapExact("purchase", 1);
+        Play.TapExact("purchase");
         Play.Tap("OK");
         Assert.Equal(0, Data.gold);
         Assert.True(Skills.LoadSkillUnlockInfo("sk_fire_dot"));
