@@ -108,7 +108,6 @@ public static class SceneBuilder
 			tabs[i] = Ui.Button(names[i], bottom.transform, names[i], null);
 			Ui.Call(tabs[i], lobby, "SelectMenuOn", names[i]);
 		}
-		tabs[2].onClick.AddListener(menus[0].GetComponentInChildren<LobbyTapManager>().SetParticipateHeroStatus);
 		Ui.Add<BottomMenu>(bottom, c =>
 		{
 			c.skillBtnText = Ui.Label(tabs[0]);

@@ -346,6 +346,7 @@ public class HeroTapManager : MonoBehaviour
             SingletonComponent<DataController>.Instance.SaveCurrentParticipateHero(heroIds[currentSelectedHero]);
             SetPariticipationRibbon(heroIds[currentSelectedHero]);
             CheckHiredHero(heroIds[currentSelectedHero]);
+            LobbyTapManager.instance.SetParticipateHeroStatus();
         }
     }
 
@@ -392,6 +393,7 @@ public class HeroTapManager : MonoBehaviour
             // SetHeroStatus redraws the level and stat labels, which LevelUpHero alone leaves
             // unchanged.
             SetHeroStatus(id);
+            LobbyTapManager.instance.SetParticipateHeroStatus();
         }
         else
         {

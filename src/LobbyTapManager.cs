@@ -1,7 +1,7 @@
 /*
  * Fills a summary panel for the hero currently set to participate: its localized name, its level
- * and four stats. Awake only registers the instance; the labels change only when
- * SetParticipateHeroStatus is called. Stats are read from the shared CharacterStatSetting after
+ * and four stats. Awake only registers the instance; the labels are filled each time the panel is
+ * shown and when HeroTapManager deploys or levels up a hero. Stats are read from the shared CharacterStatSetting after
  * SetStat and SetEquipmentStat, the same sequence the hero board uses.
  */
 using UnityEngine;
@@ -29,6 +29,11 @@ public class LobbyTapManager : MonoBehaviour
         {
             instance = this;
         }
+    }
+
+    private void OnEnable()
+    {
+        SetParticipateHeroStatus();
     }
 
     public void SetParticipateHeroStatus()

@@ -46,7 +46,7 @@ public class AdventureTests
         Play.Wait(4);
         Assert.True(Play.MenuOn("Adventure") && Stage.player == null);
 
-        Play.TapExact("Episode >");
+        Play.TapExact("< Episode");
         Assert.Contains("Green Meadow", Play.Show());
         Play.TapExact("2");
         Assert.True(Play.MenuOn("Adventure"));
@@ -267,16 +267,15 @@ public class AdventureTests
     public void LastAreaOfTheLastEpisodeCountsBothBossesAndThenHasNoNextArea()
     {
         Start(40);
-        Data.arrivalEpisode = 2;
-        Data.SaveArrivalArea(1, 3);
-        Data.SaveArrivalArea(2, 2);
+        Data.arrivalEpisode = 15;
+        Data.SaveArrivalArea(15, 5);
         Play.TapExact("Adventure");
-        Play.TapExact("2");
+        Play.TapExact("5");
         Play.Until(() => Shows("next area"), 80, 0.2f);
         // Two stages of four normal enemies; the second stage's first-listed boss only counts its kill.
         Assert.Equal(8, ArchievementDataController.Instance.kill_normal_enemy_count);
         Assert.Equal(3, ArchievementDataController.Instance.kill_boss_enemy_count);
-        Assert.Equal(2, Data.arrivalEpisode);
+        Assert.Equal(15, Data.arrivalEpisode);
 
         Play.TapExact("next area");
         Assert.Contains("There are no more areas to explore.", Play.Show());
@@ -286,7 +285,7 @@ public class AdventureTests
         Assert.DoesNotContain("interstitial", Play.Output(() => Play.TapExact("lobby")));
         Assert.True(Play.MenuOn("Home"));
         Assert.DoesNotContain("Exception", Play.Output(() => Play.TapExact("Adventure")));
-        Assert.Contains("Dark Cave", Play.Show());
+        Assert.Contains("Episode 15", Play.Show());
         Assert.All(UnityEngine.Object.FindObjectOfType<AdventureTapManager>().areaButtons, b => Assert.False(b.GetComponent<AreaIcon>().lockedIcon.activeSelf));
     }
 

@@ -15,6 +15,9 @@ public class LobbyTests
     public void BottomMenuSwitchesMenusEachBuildingItsContentAndHomeShowsTheParticipatingHero()
     {
         Play.Start();
+        Assert.Equal("Knight", LobbyTapManager.instance.heroName.text);
+        Assert.Equal("800", LobbyTapManager.instance.hpText.text);
+        Assert.Equal("10 %", LobbyTapManager.instance.defText.text);
         string[] tabs = { "Skill", "Equipment", "Adventure", "Dungeon" };
         string[] content = { "Show attack count", "Weapon slot", Str("str_name_episode_1"), Str("str_name_dungeon_1") };
         for (int i = 0; i < tabs.Length; i++)
@@ -29,9 +32,6 @@ public class LobbyTests
 
         Play.Tap("Home");
         Assert.True(LobbyManager.Instance.lobbyMenuObjs[0].activeSelf);
-        Assert.Equal("Knight", LobbyTapManager.instance.heroName.text);
-        Assert.Equal("800", LobbyTapManager.instance.hpText.text);
-        Assert.Equal("10 %", LobbyTapManager.instance.defText.text);
     }
 
     [Fact]
@@ -135,10 +135,13 @@ public class LobbyTests
         string screen = Play.Show();
         Assert.Contains(Str("participation"), screen);
         Assert.DoesNotMatch(@"\] Deploy", screen);
-        Play.Tap("Skill");
-        Play.Tap("Home");
         Assert.Equal("Archer", LobbyTapManager.instance.heroName.text);
         Assert.Equal("Archer", HeroName);
+        Data.gold = 100;
+        Play.Tap("Level Up");
+        var archer = LoadCharacterData.instance.dicCharacters[10002];
+        Assert.Equal("2", LobbyTapManager.instance.levelText.text);
+        Assert.Equal(FloatToString.GetN0(archer.hp + archer.hp_increase_per_level), LobbyTapManager.instance.hpText.text);
     }
 
     // The mend of SetHeroBoard: on the first open the index is searched after heroIds is filled.
@@ -201,9 +204,8 @@ public class LobbyTests
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<OpeningTextController>());
     }
 
-    // Cheat also sets arrivalEpisode to 15 of the tables' 2 episodes (the adventure side is issue 10's).
     [Fact]
-    public void CheatButtonGivesMoneyTheLegendSetAndTheArrivalItSets()
+    public void CheatButtonGivesMoneyTheLegendSetAndTheArrivalItSetsWhichTheAdventureTabShows()
     {
         Play.Start();
         Play.Tap("Cheat");
@@ -212,6 +214,10 @@ public class LobbyTests
         Assert.Equal(5, legends.FindAll(e => e.tier == "legend").Count);
         Assert.Equal(15, Data.arrivalEpisode);
         Assert.Equal(5, Data.LoadArrivalArea(15));
+        Assert.DoesNotContain("Exception", Play.Output(() => Play.Tap("Adventure")));
+        Assert.Contains(Str("str_name_episode_15"), Play.Show());
+        var areas = UnityEngine.Object.FindObjectOfType<AdventureTapManager>().areaButtons;
+        Assert.All(areas, b => Assert.True(b.activeSelf && !b.GetComponent<AreaIcon>().lockedIcon.activeSelf));
     }
 
     [Fact]
