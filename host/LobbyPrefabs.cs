@@ -117,6 +117,7 @@ static class LobbyPrefabs
 				Ui.Text("Description", c.rewards[i].transform, "");
 			}
 		});
+		pm.popupAdventure = PopupAdventure();
 		pm.popupSetting = Popup<PopupSetting>("Popup Setting", c =>
 		{
 			var t = c.transform;

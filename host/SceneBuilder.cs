@@ -94,10 +94,10 @@ public static class SceneBuilder
 		// Under the lobby background, which the battle views hide.
 		var bottom = Ui.Make("Bottom Menu", lobbyBg.transform);
 
-		Home(menus[0], pm, gm);
+		Home(menus[0], pm, gm, lobbyBg);
 		Skill(menus[1], propertyBar, bottom);
 		Equipment(menus[2]);
-		Adventure(menus[3]);
+		Adventure(menus[3], pm);
 		Dungeon(menus[4]);
 		BattleBuilder.Build(menus[5], menus[6], canvas);
 
@@ -118,7 +118,7 @@ public static class SceneBuilder
 		});
 	}
 
-	static void Home(GameObject home, PopupManager pm, GameManager gm)
+	static void Home(GameObject home, PopupManager pm, GameManager gm, GameObject lobbyBg)
 	{
 		var t = home.transform;
 		Ui.Button("Setting", t, "Setting", pm.OpenPopupSetting);
@@ -129,6 +129,8 @@ public static class SceneBuilder
 		Ui.Add<HeroTapManager>(Ui.Make("Hero Board", t), c =>
 		{
 			var board = c.transform;
+			// The display model stands on the lobby background, so the home and adventure tabs both show it.
+			c.heroModelTransform = Ui.Make("heroModelTransform", lobbyBg.transform).transform;
 			c.leftArrow = Ui.Button("leftArrow", board, "< Hero", c.ClickLeftArrow);
 			c.rightArrow = Ui.Button("rightArrow", board, "Hero >", c.ClickRightArrow);
 			c.hireButton = Ui.Button("hireButton", board, "Hire", c.HireHero);
@@ -211,21 +213,13 @@ public static class SceneBuilder
 		return Ui.Add<EquipmentIcon>(b.gameObject, c => c.button = b);
 	}
 
-	static void Adventure(GameObject menu)
+	static void Adventure(GameObject menu, PopupManager pm)
 	{
-		var popupAdventure = LobbyPrefabs.PopupAdventure();
 		Ui.Add<AdventureTapManager>(menu, c =>
 		{
 			Ui.Button("Episode Left", menu.transform, "< Episode", c.MinusEpisodeNumber);
 			Ui.Button("Episode Right", menu.transform, "Episode >", c.PlusEpisodeNumber);
-			// Opens the episode chooser the way PopupManager opens its popups.
-			Ui.Button("Choose Episode", menu.transform, "Choose episode", () =>
-			{
-				PopupManager.instance.AddPopupBackPanel();
-				var popup = UnityEngine.Object.Instantiate(popupAdventure, PopupManager.instance.popupParent);
-				PopupManager.instance.AddBackKeyResponse(popup);
-				popup.GetComponent<PopupAdventure>().SetEpiInfo(DataController.Instance.arrivalEpisode);
-			});
+			Ui.Button("Choose Episode", menu.transform, "Choose episode", pm.OpenPopupAdventure);
 			c.areaButtons = new GameObject[Most("adventure_area_data", row => int.Parse(row["area"].InnerText))];
 			for (int i = 0; i < c.areaButtons.Length; i++)
 			{

@@ -104,6 +104,7 @@ public class AdventureBattleUIManager : MonoBehaviour
                 Time.timeScale = 2f;
             else
                 Time.timeScale = 1f;
+            gameSpeedUpBtxText.text = AdDataController.Instance.isGameSpeedUpEnabled ? "x2" : "x1";
         }
         else
         {
@@ -172,7 +173,8 @@ public class AdventureBattleUIManager : MonoBehaviour
 
     public void ExitAdventure()
     {
-        stat.StatChange -= ChangeHeroInfo;
+        // A hero that never appeared has no handler to remove.
+        if (stat != null) stat.StatChange -= ChangeHeroInfo;
     }
 
 /// ///////////////////////////////////

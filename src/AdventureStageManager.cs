@@ -600,6 +600,9 @@ public class AdventureStageManager : MonoBehaviour
     // 로비로 튕겨나가기
     public void ReturnToLobby()
     {
+        // Every loop of the run stops, a hero or enemy still to appear included.
+        StopAllCoroutines();
+        AdventureEnemySpawner.instance.StopAllCoroutines();
         // The loading transition plays the first basic lobby bgm.
         StartCoroutine(LoadingDirectionManager.instance.LoadingDirection(GameManager.instance.basicBgms[0]));
 

@@ -115,6 +115,7 @@ public class DungeonBattleUIManager : MonoBehaviour {
 			else {
 				Time.timeScale = 1;
 			}
+			gameSpeedUpBtxText.text = SingletonComponent<AdDataController>.Instance.isGameSpeedUpEnabled ? "x2" : "x1";
 
 		}
 		else {

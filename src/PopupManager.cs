@@ -63,6 +63,7 @@ public class PopupManager : MonoBehaviour
     public GameObject popupSkillShop;
     public GameObject popupEquipmentShop;
     public GameObject popupPurchaseGoods;
+    public GameObject popupAdventure;
     /// <summary>
     /// Its root Image and child Text are both faded out by DirectionCautionBar.
     /// </summary>
@@ -441,6 +442,15 @@ public class PopupManager : MonoBehaviour
     {
         AddPopupBackPanel();
         GameObject popup = Instantiate(popupChooseLanguage, popupParent);
+        AddBackKeyResponse(popup);
+    }
+
+
+    public void OpenPopupAdventure()
+    {
+        AddPopupBackPanel();
+        GameObject popup = Instantiate(popupAdventure, popupParent);
+        popup.GetComponent<PopupAdventure>().SetEpiInfo(DataController.Instance.arrivalEpisode);
         AddBackKeyResponse(popup);
     }
 

@@ -211,6 +211,32 @@ public class AdventureTests
         Assert.Equal("bgm_lobby", SoundManager.instance.bgmPlayer.clip.name);
     }
 
+    // The mend of ReturnToLobby: leaving before the hero appears stops every loop of the run.
+    [Fact]
+    public void LeavingBeforeTheHeroAppearsEndsTheRunAndTheNextBattleHasOneSetOfEnemies()
+    {
+        Start(30);
+        foreach (float seconds in new[] { 1f, 1.5f })
+        {
+            Play.TapExact("Adventure");
+            Play.TapExact("1");
+            Play.Wait(seconds);
+            Play.TapExact("Pause");
+            Assert.DoesNotContain("Exception", Play.Output(() => Play.TapExact("OK")));
+            Assert.True(Play.MenuOn("Home"));
+        }
+        Play.Wait(120);
+        Assert.True(Stage.player == null);
+        Assert.Equal(0, Data.gold);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<PopupClearAdventure>());
+
+        Play.TapExact("Adventure");
+        Play.TapExact("1");
+        Play.Until(() => Stage.player != null, 4, 0.2f);
+        Play.Wait(5.5f);
+        Assert.Equal(3, AdventureEnemySpawner.instance.allEnemiesList.Count);
+    }
+
     [Fact]
     public void ClearPaysSavesReportsAndOffersRetryWithFirstClearRewardsOnceThenTheNextArea()
     {

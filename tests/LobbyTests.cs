@@ -30,7 +30,8 @@ public class LobbyTests
         }
         Assert.NotEmpty(LobbyManager.Instance.lobbyMenuObjs[1].GetComponentsInChildren<SkillIconController>(true));
 
-        Play.Tap("Home");
+        // The display model that the adventure tab made is one that the next one can replace.
+        Assert.DoesNotContain("Exception", Play.Output(() => { Play.Tap("Adventure"); Play.Tap("Home"); }));
         Assert.True(LobbyManager.Instance.lobbyMenuObjs[0].activeSelf);
     }
 

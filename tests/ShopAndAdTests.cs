@@ -132,6 +132,34 @@ public class ShopAndAdTests
         Assert.False(Ads.gameSpeedUp);
     }
 
+    // The mend of SetGameSpeed: each battle's button reads the saved speed from its start.
+    [Fact]
+    public void AfterARestartWithNormalSpeedSavedBothBattlesSpeedButtonsReadX1()
+    {
+        string save = Play.Start();
+        OpenShop();
+        TapBar("Speed Up");
+        Play.Tap("Close (back panel)");
+        Play.Tap("Adventure");
+        Play.TapExact("1");
+        Play.Wait(4);
+        Play.TapExact("x2");
+        Play.Quit();
+
+        Play.Start(save, 1);
+        SingletonComponent<DungeonDataController>.Instance.dungeonTicketCount = 1;
+        Play.Tap("Adventure");
+        Play.TapExact("1");
+        Play.Wait(4);
+        Assert.Contains("] x1", Play.Show());
+        Play.Tap("Pause");
+        Play.Tap("OK");
+        Play.Wait(3);
+        Play.Tap("Dungeon");
+        Play.Tap("Enter");
+        Assert.Contains("] x1", Play.Show());
+    }
+
     [Fact]
     public void CrystalLotteryNeeds200CrystalAndOpensTheChestWithTheDraw()
     {
