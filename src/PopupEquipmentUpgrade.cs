@@ -95,6 +95,7 @@ public class PopupEquipmentUpgrade : MonoBehaviour {
 		//관련된 작업 수행
 		EquipmentTapManager.instance.SetPossessEquipments ();
 		EquipmentTapManager.instance.SetCurrentParticipateHeroEquipments ();
+		EquipmentTapManager.instance.SetHeroStatusValue ();
 		PopupManager.instance.OpenPopupConfirmNoBackPanel("str_title_equipment_upgrade_success", "str_desc_equipment_upgrade_success", () => {
 			BackKeyManager.instance.UseBackKey ();
 			BackKeyManager.instance.UseBackKey ();

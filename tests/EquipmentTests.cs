@@ -348,4 +348,44 @@ public class EquipmentTests
         Play.TapExact("Sell", -1); Play.TapExact("OK");
         Assert.Equal(new[] { 1100, 35 }, new[] { Money.gold, Money.crystal });
     }
+
+    [Fact]
+    public void APlusZeroItemHasTheStatsItRolled()
+    {
+        Play.Start();
+        EquipmentData row = LoadEquipmentData.instance.dicEquipments["eq_sword_common"];
+        row.ad_min = row.ad_max = 20;
+        new Equipment().MakeEquipment(row);
+        Play.Tap("Equipment");
+        Play.TapExact("Item");
+        Assert.Contains(Name("eq_sword_common") + " +0", Play.Show());
+        Assert.Contains("Attack\n +20\n", Play.Show());
+    }
+
+    [Fact]
+    public void EightLegendSetsRollSkillPointsUpToTheMaximum()
+    {
+        Play.Start();
+        Random.InitState(0);
+        for (int i = 0; i < 8; i++) Play.Tap("Cheat");   // eight swords and rings of "1|2"
+        Assert.Equal(new[] { 0, 1, 2 }, EquipmentController.instance.possessEquipments.Select(e => e.skill_count).Distinct().OrderBy(n => n));
+    }
+
+    [Fact]
+    public void UpgradingTheWornItemShowsItsNewStatsOnTheTabAtOnce()
+    {
+        Play.Start();
+        Give("eq_sword_legend");
+        Money.gold = 1000; Money.magicite = 100;
+        Play.Tap("Equipment");
+        Play.TapExact("Item"); Play.TapExact("Equip");
+        Play.TapExact("Weapon slot"); Play.TapExact("Upgrade");
+        Play.Seed(() => Random.Range(0, 100) < 75);
+        Play.TapExact("Upgrade", -1); Play.TapExact("OK");
+        Equipment sword = EquipmentController.instance.equipWeapon;
+        Assert.Equal(1, sword.grade);
+        float share = sword.ad;
+        share += 30 * (sword.ad_percent / 100);
+        Assert.Contains("Attack\n30 +" + FloatToString.GetN0(share) + "\n", Play.Show());
+    }
 }

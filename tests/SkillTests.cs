@@ -226,9 +226,10 @@ public class SkillTests
     {
         Play.Start(null, 40);
         new Equipment().MakeEquipment(LoadEquipmentData.instance.dicEquipments["eq_sword_legend"]);
-        EquipmentController.instance.EquipEquipment(EquipmentController.instance.possessEquipments[0]);
+        Equipment sword = EquipmentController.instance.possessEquipments[0];   // "1|2" skill points
+        EquipmentController.instance.EquipEquipment(sword);
         Play.Tap("Skill");
-        Assert.Contains("0 / 6", Play.Show());
+        Assert.Contains("0 / " + (5 + sword.skill_count), Play.Show());
     }
 
     // ---- the skill shop ----
