@@ -55,6 +55,8 @@ public class DungeonShop : MonoBehaviour
                     magiciteGoods = Instantiate(magiciteGoodsIcon, listTrfLane2);
                 }
                 magiciteGoods.GetComponent<MagiciteGoodsIcon>().SetIcon(goodsValue.Value);
+                magiciteGoods.GetComponent<MagiciteGoodsIcon>().no = icCount;
+                GoodsDataController.Instance.SaveMagiciteGoods(icCount, goodsValue.Value);
                 if (currentDungeonShopStep > dungeonStep)
                 {
                     magiciteGoods.GetComponent<MagiciteGoodsIcon>().LockIcon();

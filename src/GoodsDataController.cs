@@ -78,6 +78,7 @@ public class GoodsDataController : SingletonComponent<GoodsDataController>
             }
         }
 
+        if (avaliableList.Count == 0) return null;
         int randomNumber = UnityEngine.Random.Range(0, avaliableList.Count);        
         SaveMagiciteGoods(no, avaliableList[randomNumber]);
 

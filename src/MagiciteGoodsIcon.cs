@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class MagiciteGoodsIcon : MonoBehaviour
 {
 
-    private int no;
+    public int no;
     public Button goodsInfoButton;
 
     public Image iconBg;
@@ -113,7 +113,7 @@ public class MagiciteGoodsIcon : MonoBehaviour
             clacEquipment.MakeEquipment(equipmentData);
 
             var nextData = GoodsDataController.Instance.SetMagiciteGoods(no);
-            SetIcon(nextData);
+            if (nextData == null) LockIcon(); else SetIcon(nextData);
         }
         else
         {
@@ -135,7 +135,7 @@ public class MagiciteGoodsIcon : MonoBehaviour
             SkillDataController.Instance.SaveSkillUnlockInfo(skillData.id);
 
             var nextData = GoodsDataController.Instance.SetMagiciteGoods(no);
-            SetIcon(nextData);
+            if (nextData == null) LockIcon(); else SetIcon(nextData);
         }
         else
         {

@@ -305,7 +305,7 @@ public class DungeonTests
         Assert.Equal(120, Data.magicite);
         Assert.True(SingletonComponent<SkillDataController>.Instance.LoadSkillUnlockInfo("sk_iron_skin"));
         Assert.Equal(2, GoodsDataController.Instance.magiciteGoodsStep);
-        MagiciteGoodsData drawn = LoadMagiciteGoodsData.instance.dicData[PlayerPrefs.GetInt("MagiciteGoodsList0")];
+        MagiciteGoodsData drawn = LoadMagiciteGoodsData.instance.dicData[PlayerPrefs.GetInt("MagiciteGoodsList2")];
         Assert.NotEqual("sk_iron_skin", drawn.goods_id);
         Assert.Equal(drawn.cost.ToString(), UnityEngine.Object.FindObjectOfType<DungeonShop>().listTrfLane1.GetChild(2).GetComponent<MagiciteGoodsIcon>().cost.text);
 
@@ -314,6 +314,26 @@ public class DungeonTests
         Assert.Contains(EquipmentDataController.Instance.LoadPossessEquipment(), e => e.equipment_id == "eq_helmet_common");
         Play.Tap("Exit");
         Assert.DoesNotContain("Dungeon Shop", Play.Show());
+    }
+
+    [Fact]
+    public void PurchasesRedrawTheSlotWithoutGoodsTheOtherSlotsShowAndLockItWhenNoneIsLeft()
+    {
+        Start();
+        Data.magicite = 10000;
+        Play.Tap("Dungeon");
+        Play.Tap("Dungeon shop");
+        string output = Play.Output(() =>
+        {
+            for (int i = 0; i < 21; i++)
+            {
+                if (i == 20) GoodsDataController.Instance.magiciteGoodsStep = 9;
+                Tap("purchase", 1 + i % 3);
+                Assert.Equal(3, Regex.Matches(Play.Show(), @"purchase\s+(\d+)").Select(m => m.Groups[1].Value).Distinct().Count());
+            }
+        });
+        Assert.DoesNotContain("Exception", output);
+        Assert.Equal(2, Controls("purchase"));
     }
 
     [Fact]
