@@ -1,8 +1,8 @@
 /*
  * Fills a summary panel for the hero currently set to participate: its localized name, its level
  * and four stats. Awake only registers the instance; the labels are filled each time the panel is
- * shown and when HeroTapManager deploys or levels up a hero. Stats are read from the shared CharacterStatSetting after
- * SetStat and SetEquipmentStat, the same sequence the hero board uses.
+ * shown and when HeroTapManager deploys or levels up a hero. Stats are read from the shared
+ * CharacterStatSetting after SetStat and SetEquipmentStat, the same sequence the hero board uses.
  */
 using UnityEngine;
 using UnityEngine.UI;
