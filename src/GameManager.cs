@@ -52,6 +52,7 @@ public class GameManager : MonoBehaviour {
 			BackKeyManager.instance.UseBackKey();
 		}
 
+#if UNITY_EDITOR
 		//치트
 		if (Input.GetKeyDown (KeyCode.S)) {
 			//돈 챙기기
@@ -63,6 +64,7 @@ public class GameManager : MonoBehaviour {
 			//데이터 초기화
 			PlayerPrefs.DeleteAll ();
 		}
+#endif
 	}
 
 	public void PlayBasicBgm(){

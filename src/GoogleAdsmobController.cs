@@ -70,6 +70,7 @@ public class GoogleAdsmobController : MonoBehaviour
         }
         else
         {
+            interstitial_ad.Destroy();
             RequestInterstitialAd();
             interstitial_ad.Show();
         }

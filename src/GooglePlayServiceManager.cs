@@ -52,6 +52,7 @@ public class GooglePlayServiceManager : MonoBehaviour
                     Social.ShowAchievementsUI();
                 }
             });
+            return;
         }
 
         Social.ShowAchievementsUI();
@@ -68,6 +69,7 @@ public class GooglePlayServiceManager : MonoBehaviour
                     Social.ShowLeaderboardUI();
                 }
             });
+            return;
         }
 
         PlayGamesPlatform.Instance.ShowLeaderboardUI();

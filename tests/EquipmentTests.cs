@@ -222,7 +222,7 @@ public class EquipmentTests
     {
         Play.Start();
         SetShop(1, 2, 5, 3, 7, 4);
-        Play.Key("S");
+        Play.Money();
         Play.Tap("Equipment Shop");
         Play.TapExact("Show weapon");
         Play.TapExact("purchase", 1); Play.TapExact("OK");   // the second weapon listed: slot 2

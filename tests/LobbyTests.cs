@@ -190,19 +190,18 @@ public class LobbyTests
     }
 
     [Fact]
-    public void KeySGivesTenThousandOfEachAndKeyQWipesTheSave()
+    public void TheCheatKeysSAndQAreTheEditorsAloneAndDoNothingInThePlayer()
     {
         string save = Play.Start();
         Play.Key("S");
-        Assert.Equal(new[] { 10000, 10000, 10000 }, new[] { Data.gold, Data.crystal, Data.magicite });
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { Data.gold, Data.crystal, Data.magicite });
 
         Play.Key("Q");
-        Assert.Equal(0, Data.gold);
-        Assert.Equal(0, Data.RunApplicationCount);
-        Assert.False(Data.CheckHireHero(ConstantData.firstHeroId));
+        Assert.Equal(1, Data.RunApplicationCount);
+        Assert.True(Data.CheckHireHero(ConstantData.firstHeroId));
         Play.Quit();
         Program.Start(save);
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<OpeningTextController>());
+        Assert.Null(UnityEngine.Object.FindObjectOfType<OpeningTextController>());
     }
 
     [Fact]

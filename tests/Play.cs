@@ -77,6 +77,13 @@ public static class Play
 
     public static void Key(string key) { Program.Command("key " + key); }
 
+    // Ten thousand gold, crystal and magicite: what the editor's cheat key S gives.
+    public static void Money()
+    {
+        DataController data = SingletonComponent<DataController>.Instance;
+        data.gold += 10000; data.crystal += 10000; data.magicite += 10000;
+    }
+
     public static void Wait(float seconds) { Engine.Run(seconds); }
 
     public static void Quit() { PlayerPrefs.Save(); }

@@ -309,7 +309,7 @@ public class ShopAndAdTests
     {
         Play.Start();
         UnityEngine.Random.InitState(9);
-        Play.Key("S");
+        Play.Money();
         for (int i = 0; i < 5; i++)
             Play.Tap("Level Up");
         Play.Tap("Adventure");

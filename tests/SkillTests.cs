@@ -153,8 +153,8 @@ public class SkillTests
     public void ALockedSkillsEquipButtonOnlyCautions()
     {
         StartOnSkillTab();
-        // The data reset key locks every skill while the tab still lists them.
-        Play.Key("Q");
+        // A data reset locks every skill while the tab still lists them.
+        PlayerPrefs.DeleteAll();
         Play.TapExact("Skill icon");
         Play.TapExact("Equip");
         string screen = Play.Show();
@@ -168,7 +168,7 @@ public class SkillTests
     {
         StartOnSkillTab();
         Equip(1, 1);
-        Play.Key("S");
+        Play.Money();
         Play.Tap("Home");
         Play.Tap("< Hero");
         Play.Tap("Hire");
@@ -279,7 +279,7 @@ public class SkillTests
     public void BuyingPaysTheCurrencyUnlocksTheSkillAndDropsItFromTheShop()
     {
         Play.Start(null, 40);
-        Play.Key("S");
+        Play.Money();
         OpenShop();
         var bought = new[] { ("Show attack count", "sk_weaken", "Sunder Armor"), ("Show passive", "sk_berserk", "Berserk"), ("Show attacked count", "sk_second_wind", "Second Wind") };
         foreach (var (filter, id, name) in bought)
