@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Xml;    // Xml 사용
+using System.Globalization;
 
 public class LoadAdventureAreaData : MonoBehaviour {
 
@@ -121,7 +122,7 @@ public class LoadAdventureAreaData : MonoBehaviour {
                     tmpData.normalEnemySpawnTime = new float[tmpStringArr.Length];
                     for (int i = 0; i < tmpStringArr.Length; i++)
                     {
-                        tmpData.normalEnemySpawnTime[i] = float.Parse(tmpStringArr[i]);
+                        tmpData.normalEnemySpawnTime[i] = float.Parse(tmpStringArr[i], CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -169,7 +170,7 @@ public class LoadAdventureAreaData : MonoBehaviour {
                     tmpData.bossSpawnTime = new float[tmpStringArr.Length];
                     for (int i = 0; i < tmpStringArr.Length; i++)
                     {
-                        tmpData.bossSpawnTime[i] = float.Parse(tmpStringArr[i]);
+                        tmpData.bossSpawnTime[i] = float.Parse(tmpStringArr[i], CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -240,7 +241,7 @@ public class LoadAdventureAreaData : MonoBehaviour {
 
                     for (int i = 0; i < tmpStringArr.Length; i++)
                     {
-                        tmpData.clear_reward_prob[i] = float.Parse(tmpStringArr[i]);
+                        tmpData.clear_reward_prob[i] = float.Parse(tmpStringArr[i], CultureInfo.InvariantCulture);
                     }
                 }
 

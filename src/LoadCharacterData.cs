@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Xml;    // Xml 사용
+using System.Globalization;
 
 public class LoadCharacterData : MonoBehaviour {
 
@@ -107,12 +108,12 @@ public class LoadCharacterData : MonoBehaviour {
 
                 if (item.Name == "size")
                 {
-                    tmpData.size = float.Parse(item.InnerText);
+                    tmpData.size = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "attackRange")
                 {
-                    tmpData.attackRange = float.Parse(item.InnerText);
+                    tmpData.attackRange = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "atkType")
@@ -134,47 +135,47 @@ public class LoadCharacterData : MonoBehaviour {
 
                 if (item.Name == "hp")
                 {
-                    tmpData.hp = float.Parse(item.InnerText);
+                    tmpData.hp = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "hp_increase_per_level")
                 {
-                    tmpData.hp_increase_per_level = float.Parse(item.InnerText);
+                    tmpData.hp_increase_per_level = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "ad")
                 {
-                    tmpData.ad = float.Parse(item.InnerText);
+                    tmpData.ad = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "ad_increase_per_level")
                 {
-                    tmpData.ad_increase_per_level = float.Parse(item.InnerText);
+                    tmpData.ad_increase_per_level = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "pDef")
                 {
-                    tmpData.pDef = float.Parse(item.InnerText);
+                    tmpData.pDef = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "pDef_increase_per_level")
                 {
-                    tmpData.pDef_increase_per_level = float.Parse(item.InnerText);
+                    tmpData.pDef_increase_per_level = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "atkspd")
                 {
-                    tmpData.atkspd = float.Parse(item.InnerText);
+                    tmpData.atkspd = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "critProb")
                 {
-                    tmpData.critProb = float.Parse(item.InnerText);
+                    tmpData.critProb = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "critDmg")
                 {
-                    tmpData.critDmg = float.Parse(item.InnerText);
+                    tmpData.critDmg = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "normalAttack")

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Xml;    // Xml 사용
+using System.Globalization;
 
 public class LoadDungeonData : MonoBehaviour {
 
@@ -135,7 +136,7 @@ public class LoadDungeonData : MonoBehaviour {
 
                 if (item.Name == "appear_time")
                 {
-                    tmpData.appear_time = float.Parse(item.InnerText);
+                    tmpData.appear_time = float.Parse(item.InnerText, CultureInfo.InvariantCulture);
                 }
 
                 if (item.Name == "enemy_level")

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 public class LoadEquipmentData : MonoBehaviour
@@ -82,13 +83,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetHpData.Length == 1)
                         {
-                            newEquipmentData.hp_min = float.Parse(targetHpData[0]);
-                            newEquipmentData.hp_max = float.Parse(targetHpData[0]);
+                            newEquipmentData.hp_min = float.Parse(targetHpData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.hp_max = float.Parse(targetHpData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetHpData.Length == 2)
                         {
-                            newEquipmentData.hp_min = float.Parse(targetHpData[0]);
-                            newEquipmentData.hp_max = float.Parse(targetHpData[1]);
+                            newEquipmentData.hp_min = float.Parse(targetHpData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.hp_max = float.Parse(targetHpData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -113,13 +114,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetHpPercentData.Length == 1)
                         {
-                            newEquipmentData.hp_percent_min = float.Parse(targetHpPercentData[0]);
-                            newEquipmentData.hp_percent_max = float.Parse(targetHpPercentData[0]);
+                            newEquipmentData.hp_percent_min = float.Parse(targetHpPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.hp_percent_max = float.Parse(targetHpPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetHpPercentData.Length == 2)
                         {
-                            newEquipmentData.hp_percent_min = float.Parse(targetHpPercentData[0]);
-                            newEquipmentData.hp_percent_max = float.Parse(targetHpPercentData[1]);
+                            newEquipmentData.hp_percent_min = float.Parse(targetHpPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.hp_percent_max = float.Parse(targetHpPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -143,13 +144,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetAdData.Length == 1)
                         {
-                            newEquipmentData.ad_min = float.Parse(targetAdData[0]);
-                            newEquipmentData.ad_max = float.Parse(targetAdData[0]);
+                            newEquipmentData.ad_min = float.Parse(targetAdData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ad_max = float.Parse(targetAdData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetAdData.Length == 2)
                         {
-                            newEquipmentData.ad_min = float.Parse(targetAdData[0]);
-                            newEquipmentData.ad_max = float.Parse(targetAdData[1]);
+                            newEquipmentData.ad_min = float.Parse(targetAdData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ad_max = float.Parse(targetAdData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -173,13 +174,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetAdPercentData.Length == 1)
                         {
-                            newEquipmentData.ad_percent_min = float.Parse(targetAdPercentData[0]);
-                            newEquipmentData.ad_percent_max = float.Parse(targetAdPercentData[0]);
+                            newEquipmentData.ad_percent_min = float.Parse(targetAdPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ad_percent_max = float.Parse(targetAdPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetAdPercentData.Length == 2)
                         {
-                            newEquipmentData.ad_percent_min = float.Parse(targetAdPercentData[0]);
-                            newEquipmentData.ad_percent_max = float.Parse(targetAdPercentData[1]);
+                            newEquipmentData.ad_percent_min = float.Parse(targetAdPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ad_percent_max = float.Parse(targetAdPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -203,13 +204,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetApData.Length == 1)
                         {
-                            newEquipmentData.ap_min = float.Parse(targetApData[0]);
-                            newEquipmentData.ap_max = float.Parse(targetApData[0]);
+                            newEquipmentData.ap_min = float.Parse(targetApData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ap_max = float.Parse(targetApData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetApData.Length == 2)
                         {
-                            newEquipmentData.ap_min = float.Parse(targetApData[0]);
-                            newEquipmentData.ap_max = float.Parse(targetApData[1]);
+                            newEquipmentData.ap_min = float.Parse(targetApData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ap_max = float.Parse(targetApData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -233,13 +234,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetApPercentData.Length == 1)
                         {
-                            newEquipmentData.ap_percent_min = float.Parse(targetApPercentData[0]);
-                            newEquipmentData.ap_percent_max = float.Parse(targetApPercentData[0]);
+                            newEquipmentData.ap_percent_min = float.Parse(targetApPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ap_percent_max = float.Parse(targetApPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetApPercentData.Length == 2)
                         {
-                            newEquipmentData.ap_percent_min = float.Parse(targetApPercentData[0]);
-                            newEquipmentData.ap_percent_max = float.Parse(targetApPercentData[1]);
+                            newEquipmentData.ap_percent_min = float.Parse(targetApPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.ap_percent_max = float.Parse(targetApPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -263,13 +264,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetPDefData.Length == 1)
                         {
-                            newEquipmentData.p_def_min = float.Parse(targetPDefData[0]);
-                            newEquipmentData.p_def_max = float.Parse(targetPDefData[0]);
+                            newEquipmentData.p_def_min = float.Parse(targetPDefData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.p_def_max = float.Parse(targetPDefData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetPDefData.Length == 2)
                         {
-                            newEquipmentData.p_def_min = float.Parse(targetPDefData[0]);
-                            newEquipmentData.p_def_max = float.Parse(targetPDefData[1]);
+                            newEquipmentData.p_def_min = float.Parse(targetPDefData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.p_def_max = float.Parse(targetPDefData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -293,13 +294,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetPDefPercentData.Length == 1)
                         {
-                            newEquipmentData.p_def_percent_min = float.Parse(targetPDefPercentData[0]);
-                            newEquipmentData.p_def_percent_max = float.Parse(targetPDefPercentData[0]);
+                            newEquipmentData.p_def_percent_min = float.Parse(targetPDefPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.p_def_percent_max = float.Parse(targetPDefPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetPDefPercentData.Length == 2)
                         {
-                            newEquipmentData.p_def_percent_min = float.Parse(targetPDefPercentData[0]);
-                            newEquipmentData.p_def_percent_max = float.Parse(targetPDefPercentData[1]);
+                            newEquipmentData.p_def_percent_min = float.Parse(targetPDefPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.p_def_percent_max = float.Parse(targetPDefPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -323,13 +324,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetMDefData.Length == 1)
                         {
-                            newEquipmentData.m_def_min = float.Parse(targetMDefData[0]);
-                            newEquipmentData.m_def_max = float.Parse(targetMDefData[0]);
+                            newEquipmentData.m_def_min = float.Parse(targetMDefData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.m_def_max = float.Parse(targetMDefData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetMDefData.Length == 2)
                         {
-                            newEquipmentData.m_def_min = float.Parse(targetMDefData[0]);
-                            newEquipmentData.m_def_max = float.Parse(targetMDefData[1]);
+                            newEquipmentData.m_def_min = float.Parse(targetMDefData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.m_def_max = float.Parse(targetMDefData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -353,13 +354,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetMDefPercentData.Length == 1)
                         {
-                            newEquipmentData.m_def_percent_min = float.Parse(targetMDefPercentData[0]);
-                            newEquipmentData.m_def_percent_max = float.Parse(targetMDefPercentData[0]);
+                            newEquipmentData.m_def_percent_min = float.Parse(targetMDefPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.m_def_percent_max = float.Parse(targetMDefPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetMDefPercentData.Length == 2)
                         {
-                            newEquipmentData.m_def_percent_min = float.Parse(targetMDefPercentData[0]);
-                            newEquipmentData.m_def_percent_max = float.Parse(targetMDefPercentData[1]);
+                            newEquipmentData.m_def_percent_min = float.Parse(targetMDefPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.m_def_percent_max = float.Parse(targetMDefPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -383,13 +384,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetAtkspdData.Length == 1)
                         {
-                            newEquipmentData.atkspd_min = float.Parse(targetAtkspdData[0]);
-                            newEquipmentData.atkspd_max = float.Parse(targetAtkspdData[0]);
+                            newEquipmentData.atkspd_min = float.Parse(targetAtkspdData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.atkspd_max = float.Parse(targetAtkspdData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetAtkspdData.Length == 2)
                         {
-                            newEquipmentData.atkspd_min = float.Parse(targetAtkspdData[0]);
-                            newEquipmentData.atkspd_max = float.Parse(targetAtkspdData[1]);
+                            newEquipmentData.atkspd_min = float.Parse(targetAtkspdData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.atkspd_max = float.Parse(targetAtkspdData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -413,13 +414,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetAtkspdPercentData.Length == 1)
                         {
-                            newEquipmentData.atkspd_percent_min = float.Parse(targetAtkspdPercentData[0]);
-                            newEquipmentData.atkspd_percent_max = float.Parse(targetAtkspdPercentData[0]);
+                            newEquipmentData.atkspd_percent_min = float.Parse(targetAtkspdPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.atkspd_percent_max = float.Parse(targetAtkspdPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetAtkspdPercentData.Length == 2)
                         {
-                            newEquipmentData.atkspd_percent_min = float.Parse(targetAtkspdPercentData[0]);
-                            newEquipmentData.atkspd_percent_max = float.Parse(targetAtkspdPercentData[1]);
+                            newEquipmentData.atkspd_percent_min = float.Parse(targetAtkspdPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.atkspd_percent_max = float.Parse(targetAtkspdPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -443,13 +444,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetCritProbData.Length == 1)
                         {
-                            newEquipmentData.crit_prob_min = float.Parse(targetCritProbData[0]);
-                            newEquipmentData.crit_prob_max = float.Parse(targetCritProbData[0]);
+                            newEquipmentData.crit_prob_min = float.Parse(targetCritProbData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_prob_max = float.Parse(targetCritProbData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetCritProbData.Length == 2)
                         {
-                            newEquipmentData.crit_prob_min = float.Parse(targetCritProbData[0]);
-                            newEquipmentData.crit_prob_max = float.Parse(targetCritProbData[1]);
+                            newEquipmentData.crit_prob_min = float.Parse(targetCritProbData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_prob_max = float.Parse(targetCritProbData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -473,13 +474,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetCritProbPercentData.Length == 1)
                         {
-                            newEquipmentData.crit_prob_percent_min = float.Parse(targetCritProbPercentData[0]);
-                            newEquipmentData.crit_prob_percent_max = float.Parse(targetCritProbPercentData[0]);
+                            newEquipmentData.crit_prob_percent_min = float.Parse(targetCritProbPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_prob_percent_max = float.Parse(targetCritProbPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetCritProbPercentData.Length == 2)
                         {
-                            newEquipmentData.crit_prob_percent_min = float.Parse(targetCritProbPercentData[0]);
-                            newEquipmentData.crit_prob_percent_max = float.Parse(targetCritProbPercentData[1]);
+                            newEquipmentData.crit_prob_percent_min = float.Parse(targetCritProbPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_prob_percent_max = float.Parse(targetCritProbPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -503,13 +504,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetCritDmgData.Length == 1)
                         {
-                            newEquipmentData.crit_dmg_min = float.Parse(targetCritDmgData[0]);
-                            newEquipmentData.crit_dmg_max = float.Parse(targetCritDmgData[0]);
+                            newEquipmentData.crit_dmg_min = float.Parse(targetCritDmgData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_dmg_max = float.Parse(targetCritDmgData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetCritDmgData.Length == 2)
                         {
-                            newEquipmentData.crit_dmg_min = float.Parse(targetCritDmgData[0]);
-                            newEquipmentData.crit_dmg_max = float.Parse(targetCritDmgData[1]);
+                            newEquipmentData.crit_dmg_min = float.Parse(targetCritDmgData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_dmg_max = float.Parse(targetCritDmgData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -533,13 +534,13 @@ public class LoadEquipmentData : MonoBehaviour
 
                         if (targetCritDmgPercentData.Length == 1)
                         {
-                            newEquipmentData.crit_dmg_percent_min = float.Parse(targetCritDmgPercentData[0]);
-                            newEquipmentData.crit_dmg_percent_max = float.Parse(targetCritDmgPercentData[0]);
+                            newEquipmentData.crit_dmg_percent_min = float.Parse(targetCritDmgPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_dmg_percent_max = float.Parse(targetCritDmgPercentData[0], CultureInfo.InvariantCulture);
                         }
                         else if (targetCritDmgPercentData.Length == 2)
                         {
-                            newEquipmentData.crit_dmg_percent_min = float.Parse(targetCritDmgPercentData[0]);
-                            newEquipmentData.crit_dmg_percent_max = float.Parse(targetCritDmgPercentData[1]);
+                            newEquipmentData.crit_dmg_percent_min = float.Parse(targetCritDmgPercentData[0], CultureInfo.InvariantCulture);
+                            newEquipmentData.crit_dmg_percent_max = float.Parse(targetCritDmgPercentData[1], CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -607,7 +608,7 @@ public class LoadEquipmentData : MonoBehaviour
                     {
                         if (newEquipmentData.associateSkill.Length > 0)
                         {
-                            newEquipmentData.associateSkillValue = new float[newEquipmentData.associateSkill.Length];
+                            newEquipmentData.associateSkillValue = new float[newEquipmentData.associateSkillType.Length];
 
                             for (int i = 0; i < newEquipmentData.associateSkillValue.Length; i++)
                             {
@@ -623,7 +624,7 @@ public class LoadEquipmentData : MonoBehaviour
 
                         for (int i = 0; i < newEquipmentData.associateSkillValue.Length; i++)
                         {
-                            newEquipmentData.associateSkillValue[i] = float.Parse(associateSkillValueData[i]);
+                            newEquipmentData.associateSkillValue[i] = float.Parse(associateSkillValueData[i], CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -633,7 +634,7 @@ public class LoadEquipmentData : MonoBehaviour
                     {
                         if (newEquipmentData.associateSkill.Length > 0)
                         {
-                            newEquipmentData.associateSkillValuePercent = new float[newEquipmentData.associateSkill.Length];
+                            newEquipmentData.associateSkillValuePercent = new float[newEquipmentData.associateSkillType.Length];
 
                             for (int i = 0; i < newEquipmentData.associateSkillValuePercent.Length; i++)
                             {
@@ -649,7 +650,7 @@ public class LoadEquipmentData : MonoBehaviour
 
                         for (int i = 0; i < newEquipmentData.associateSkillValuePercent.Length; i++)
                         {
-                            newEquipmentData.associateSkillValuePercent[i] = float.Parse(associateSkillValuePercentData[i]);
+                            newEquipmentData.associateSkillValuePercent[i] = float.Parse(associateSkillValuePercentData[i], CultureInfo.InvariantCulture);
                         }
                     }
                 }

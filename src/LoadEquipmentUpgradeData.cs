@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 public class LoadEquipmentUpgradeData : MonoBehaviour
@@ -69,7 +70,7 @@ public class LoadEquipmentUpgradeData : MonoBehaviour
                     if (xmlElement.InnerText == string.Empty)
                         newData.prob = 0;
                     else
-                        newData.prob = float.Parse(xmlElement.InnerText);
+                        newData.prob = float.Parse(xmlElement.InnerText, CultureInfo.InvariantCulture);
                 }
                 if (xmlElement.Name == "need_gold")
                 {

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class LoadFxData : MonoBehaviour
 {
@@ -63,14 +64,14 @@ public class LoadFxData : MonoBehaviour
                     if (xmlElement.InnerText == string.Empty)
                         newFxData.spawnPosX = 0;
                     else
-                        newFxData.spawnPosX = float.Parse(xmlElement.InnerText);
+                        newFxData.spawnPosX = float.Parse(xmlElement.InnerText, CultureInfo.InvariantCulture);
                 }
                 if (xmlElement.Name == "spawnPosY")
                 {
                     if (xmlElement.InnerText == string.Empty)
                         newFxData.spawnPosY = 0;
                     else
-                        newFxData.spawnPosY = float.Parse(xmlElement.InnerText);
+                        newFxData.spawnPosY = float.Parse(xmlElement.InnerText, CultureInfo.InvariantCulture);
                 }
                 if (xmlElement.Name == "bindingType")
                 {

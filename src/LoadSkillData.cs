@@ -9,6 +9,7 @@
  */
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -117,8 +118,7 @@ public class LoadSkillData : MonoBehaviour {
                 {
                     tempData.iconResource = childNode.InnerText;
                 }
-                // skillPoint, totalFrame and targetDetail turn a blank cell into 0; range has no
-                // such guard, so a blank range throws.
+                // skillPoint, range, totalFrame and targetDetail turn a blank cell into 0.
                 if (childNode.Name == "skillPoint")
                 {
                     if (childNode.InnerText == string.Empty)
@@ -145,13 +145,20 @@ public class LoadSkillData : MonoBehaviour {
                     {
                         continue;
                     }
-                    // float.Parse reads with the current culture's number format, so the expected
-                    // decimal separator follows the device settings.
-                    tempData.conditionDetail = float.Parse(childNode.InnerText);
+                    // The tables write decimals with a point, so they are read with the invariant
+                    // culture whatever the device's settings.
+                    tempData.conditionDetail = float.Parse(childNode.InnerText, CultureInfo.InvariantCulture);
                 }
                 if (childNode.Name == "range")
                 {
-                    tempData.range = float.Parse(childNode.InnerText);
+                    if (childNode.InnerText == string.Empty)
+                    {
+                        tempData.range = 0;
+                    }
+                    else
+                    {
+                        tempData.range = float.Parse(childNode.InnerText, CultureInfo.InvariantCulture);
+                    }
                 }
                 if (childNode.Name == "target")
                 {
@@ -215,7 +222,7 @@ public class LoadSkillData : MonoBehaviour {
                     }
                     else
                     {
-                        tempData.totalFrame = float.Parse(childNode.InnerText);
+                        tempData.totalFrame = float.Parse(childNode.InnerText, CultureInfo.InvariantCulture);
                     }
 
                 }
@@ -235,7 +242,7 @@ public class LoadSkillData : MonoBehaviour {
                     tempData.hitFrame = new float[tempString.Length];
                     for (int i = 0; i < tempString.Length; i++)
                     {
-                        tempData.hitFrame[i] = float.Parse(tempString[i]);
+                        tempData.hitFrame[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                     }
                 }
                 // Needs hitFrame already set. On a count mismatch the array is still allocated at
@@ -342,7 +349,7 @@ public class LoadSkillData : MonoBehaviour {
                     {
                         for (int i = 0; i < tempString.Length; i++)
                         {
-                            tempData.prob[i] = float.Parse(tempString[i]);
+                            tempData.prob[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                         }
                     }
                     else {
@@ -364,7 +371,7 @@ public class LoadSkillData : MonoBehaviour {
                     {
                         for (int i = 0; i < tempString.Length; i++)
                         {
-                            tempData.value[i] = float.Parse(tempString[i]);
+                            tempData.value[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                         }
                     }
                     else
@@ -395,7 +402,7 @@ public class LoadSkillData : MonoBehaviour {
                         {
                             for (int i = 0; i < tempString.Length; i++)
                             {
-                                tempData.valuePercent[i] = float.Parse(tempString[i]);
+                                tempData.valuePercent[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                             }
                         }
                         else
@@ -426,7 +433,7 @@ public class LoadSkillData : MonoBehaviour {
                         tempData.durationTime = new float[tempString.Length];
                         for (int i = 0; i < tempString.Length; i++)
                         {
-                            tempData.durationTime[i] = float.Parse(tempString[i]);
+                            tempData.durationTime[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -477,7 +484,7 @@ public class LoadSkillData : MonoBehaviour {
                     tempData.pushForceX = new float[tempString.Length];
                     for (int i = 0; i < tempString.Length; i++)
                     {
-                        tempData.pushForceX[i] = float.Parse(tempString[i]);
+                        tempData.pushForceX[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                     }
                 }
                 if (childNode.Name == "pushForceY")
@@ -498,7 +505,7 @@ public class LoadSkillData : MonoBehaviour {
                     tempData.pushForceY = new float[tempString.Length];
                     for (int i = 0; i < tempString.Length; i++)
                     {
-                        tempData.pushForceY[i] = float.Parse(tempString[i]);
+                        tempData.pushForceY[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                     }
                 }
                 if (childNode.Name == "summonPosX")
@@ -519,7 +526,7 @@ public class LoadSkillData : MonoBehaviour {
                     tempData.summonPosX = new float[tempString.Length];
                     for (int i = 0; i < tempString.Length; i++)
                     {
-                        tempData.summonPosX[i] = float.Parse(tempString[i]);
+                        tempData.summonPosX[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
                     }
                 }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -178,5 +179,46 @@ public class DataTablesTest
         // 18. reward names written in the code
         foreach (string name in new[] { "ad_goods1", "ad_goods2", "common_rare_equipment", "crystal_equipment_lottery", "legend_set" })
             In(rewardNames, name, "reward_data.rewardName", "code literal");
+    }
+
+    // A device set to a comma-decimal language: the tables' 0.5 must still read as 0.5.
+    [Fact]
+    public void TablesReadTheirDecimalsUnderACommaDecimalCulture()
+    {
+        CultureInfo before = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(",", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+            Engine.Reset(null);
+            GameObject go = new GameObject("Data");
+            Assert.Equal(1.5f, go.AddComponent<LoadCharacterData>().dicCharacters[10001].attackRange);
+            Assert.Equal(4.5f, go.AddComponent<LoadSkillData>().dicSkills["na_archer"].range);
+            Assert.Equal(0.05f, go.AddComponent<LoadEquipmentData>().dicEquipments["eq_ring_common"].atkspd_max);
+            Assert.Equal(0.5f, go.AddComponent<LoadFxData>().dicFxs["fx_bash"].spawnPosX);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = before;
+        }
+    }
+
+    // Blank cells of a plain row: a skill's range, an equipment's associated skill values.
+    [Fact]
+    public void BlankRangeAndAssociateSkillValuesLoad()
+    {
+        Engine.Reset(null);
+        GameObject go = new GameObject("Data");
+        var skills = go.AddComponent<LoadSkillData>();
+        skills.skillDataXml = new TextAsset("<skill_data><row><id>sk_blank</id><range></range></row></skill_data>");
+        skills.MakeSkillDataXML();
+        Assert.Equal(0f, skills.dicSkills["sk_blank"].range);
+
+        var equipments = go.AddComponent<LoadEquipmentData>();
+        equipments.equipmentDataXml = new TextAsset("<equipment_data><row><id>eq_blank</id><associateSkill>sk_heal</associateSkill>"
+            + "<associateSkillType>prob</associateSkillType><associateSkillValue></associateSkillValue><associateSkillValuePercent></associateSkillValuePercent></row></equipment_data>");
+        equipments.MakeEquipmentDataXml();
+        Assert.Single(equipments.dicEquipments["eq_blank"].associateSkillValue);
+        Assert.Single(equipments.dicEquipments["eq_blank"].associateSkillValuePercent);
     }
 }
