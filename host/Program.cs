@@ -32,8 +32,6 @@ public static class Program
     // A fresh world with the save file, the scene built and its first frame run.
     public static void Start(string saveFile)
     {
-        // Unity's player runs its scripts under the invariant culture (the tables write 1.5, not 1,5).
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset(saveFile);
         SceneBuilder.Register();
         Engine.LoadScene(0);
