@@ -58,9 +58,9 @@ public class EquipmentController : MonoBehaviour {
     }
 
     public void SetCurrentParticipateHeroEquipments() {
-        // The slot fields and the worn list are reset here, but unworn items are appended to
-        // possessEquipments, which is cleared only in SetPossessEquipments.
+        // The slot fields and both lists are reset here, so a rebuild never repeats an item.
         equipEquipments.Clear();
+        possessEquipments.Clear();
         equipWeapon = null;
         equipHelmet = null;
         equipArmor = null;
@@ -195,10 +195,12 @@ public class EquipmentController : MonoBehaviour {
     }
 
     public void EquipmentSell(Equipment data) {
-        // Selling first runs the unequip path, which clears the slot field for this part_type,
-        // moves the item into possessEquipments, saves and recomputes stats; the sale is then
-        // recorded and the item removed from the unworn list again.
-        UnequipEuipment(data);
+        // Selling worn gear first runs the unequip path, which clears the slot field for this
+        // part_type, moves the item into possessEquipments, saves and recomputes stats; the sale is
+        // then recorded and the item removed from the unworn list.
+        if (data.isEquip) {
+            UnequipEuipment(data);
+        }
         SingletonComponent<EquipmentDataController>.Instance.SaveEquipmentSold(data);
         RemoveDataPossessEquipments(data);
     }

@@ -39,7 +39,7 @@ public class FloatToString
         {
             str = value.ToString();
         }
-        else if (value - (int)value < 0.1f)
+        else if (value - (int)value < 0.01f)
         {
             str = value.ToString("N0");
         }

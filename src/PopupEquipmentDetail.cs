@@ -172,6 +172,8 @@ public class PopupEquipmentDetail : MonoBehaviour
 
     public void SetEquipmentStat()
     {
+        for (int i = 0; i < equipmentStatText.Length; i++)
+            equipmentStatText[i].gameObject.SetActive(false);
 
         int equipCount = 0;
         if (data.hp > 0)
@@ -209,7 +211,7 @@ public class PopupEquipmentDetail : MonoBehaviour
         if (data.ap > 0)
         {
             equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("atk");
+            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ap");
             equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ap);
             equipCount++;
         }

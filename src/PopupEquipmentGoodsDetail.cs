@@ -141,6 +141,9 @@ public class PopupEquipmentGoodsDetail : MonoBehaviour
 	
 	public void SetEquipmentStat (EquipmentData data)
 	{
+		for (int i = 0; i < equipmentStatText.Length; i++) {
+			equipmentStatText [i].gameObject.SetActive (false);
+		}
 		int count = 0;
 		
 		if (data.hp_min > 0f && data.hp_max > 0f) {
@@ -291,7 +294,7 @@ public class PopupEquipmentGoodsDetail : MonoBehaviour
 			equipmentStatText [count].gameObject.SetActive (true);
 			equipmentStatText[count].text = LoadStringData.instance.LoadStringDataFromXML ("crit_prob");
 			if (data.crit_prob_min == data.crit_prob_max) {
-				equipmentStatText [count].transform.Find ("Value").GetComponent<Text> ().text = "+" + FloatToString.GetN1(data.crit_prob_min);
+				equipmentStatText [count].transform.Find ("Value").GetComponent<Text> ().text = "+" + FloatToString.GetN1(data.crit_prob_min) + "%";
 			} else {
 				equipmentStatText [count].transform.Find ("Value").GetComponent<Text> ().text = "+" + FloatToString.GetN1(data.crit_prob_min) + "% ~ " + FloatToString.GetN1(data.crit_prob_max) + "%";
 			}

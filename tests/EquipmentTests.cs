@@ -304,6 +304,11 @@ public class EquipmentTests
         Assert.Equal("eq_sword_common", ec.equipWeapon.equipment_id);
         Assert.Equal(5, ec.equipEquipments.Count);
         Assert.Equal(ad2 * 1.05f, ec.equipWeapon.ad, 0.001);
+        Assert.Equal("eq_sword_legend", ec.possessEquipments.Single().equipment_id);   // listed once after a start
+
+        ec.EquipmentSell(ec.possessEquipments.Single());   // the unworn sword: the worn one stays
+        Assert.Equal("eq_sword_common", ec.equipWeapon.equipment_id);
+        Assert.Empty(ec.possessEquipments);
     }
 
     [Fact]
@@ -360,6 +365,12 @@ public class EquipmentTests
         Play.TapExact("Item");
         Assert.Contains(Name("eq_sword_common") + " +0", Play.Show());
         Assert.Contains("Attack\n +20\n", Play.Show());
+        Assert.Contains("Critical Chance\n +", Play.Show());
+
+        row.crit_prob_min = row.crit_prob_max = 0;
+        new Equipment().MakeEquipment(row);
+        Object.FindObjectOfType<PopupEquipmentDetail>().SetPopupEquipmentDetail(EquipmentController.instance.possessEquipments[1]);
+        Assert.DoesNotContain("Critical Chance\n +", Play.Show());   // the earlier item's row is hidden
     }
 
     [Fact]
