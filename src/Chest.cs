@@ -52,7 +52,7 @@ public class Chest : MonoBehaviour
         chestAnimator.SetTrigger("Pressed");
         // Disabled right away so a second click cannot start another opening.
         chestBtn.interactable = false;
-        float animLength = chestAnimator.GetCurrentAnimatorClipInfo(0).Length;
+        float animLength = chestAnimator.GetCurrentAnimatorClipInfo(0)[0].clip.length;
         yield return new WaitForSeconds(animLength);
         receivePanel.SetActive(true);
         // Lane 1 holds the first three rewards and lane 2 the rest. Five rewards put three on lane

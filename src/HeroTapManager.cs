@@ -315,6 +315,8 @@ public class HeroTapManager : MonoBehaviour
             if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() != id)
             {
                 participationButton.gameObject.SetActive(true);
+                participationButton.transform.Find("Text").GetComponent<Text>().text
+                    = LoadStringData.instance.LoadStringDataFromXML("participate");
             }
             else
             {
@@ -331,9 +333,6 @@ public class HeroTapManager : MonoBehaviour
             Text heroHireText = hireButton.transform.Find("Text").GetComponent<Text>();
             heroPrice.text = LoadCharacterData.instance.dicCharacters[id].cost.ToString();
             heroHireText.text = LoadStringData.instance.LoadStringDataFromXML("hire");
-
-            participationButton.transform.Find("Text").GetComponent<Text>().text
-                = LoadStringData.instance.LoadStringDataFromXML("participate");
         }
     }
 

@@ -50,18 +50,18 @@ public class MagiciteGoodsIcon : MonoBehaviour
                 iconBg.sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/Slot/Bg/" + skillData.condition);
                 slotImg.sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/Slot/" + skillData.condition);
 
+                goodsInfoButton.onClick.RemoveAllListeners();
+                goodsInfoButton.onClick.AddListener(() =>
+                {
+                    OpenGoodsInfo(skillData);
+                });
+
                 if (SkillDataController.Instance.LoadSkillUnlockInfo(data.goods_id))
                 {
                     LockIcon();
                 }
                 else
                 {
-                    goodsInfoButton.onClick.RemoveAllListeners();
-                    goodsInfoButton.onClick.AddListener(() =>
-                    {
-                        OpenGoodsInfo(skillData);
-                    });
-
                     purchaseBtn.onClick.RemoveAllListeners();
                     purchaseBtn.onClick.AddListener(() =>
                     {

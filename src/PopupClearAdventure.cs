@@ -146,8 +146,9 @@ public class PopupClearAdventure : MonoBehaviour
             {
                 // 획득 장비 프리팹 생성
                 GameObject booty;
-                // Every handled target builds the property icon prefab; a target not listed here
-                // creates nothing, but the loop still waits its full second.
+                // Equipment builds the equipment icon prefab and every other handled target the
+                // property icon prefab; a target not listed here creates nothing, but the loop
+                // still waits its full second.
                 switch (one.target)
                 {
                     case "gold":
@@ -169,10 +170,10 @@ public class PopupClearAdventure : MonoBehaviour
                         booty.GetComponent<PropertyRewardIconController>().SetRewardIcon(one);
                         break;
                     case "equipment":
-                        booty = Instantiate(propertyRewardIcon, bootyList);
+                        booty = Instantiate(equipmentRewardIcon, bootyList);
 
                         // 아이콘 정보 표시
-                        booty.GetComponent<PropertyRewardIconController>().SetRewardIcon(one);
+                        booty.GetComponent<EquipmentRewardIcon>().SetIcon(one.target_id, one.amount);
                         break;
                 }
 

@@ -125,9 +125,9 @@ public class PopupClearDungeon : MonoBehaviour
             {
                 // 획득 장비 프리팹 생성
                 GameObject booty;
-                // Besides the adventure popup's targets, magicite is also accepted here. Every
-                // case builds the property icon prefab, and an unlisted target is skipped but
-                // still waited for.
+                // Besides the adventure popup's targets, magicite is also accepted here. Equipment
+                // builds the equipment icon prefab and every other case the property icon prefab;
+                // an unlisted target is skipped but still waited for.
                 switch (one.target)
                 {
                     case "gold":
@@ -155,10 +155,10 @@ public class PopupClearDungeon : MonoBehaviour
                         booty.GetComponent<PropertyRewardIconController>().SetRewardIcon(one);
                         break;
                     case "equipment":
-                        booty = Instantiate(propertyRewardIcon, bootyList);
+                        booty = Instantiate(equipmentRewardIcon, bootyList);
 
                         // 아이콘 정보 표시
-                        booty.GetComponent<PropertyRewardIconController>().SetRewardIcon(one);
+                        booty.GetComponent<EquipmentRewardIcon>().SetIcon(one.target_id, one.amount);
                         break;
                 }
 

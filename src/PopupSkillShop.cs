@@ -102,6 +102,7 @@ public class PopupSkillShop : MonoBehaviour
 	{
 		int posX = 0;
 		int posY = 0;
+		skillListTrf.gameObject.GetComponent<RectTransform> ().sizeDelta = new Vector2 (skillListTrf.gameObject.GetComponent<RectTransform>().sizeDelta.x, 260);
 		for (int i = 0; i < skillGoodsList.Count; i++) {
 			if (posX > 2) {
 				posY++;

@@ -97,6 +97,7 @@ public class SkillTapManager : MonoBehaviour
         {
             Destroy(possessSkillIcons[i]);
         }
+        possessSkillIcons.Clear();
         currentHeroId = SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero();
 
         // The skill-point limit is the skillCount of the hero's stats, so SetStat and

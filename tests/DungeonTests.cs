@@ -382,4 +382,16 @@ public class DungeonTests
         for (int i = 0; i < 20; i++)
             Assert.Equal(2, goods.SetMagiciteGoods(0).step);
     }
+
+    // Dungeon 1's last reward is a common ring: the popup lists it with the equipment icon.
+    [Fact]
+    public void TheClearPopupShowsAnEquipmentRewardWithTheEquipmentIcon()
+    {
+        Start(heroLevel: 80, tickets: 1);
+        Enter(1);
+        Play.Until(() => ClearPopup != null, 40, 0.5f);
+        Play.Wait(5f);
+        Transform list = ClearPopup.bootyList;
+        Assert.Equal("ring_common", list.GetChild(list.childCount - 1).GetComponent<EquipmentRewardIcon>().iconImg.sprite.name);
+    }
 }
