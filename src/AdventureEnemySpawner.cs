@@ -178,11 +178,11 @@ public class AdventureEnemySpawner : MonoBehaviour
     {
         for (int i = 0; i < bossSpawnTimeList.Count; i++)
         {
-            StartCoroutine(SpawnBoss(appearBossList[i], bossSpawnTimeList[i], bossLevel));
+            StartCoroutine(SpawnBoss(appearBossList[i], bossSpawnTimeList[i], bossLevel, i == appearBossList.Count - 1));
         }
     }
 
-    private IEnumerator SpawnBoss(int id, float spawnTime, int level)
+    private IEnumerator SpawnBoss(int id, float spawnTime, int level, bool isLastBoss)
     {
         yield return new WaitForSeconds(spawnTime);
 
@@ -202,10 +202,9 @@ public class AdventureEnemySpawner : MonoBehaviour
 
             allEnemiesList.Add(boss);
 
-            // Any boss whose id equals the last listed boss id is treated as the final boss. Its
-            // Stat is handed to the stage manager as lastBoss, and it gets the last-boss death
-            // watcher.
-            if (id == appearBossList[appearBossList.Count - 1])
+            // Only the boss listed last is treated as the final boss. Its Stat is handed to the
+            // stage manager as lastBoss, and it gets the last-boss death watcher.
+            if (isLastBoss)
             {
                 AdventureStageManager.instance.lastBoss = boss.GetComponent<Stat>();
 

@@ -74,8 +74,8 @@ public class AdventureStageManager : MonoBehaviour
     // ClearArea Gold, Area Info
     public int clearGold;
     /// <summary>
-    /// clearCrystal grows through PlusGetCrystal and is zeroed only in FailedClearArea, while
-    /// clearGold is replaced by the roll in SetClearRewards.
+    /// clearCrystal grows through PlusGetCrystal and is zeroed when an area opens and in
+    /// FailedClearArea, while clearGold is replaced by the roll in SetClearRewards.
     /// </summary>
     public int clearCrystal;
     /// <summary>
@@ -104,6 +104,7 @@ public class AdventureStageManager : MonoBehaviour
         currentEpiNo = epiNo;
         currentAreaNo = areaNo;
         currentStageNo = 1;
+        clearCrystal = 0;
         // 현재 Area 정보 (Episode, Area, Stage No) UI 세팅
         SetAdventureUI(epiNo, areaNo, currentStageNo);
         // 배경 (Background Gameobject List) 생성
@@ -201,8 +202,8 @@ public class AdventureStageManager : MonoBehaviour
         if (areaData.clear_reward != null)
         {
             // Weighted pick of at most one reward: rand is an int from 0 to 99 and probabilities
-            // add up until they reach it. With probs {50, 30, 20} and rand 65, the totals are 50,
-            // then 80, so reward 1 is chosen; if the probabilities sum below rand, nothing is
+            // add up until they pass it. With probs {50, 30, 20} and rand 65, the totals are 50,
+            // then 80, so reward 1 is chosen; if the probabilities sum to rand or less, nothing is
             // picked.
             float rand = UnityEngine.Random.Range(0, 100);
             float totalProbability = 0;
@@ -211,7 +212,7 @@ public class AdventureStageManager : MonoBehaviour
             {
                 totalProbability += areaData.clear_reward_prob[i];
 
-                if (rand <= totalProbability)
+                if (rand < totalProbability)
                 {
                     clearRewards.AddRange(RewardMessenger.Instance.SetReward(areaData.clear_reward[i]));
                     break;

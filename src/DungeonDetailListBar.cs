@@ -39,6 +39,11 @@ public class DungeonDetailListBar : MonoBehaviour
             SingletonComponent<DungeonDataController>.Instance.dungeonTicketCount--;
             BackKeyManager.instance.AllPopupClose();
             LobbyManager.Instance.SelectMenuOn("Battle Dungeon");
+            // The chosen level supplies the boss, its timing and level, and the rewards.
+            dungeonData.appear_enemy_id = dungeonLevelData.appear_enemy_id;
+            dungeonData.appear_time = dungeonLevelData.appear_time;
+            dungeonData.enemy_level = dungeonLevelData.enemy_level;
+            dungeonData.reward_id = dungeonLevelData.reward_id;
             DungeonManager.instance.SetDungeonData(dungeonData);
             DungeonManager.instance.SetDungeon();
         }

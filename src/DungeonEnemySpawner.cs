@@ -2,7 +2,7 @@
  * Spawns the dungeon's single boss after the delay given in the dungeon data, next to the hero,
  * and hands it to the HUD and the countdown. DungeonManager calls SetEnemyData only once the hero
  * exists. The coroutine checks the player before waiting and reads its position afterwards.
- * DestroyEnemyObject removes the boss when the run ends.
+ * DestroyEnemyObject stops a spawn still waiting and removes the boss when the run ends.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -73,6 +73,7 @@ public class DungeonEnemySpawner : MonoBehaviour {
 	}
 
 	public void DestroyEnemyObject() {
+		StopAllCoroutines();
 		Destroy(enemy);
 	}
 }

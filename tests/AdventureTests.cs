@@ -320,20 +320,20 @@ public class AdventureTests
     {
         Play.Start();
         Func<string[]> rewards = () => Stage.clearRewards.Select(r => r.target + (string.IsNullOrEmpty(r.target_id) ? "" : " " + r.target_id) + " " + r.amount).ToArray();
-        // clear_reward_prob 40|20|10 against a roll of 0..99: up to 40 the first, up to 60 the second, above 70 none.
-        Play.Seed(() => Random.Range(100, 200) == 150 && Random.Range(0, 100) <= 40);
+        // clear_reward_prob 40|20|10 against a roll of 0..99: below 40 the first, below 60 the second, from 70 none.
+        Play.Seed(() => Random.Range(100, 200) == 150 && Random.Range(0, 100) < 40);
         Stage.SetClearRewards(1, 1);
         Assert.Equal(150, Stage.clearGold);
         Assert.Equal(new[] { "gold 100", "gold 300", "crystal 50", "dungeon_ticket 3" }, rewards());
-        Play.Seed(() => { Random.Range(100, 200); int roll = Random.Range(0, 100); return roll > 40 && roll <= 60; });
+        Play.Seed(() => { Random.Range(100, 200); int roll = Random.Range(0, 100); return roll >= 40 && roll < 60; });
         Stage.SetClearRewards(1, 1);
         Assert.Equal("crystal 5", rewards()[0]);
 
         Data.SaveArrivalArea(1, 2);
-        Play.Seed(() => { Random.Range(100, 200); return Random.Range(0, 100) > 70; });
+        Play.Seed(() => { Random.Range(100, 200); return Random.Range(0, 100) >= 70; });
         Stage.SetClearRewards(1, 1);
         Assert.Empty(rewards());
-        Play.Seed(() => { Random.Range(150, 300); return Random.Range(0, 100) > 70; });
+        Play.Seed(() => { Random.Range(150, 300); return Random.Range(0, 100) >= 70; });
         Stage.SetClearRewards(1, 2);
         Assert.Equal(new[] { "equipment eq_sword_common 1", "skill sk_fire_dot 1" }, rewards());
     }

@@ -148,6 +148,17 @@ public class DungeonTests
     }
 
     [Fact]
+    public void EachBarOfTheLevelListEntersItsOwnLevel()
+    {
+        Start(tickets: 1);
+        PopupManager.instance.OpenDungeonDetailPopup(LoadDungeonData.instance.dicData[1]);
+        Tap("Enter", 3);
+        Assert.Equal(0, Dungeons.dungeonTicketCount);
+        Play.Until(() => Count("golem") == 1, 8, 0.5f);
+        Assert.Equal(5, Engine.Roots.Single(r => r != null && r.name == "golem(Clone)").GetComponent<Stat>().level);
+    }
+
+    [Fact]
     public void BattleShowsLoadingSceneryHeroBossCountdownAndHudAndPauseLeavesForTheLobby()
     {
         Start(tickets: 1);
@@ -196,15 +207,18 @@ public class DungeonTests
     }
 
     [Fact]
-    public void LeavingBeforeTheHeroAppearsReturnsToTheLobbyAndNoneAppearsLater()
+    public void LeavingBeforeTheHeroOrTheBossAppearsReturnsToTheLobbyAndNoneAppearsLater()
     {
-        Start(tickets: 1);
-        Enter(1);
-        Play.Wait(1.5f);
-        Play.Tap("Pause");
-        Play.Tap("OK");
-        Play.Wait(6f);
-        AssertBackInTheLobby();
+        Start(tickets: 2);
+        foreach (float seconds in new[] { 1.5f, 4f })
+        {
+            Enter(1);
+            Play.Wait(seconds);
+            Play.Tap("Pause");
+            Play.Tap("OK");
+            Assert.DoesNotContain("Exception", Play.Output(() => Play.Wait(6f)));
+            AssertBackInTheLobby();
+        }
     }
 
     [Fact]
