@@ -263,7 +263,7 @@ public class BuffController : MonoBehaviour {
     IEnumerator ApplyDot(Buff buff) {
         float durationTime = buff.durationTime;
         int dotCount = buff.dotCount;
-        float dotInterval = (int)durationTime / dotCount;
+        float dotInterval = durationTime / dotCount;
         while(true) {
             bool checkInDotDmgs = false;
             for(int i = 0; i < dotDmgs.Count; i++) {
@@ -276,7 +276,7 @@ public class BuffController : MonoBehaviour {
                 float probValue = UnityEngine.Random.Range(0, 100);
                 bool isCrit = false;
                 float damage = buff.value;
-                if(probValue <= stat.crit_prob) {
+                if(probValue < stat.crit_prob) {
                     damage = buff.value * (1 + stat.crit_dmg / 100);
                     isCrit = true;
                 }

@@ -176,7 +176,7 @@ public class CharacterFsm : MonoBehaviour
         myCollider.enabled = false;
 
 
-        float animLength = anim.GetCurrentAnimatorClipInfo(0).Length / anim.speed;
+        float animLength = anim.GetCurrentAnimatorClipInfo(0)[0].clip.length / anim.speed;
         yield return new WaitForSeconds(animLength);
 
         // The GameObject is destroyed after the wait, which also stops this state machine's
@@ -227,6 +227,7 @@ public class CharacterFsm : MonoBehaviour
 
         protected override void End()
         {
+            Owner.characterMove.SetDirectionalInput(new Vector2(0, 0));
         }
     }
 

@@ -15,6 +15,7 @@ public class DamageCountController : MonoBehaviour
 
     Stat stat;
     public AnimationCurve curve;
+    Coroutine[] countDirections;
 
     void Start()
     {
@@ -24,6 +25,7 @@ public class DamageCountController : MonoBehaviour
         {
             damageCountText[i].enabled = false;
         }
+        countDirections = new Coroutine[damageCountText.Length];
         stat = GetComponent<Stat>();
         stat.HpChange += ShowDamageCount;
     }
@@ -39,13 +41,14 @@ public class DamageCountController : MonoBehaviour
         {
             if (!damageCountText[n].enabled)
             {
-                StartCoroutine(DamageCountDirection(damageCountText[n], value, isCrit));
+                countDirections[n] = StartCoroutine(DamageCountDirection(damageCountText[n], value, isCrit));
                 break;
             }
             i++;
             if (i >= damageCountText.Length)
             {
-                StartCoroutine(DamageCountDirection(damageCountText[j], value, isCrit));
+                StopCoroutine(countDirections[j]);
+                countDirections[j] = StartCoroutine(DamageCountDirection(damageCountText[j], value, isCrit));
                 j += 1;
                 if (j >= damageCountText.Length)
                 {

@@ -1,6 +1,6 @@
 /*
  * Keeps this unit's health slider in step with Stat.HpChange: the slider is shown and subscribed
- * on enable, and hidden on disable.
+ * on enable, and hidden and unsubscribed on disable.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,5 +36,6 @@ public class HpBarController : MonoBehaviour
     private void OnDisable()
     {
         hpBarSlider.gameObject.SetActive(false);
+        stat.HpChange -= ChangeHpBarValue;
     }
 }

@@ -69,6 +69,7 @@ public abstract class Range : MonoBehaviour {
             }
         }
         if(isTargetInRange){
+            checkTargetInRadar = false;
             for(int i = 0; i < colliders.Length; i++){
                 if(colliders[i].tag == target.ToString()){
                     checkTargetInRadar = true;
@@ -119,6 +120,7 @@ public abstract class Range : MonoBehaviour {
     /// </summary>
     void ResistClosestTarget(){
         if(allColliders.Count > 0){
+            closestTarget = null;
             for(int i = 0; i < allColliders.Count; i++){
                 if(allColliders[i].gameObject.CompareTag(target.ToString())){
                     closestTarget = allColliders[i];
@@ -136,6 +138,7 @@ public abstract class Range : MonoBehaviour {
     /// </summary>
     void ResistNearestTarget(){
         if(allColliders.Count > 0){
+            nearestTarget = null;
             for(int i = allColliders.Count - 1; i >= 0; i--){
                 if(allColliders[i].gameObject.CompareTag(target.ToString())){
                     nearestTarget = allColliders[i];

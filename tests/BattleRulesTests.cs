@@ -169,6 +169,12 @@ public class BattleRulesTests
         Assert.Equal(0, body.childCount);
         Play.Wait(2f);
         Assert.Equal(102f, goblin.currentHp, 3);
+        // Its ticks spread over its time even where the time is no whole multiple of the count.
+        Give(goblin, b => b.SetDotDmg(10, 3, 2, ""));
+        Play.Wait(1.2f);
+        Assert.Equal(4, hits.Count);
+        Play.Wait(1.9f);
+        Assert.Equal(6, hits.Count);
     }
 
     [Fact]
@@ -248,6 +254,36 @@ public class BattleRulesTests
         Play.Until(() => !fsm.isStunned, 0.3f);
         Play.Until(() => head.childCount == 0, 0.2f);
         Play.Until(() => knightHits.Count > 0, 4f);
+    }
+
+    [Fact]
+    public void AUnitWalkingWithNoTargetStandsWhileStunned()
+    {
+        Begin();
+        Stat knight = Spawn(10001, "Player", 0f);
+        Play.Wait(0.5f);
+        Assert.True(X(knight) > 0);
+        Give(knight, b => b.SetStun(1, ""));
+        Play.Wait(0.1f);
+        float x = X(knight);
+        Play.Wait(0.8f);
+        Assert.Equal(x, X(knight));
+    }
+
+    [Fact]
+    public void TheRadarLosesItsTargetWhenItsBoxTurnsEmpty()
+    {
+        Begin();
+        // Away from the lobby's colliders, so that the box can turn empty.
+        var radar = new GameObject("radar").AddComponent<SearchTarget>();
+        radar.transform.position = new Vector2(500f, 0f);
+        radar.target = Range.Target.Enemy;
+        Stat goblin = Spawn(20002, "Enemy", 503f);
+        Engine.Step();
+        Assert.True(radar.isTargetInRange);
+        goblin.transform.position = new Vector2(600f, 0f);
+        Engine.Step();
+        Assert.False(radar.isTargetInRange);
     }
 
     [Fact]
