@@ -461,14 +461,14 @@ public class SkillController : MonoBehaviour
 
             for (int i = 0; i < targets.Count; i++)
             {
-                // Each target rolls its own crit. crit_prob 25 passes on rolls 0 through 25.
+                // Each target rolls its own crit. crit_prob 25 passes on rolls 0 through 24.
                 float crit_random = Random.Range(0, 100);
                 bool isCEffect = false;
                 // A copy per target keeps one crit from raising the shared base amount for later
                 // targets.
                 float finalDamage = damage;
 
-                if (crit_random <= stat.crit_prob)
+                if (crit_random < stat.crit_prob)
                 {
                     // crit_dmg is a bonus percentage, so 350 with crit_dmg 50 becomes 350 × 1.5 =
                     // 525.
@@ -511,7 +511,7 @@ public class SkillController : MonoBehaviour
                 float crit_random = Random.Range(0, 100);
                 bool isCEffect = false;
 
-                if (crit_random <= stat.crit_prob)
+                if (crit_random < stat.crit_prob)
                 {
                     damage = damage * (1 + stat.crit_dmg / 100f);
                     isCEffect = true;
@@ -639,7 +639,7 @@ public class SkillController : MonoBehaviour
                 bool isCEffect = false;
                 float finalHeal = heal;
 
-                if (crit_random <= stat.crit_prob)
+                if (crit_random < stat.crit_prob)
                 {
                     finalHeal = heal * (1 + stat.crit_dmg / 100f);
                     isCEffect = true;
@@ -679,7 +679,7 @@ public class SkillController : MonoBehaviour
                 float crit_random = Random.Range(0, 100);
                 bool isCEffect = false;
 
-                if (crit_random <= stat.crit_prob)
+                if (crit_random < stat.crit_prob)
                 {
                     heal = heal * (1 + stat.crit_dmg / 100f);
                     isCEffect = true;
