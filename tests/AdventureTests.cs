@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Random = UnityEngine.Random;
 
-// Issue 10 without the battle rules: the adventure tab and its episode popup, the battle, its HUD and its results.
+// The adventure tab and its episode popup, the battle, its HUD and its results.
 public class AdventureTests
 {
     static AdventureStageManager Stage { get { return AdventureStageManager.instance; } }
@@ -211,7 +211,7 @@ public class AdventureTests
         Assert.Equal("bgm_lobby", SoundManager.instance.bgmPlayer.clip.name);
     }
 
-    // The mend of ReturnToLobby: leaving before the hero appears stops every loop of the run.
+    // ReturnToLobby: leaving before the hero appears stops every loop of the run.
     [Fact]
     public void LeavingBeforeTheHeroAppearsEndsTheRunAndTheNextBattleHasOneSetOfEnemies()
     {

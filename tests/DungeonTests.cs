@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 11: the dungeon tab, the dungeon battle and the dungeon (magicite) shop.
+// The dungeon tab, the dungeon battle and the dungeon (magicite) shop.
 public class DungeonTests
 {
     static DataController Data { get { return SingletonComponent<DataController>.Instance; } }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the equipment tab, the item detail with its upgrade and sell popups, the equipment
+// The equipment tab, the item detail with its upgrade and sell popups, the equipment
 // shop and the equipment's associate skills, played through the start command.
 public class EquipmentTests
 {

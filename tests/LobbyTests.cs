@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The lobby (issue 6): menus, the hero board, the back key, the keys S and Q and the Cheat button,
+// The lobby: menus, the hero board, the back key, the keys S and Q and the Cheat button,
 // the settings popup, the language choice and the PvP button, run as a user runs them.
 public class LobbyTests
 {
@@ -145,7 +145,7 @@ public class LobbyTests
         Assert.Equal(FloatToString.GetN0(archer.hp + archer.hp_increase_per_level), LobbyTapManager.instance.hpText.text);
     }
 
-    // The mend of SetHeroBoard: on the first open the index is searched after heroIds is filled.
+    // SetHeroBoard: on the first open the index is searched after heroIds is filled.
     [Fact]
     public void AfterAStartWithAnotherParticipatingHeroTheArrowsAndParticipateStartFromIt()
     {
@@ -254,7 +254,6 @@ public class LobbyTests
         Assert.Contains("[Play Games] leaderboards:", Play.Output(() => Play.Tap("Google Play leaderboard")));
     }
 
-    // The mend of RunAppraisal.
     [Fact]
     public void RateButtonOpensThisAppsStorePage()
     {
@@ -264,7 +263,7 @@ public class LobbyTests
         Assert.Equal("market://details?id=" + Application.identifier, Application.lastOpenedURL);
     }
 
-    // The mend of LoadStringData.Awake: the saved choice wins at the restart and at the next start.
+    // LoadStringData.Awake: the saved choice wins at the restart and at the next start.
     [Fact]
     public void ChoosingALanguageRestartsTheGameInItAndTheChoiceSurvives()
     {

@@ -6,7 +6,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Issue 9: the lottery shop, rewarded ads, rewards, the Google ads and the Play Games reports.
+// The lottery shop, rewarded ads, rewards, the Google ads and the Play Games reports.
 public class ShopAndAdTests
 {
     static AdDataController Ads { get { return AdDataController.Instance; } }
@@ -132,7 +132,7 @@ public class ShopAndAdTests
         Assert.False(Ads.gameSpeedUp);
     }
 
-    // The mend of SetGameSpeed: each battle's button reads the saved speed from its start.
+    // SetGameSpeed: each battle's button reads the saved speed from its start.
     [Fact]
     public void AfterARestartWithNormalSpeedSavedBothBattlesSpeedButtonsReadX1()
     {
