@@ -88,8 +88,7 @@ public class AdventureEnemySpawner : MonoBehaviour
 
                         for (int i = 0; i < pair.Value.appearNormalEnemy.Length; i++)
                         {
-                            int heroId = pair.Value.appearNormalEnemy[i];
-                            appearEnemyList.Add(heroId);
+                            appearEnemyList.Add(pair.Value.appearNormalEnemy[i]);
                         }
 
                         for (int i = 0; i < pair.Value.normalEnemySpawnTime.Length; i++)
@@ -99,8 +98,7 @@ public class AdventureEnemySpawner : MonoBehaviour
 
                         for (int i = 0; i < pair.Value.appearBoss.Length; i++)
                         {
-                            int heroId = pair.Value.appearBoss[i];
-                            appearBossList.Add(heroId);
+                            appearBossList.Add(pair.Value.appearBoss[i]);
                         }
 
                         for (int i = 0; i < pair.Value.bossSpawnTime.Length; i++)
@@ -126,8 +124,8 @@ public class AdventureEnemySpawner : MonoBehaviour
         for (int i = 0; i < enemySpawnTimeList.Count; i++)
         {
             // Each slot picks its id independently, so the same enemy can appear several times.
-            int heroId = appearEnemyList[Random.Range(0, appearEnemyList.Count)];
-            StartCoroutine(SpawnNormalEnemy(heroId, enemySpawnTimeList[i], enemyLevel));
+            int enemyId = appearEnemyList[Random.Range(0, appearEnemyList.Count)];
+            StartCoroutine(SpawnNormalEnemy(enemyId, enemySpawnTimeList[i], enemyLevel));
         }
     }
 
