@@ -83,8 +83,7 @@ public class BuffController : MonoBehaviour {
                 }
                 break;
         }
-        GameObject go = LoadFxData.instance.ShowDurationFx(buff.durationFx, gameObject);
-        buff.duraticonFxObj = go;
+        buff.duraticonFxObj = LoadFxData.instance.ShowDurationFx(buff.durationFx, gameObject);
     }
 
     void RemoveBuff(Buff buff) {
@@ -190,26 +189,26 @@ public class BuffController : MonoBehaviour {
         stat.barrier += buff.value;
     }
     void RemoveBarrier(Buff buff) {
-        int changeBarriersIndex = 0;
+        int removedBarrierIndex = 0;
         float barrierSum = 0f;
-        float newBarrier = 0f;
+        float remainingBarrier = 0f;
         for(int i = 0; i < barriers.Count; i++) {
             barrierSum += barriers[i].value;
             if(barriers[i] == buff) 
-                changeBarriersIndex = i;
+                removedBarrierIndex = i;
         }
         float subBarrier = barrierSum - stat.barrier;
         for(int i = 0; i < barriers.Count; i++) {
-            if(i != changeBarriersIndex) {
+            if(i != removedBarrierIndex) {
                 subBarrier -= barriers[i].value;
                 if(subBarrier < 0) subBarrier = 0;
             }
             else {
-                newBarrier = barriers[i].value - subBarrier;
-                if(newBarrier < 0) newBarrier = 0;
+                remainingBarrier = barriers[i].value - subBarrier;
+                if(remainingBarrier < 0) remainingBarrier = 0;
             }
         }
-        stat.barrier -= newBarrier;
+        stat.barrier -= remainingBarrier;
         barriers.Remove(buff);
     }
 
