@@ -85,7 +85,7 @@ public class CharacterFsm : MonoBehaviour
     /// Once the first target is found, target follows closestTarget on every call, so a lost or
     /// destroyed target turns back into null and sends Move or Attack back to Idle.
     /// </summary>
-    void ResistTarget()
+    void RegisterTarget()
     {
         if (!firstSearchTarget)
         {
@@ -194,7 +194,7 @@ public class CharacterFsm : MonoBehaviour
 
         protected override void Update()
         {
-            Owner.ResistTarget();
+            Owner.RegisterTarget();
             Owner.Move();
 
             // Idle leaves as soon as a target exists; MoveState then decides whether to walk or
@@ -241,7 +241,7 @@ public class CharacterFsm : MonoBehaviour
         protected override void Update()
         {
             Owner.SetCharacterDirection();
-            Owner.ResistTarget();
+            Owner.RegisterTarget();
 
             if (Owner.target != null)
             {
@@ -300,7 +300,7 @@ public class CharacterFsm : MonoBehaviour
 
         protected override void Update()
         {
-            Owner.ResistTarget();
+            Owner.RegisterTarget();
 
             if (Owner.target == null)
             {
