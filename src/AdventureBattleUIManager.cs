@@ -189,10 +189,10 @@ public class AdventureBattleUIManager : MonoBehaviour
         // The character's basic skills always go first, in lane 1, ahead of any equipped skills.
         for(int j = 0 ; j < LoadCharacterData.instance.dicCharacters[hero_id].basicSkill.Length ; j++)
         {   
-            GameObject skill_icon1 = Instantiate(battleSkillIcon, equipSkillTrfLane1);
-            skill_icon1.GetComponent<BattleSkillIcon>().id = LoadCharacterData.instance.dicCharacters[hero_id].basicSkill[j];
-            skill_icon1.GetComponent<BattleSkillIcon>().SetSkill(player.GetComponent<SkillController>());
-            skillIcons.Add(skill_icon1);
+            GameObject basic_skill_icon = Instantiate(battleSkillIcon, equipSkillTrfLane1);
+            basic_skill_icon.GetComponent<BattleSkillIcon>().id = LoadCharacterData.instance.dicCharacters[hero_id].basicSkill[j];
+            basic_skill_icon.GetComponent<BattleSkillIcon>().SetSkill(player.GetComponent<SkillController>());
+            skillIcons.Add(basic_skill_icon);
         }
         for(int i = 0 ; i < ConstantData.equipSkillCount ; i ++)
         {
