@@ -203,15 +203,15 @@ public class LoadSkillData : MonoBehaviour {
                         continue;
                     }
 
-                    string skillData = childNode.InnerText;
+                    string cellText = childNode.InnerText;
                     // The split items are copied as they are, so spaces around a separator stay in
                     // each string.
-                    string[] tempString = skillData.Split(splitChar);
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.hitFx = new string[tempString.Length];
-                    for (int i = 0; i < tempString.Length; i++)
+                    tempData.hitFx = new string[cellItems.Length];
+                    for (int i = 0; i < cellItems.Length; i++)
                     {
-                        tempData.hitFx[i] = tempString[i];
+                        tempData.hitFx[i] = cellItems[i];
                     }
                 }
                 if(childNode.Name == "totalFrame")
@@ -236,13 +236,13 @@ public class LoadSkillData : MonoBehaviour {
                         continue;
                     }
 
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.hitFrame = new float[tempString.Length];
-                    for (int i = 0; i < tempString.Length; i++)
+                    tempData.hitFrame = new float[cellItems.Length];
+                    for (int i = 0; i < cellItems.Length; i++)
                     {
-                        tempData.hitFrame[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                        tempData.hitFrame[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                     }
                 }
                 // Needs hitFrame already set. On a count mismatch the array is still allocated at
@@ -254,15 +254,15 @@ public class LoadSkillData : MonoBehaviour {
                         continue;
                     }
 
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.hitType = new string[tempString.Length];
-                    if (tempData.hitFrame.Length == tempString.Length)
+                    tempData.hitType = new string[cellItems.Length];
+                    if (tempData.hitFrame.Length == cellItems.Length)
                     {
-                        for (int i = 0; i < tempString.Length; i++)
+                        for (int i = 0; i < cellItems.Length; i++)
                         {
-                            tempData.hitType[i] = tempString[i];
+                            tempData.hitType[i] = cellItems[i];
                         }
                     }
                     else {
@@ -284,17 +284,17 @@ public class LoadSkillData : MonoBehaviour {
                     }
                     else
                     {
-                        string skillData = childNode.InnerText;
-                        string[] tempString = skillData.Split(splitChar);
+                        string cellText = childNode.InnerText;
+                        string[] cellItems = cellText.Split(splitChar);
 
-                        tempData.hitTypeDetail = new string[tempString.Length];
+                        tempData.hitTypeDetail = new string[cellItems.Length];
                         // The filled cell is compared with hitFrame, not hitType; on a mismatch
                         // the allocated entries stay null.
-                        if (tempData.hitFrame.Length == tempString.Length)
+                        if (tempData.hitFrame.Length == cellItems.Length)
                         {
-                            for (int i = 0; i < tempString.Length; i++)
+                            for (int i = 0; i < cellItems.Length; i++)
                             {
-                                tempData.hitTypeDetail[i] = tempString[i];
+                                tempData.hitTypeDetail[i] = cellItems[i];
                             }
                         }
                         else
@@ -316,15 +316,15 @@ public class LoadSkillData : MonoBehaviour {
                     }
                     else
                     {
-                        string skillData = childNode.InnerText;
-                        string[] tempString = skillData.Split(splitChar);
+                        string cellText = childNode.InnerText;
+                        string[] cellItems = cellText.Split(splitChar);
 
-                        tempData.hitTypeDetailAgent = new string[tempString.Length];
-                        if (tempData.hitFrame.Length == tempString.Length)
+                        tempData.hitTypeDetailAgent = new string[cellItems.Length];
+                        if (tempData.hitFrame.Length == cellItems.Length)
                         {
-                            for (int i = 0; i < tempString.Length; i++)
+                            for (int i = 0; i < cellItems.Length; i++)
                             {
-                                tempData.hitTypeDetailAgent[i] = tempString[i];
+                                tempData.hitTypeDetailAgent[i] = cellItems[i];
                             }
                         }
                         else
@@ -341,15 +341,15 @@ public class LoadSkillData : MonoBehaviour {
                     {
                         continue;
                     }
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.prob = new float[tempString.Length];
-                    if (tempData.hitFrame.Length == tempString.Length)
+                    tempData.prob = new float[cellItems.Length];
+                    if (tempData.hitFrame.Length == cellItems.Length)
                     {
-                        for (int i = 0; i < tempString.Length; i++)
+                        for (int i = 0; i < cellItems.Length; i++)
                         {
-                            tempData.prob[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                            tempData.prob[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                         }
                     }
                     else {
@@ -363,15 +363,15 @@ public class LoadSkillData : MonoBehaviour {
                     {
                         continue;
                     }
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.value = new float[tempString.Length];
-                    if (tempData.hitFrame.Length == tempString.Length)
+                    tempData.value = new float[cellItems.Length];
+                    if (tempData.hitFrame.Length == cellItems.Length)
                     {
-                        for (int i = 0; i < tempString.Length; i++)
+                        for (int i = 0; i < cellItems.Length; i++)
                         {
-                            tempData.value[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                            tempData.value[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                         }
                     }
                     else
@@ -394,15 +394,15 @@ public class LoadSkillData : MonoBehaviour {
                     }
                     else
                     {
-                        string skillData = childNode.InnerText;
-                        string[] tempString = skillData.Split(splitChar);
+                        string cellText = childNode.InnerText;
+                        string[] cellItems = cellText.Split(splitChar);
 
-                        tempData.valuePercent = new float[tempString.Length];
-                        if (tempData.hitFrame.Length == tempString.Length)
+                        tempData.valuePercent = new float[cellItems.Length];
+                        if (tempData.hitFrame.Length == cellItems.Length)
                         {
-                            for (int i = 0; i < tempString.Length; i++)
+                            for (int i = 0; i < cellItems.Length; i++)
                             {
-                                tempData.valuePercent[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                                tempData.valuePercent[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                             }
                         }
                         else
@@ -427,13 +427,13 @@ public class LoadSkillData : MonoBehaviour {
                     }
                     else
                     {
-                        string skillData = childNode.InnerText;
-                        string[] tempString = skillData.Split(splitChar);
+                        string cellText = childNode.InnerText;
+                        string[] cellItems = cellText.Split(splitChar);
 
-                        tempData.durationTime = new float[tempString.Length];
-                        for (int i = 0; i < tempString.Length; i++)
+                        tempData.durationTime = new float[cellItems.Length];
+                        for (int i = 0; i < cellItems.Length; i++)
                         {
-                            tempData.durationTime[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                            tempData.durationTime[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                         }
                     }
                 }
@@ -446,15 +446,15 @@ public class LoadSkillData : MonoBehaviour {
                     {
                         continue;
                     }
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.dotCount = new int[tempString.Length];
-                    if (tempData.hitFrame.Length == tempString.Length)
+                    tempData.dotCount = new int[cellItems.Length];
+                    if (tempData.hitFrame.Length == cellItems.Length)
                     {
-                        for (int i = 0; i < tempString.Length; i++)
+                        for (int i = 0; i < cellItems.Length; i++)
                         {
-                            tempData.dotCount[i] = int.Parse(tempString[i]);
+                            tempData.dotCount[i] = int.Parse(cellItems[i]);
                         }
                     }
                     else {
@@ -478,13 +478,13 @@ public class LoadSkillData : MonoBehaviour {
                         continue;
                     }
 
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.pushForceX = new float[tempString.Length];
-                    for (int i = 0; i < tempString.Length; i++)
+                    tempData.pushForceX = new float[cellItems.Length];
+                    for (int i = 0; i < cellItems.Length; i++)
                     {
-                        tempData.pushForceX[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                        tempData.pushForceX[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                     }
                 }
                 if (childNode.Name == "pushForceY")
@@ -499,13 +499,13 @@ public class LoadSkillData : MonoBehaviour {
                         continue;
                     }
 
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.pushForceY = new float[tempString.Length];
-                    for (int i = 0; i < tempString.Length; i++)
+                    tempData.pushForceY = new float[cellItems.Length];
+                    for (int i = 0; i < cellItems.Length; i++)
                     {
-                        tempData.pushForceY[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                        tempData.pushForceY[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                     }
                 }
                 if (childNode.Name == "summonPosX")
@@ -520,13 +520,13 @@ public class LoadSkillData : MonoBehaviour {
                         continue;
                     }
 
-                    string skillData = childNode.InnerText;
-                    string[] tempString = skillData.Split(splitChar);
+                    string cellText = childNode.InnerText;
+                    string[] cellItems = cellText.Split(splitChar);
 
-                    tempData.summonPosX = new float[tempString.Length];
-                    for (int i = 0; i < tempString.Length; i++)
+                    tempData.summonPosX = new float[cellItems.Length];
+                    for (int i = 0; i < cellItems.Length; i++)
                     {
-                        tempData.summonPosX[i] = float.Parse(tempString[i], CultureInfo.InvariantCulture);
+                        tempData.summonPosX[i] = float.Parse(cellItems[i], CultureInfo.InvariantCulture);
                     }
                 }
 
