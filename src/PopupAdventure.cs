@@ -57,11 +57,11 @@ public class PopupAdventure : MonoBehaviour
     public void SetAreaInfo(int _areaNo)
     {
         arrivalAreaNo = SingletonComponent<DataController>.Instance.LoadArrivalArea(epiNo);
-        foreach (KeyValuePair<int, LoadAdventureAreaData.AreaData> tiData in LoadAdventureAreaData.instance.dicData)
+        foreach (KeyValuePair<int, LoadAdventureAreaData.AreaData> areaData in LoadAdventureAreaData.instance.dicData)
         {
-            if (tiData.Value.episode == epiNo)
+            if (areaData.Value.episode == epiNo)
             {
-                maxAreaNo = tiData.Value.area;
+                maxAreaNo = areaData.Value.area;
             }
         }
         if (arrivalAreaNo > maxAreaNo) arrivalAreaNo = maxAreaNo;
