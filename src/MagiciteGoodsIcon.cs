@@ -109,8 +109,8 @@ public class MagiciteGoodsIcon : MonoBehaviour
                 GoodsDataController.Instance.magiciteGoodsStep = data.step + 1;
             }
 
-            var clacEquipment = new Equipment();
-            clacEquipment.MakeEquipment(equipmentData);
+            var newEquipment = new Equipment();
+            newEquipment.MakeEquipment(equipmentData);
 
             var nextData = GoodsDataController.Instance.SetMagiciteGoods(no);
             if (nextData == null) LockIcon(); else SetIcon(nextData);
