@@ -36,7 +36,7 @@ public class LotteryCalculator {
 
     public static string LotteryCalc(List<string> data, List<int> probData)
     {
-        string sampleIndex = string.Empty;
+        string sampleValue = string.Empty;
 
         // 데이터 확률 계산
         int maxSampleRange = 0;
@@ -55,13 +55,13 @@ public class LotteryCalculator {
         {
             if (calcValue > beforeProb && calcValue <= beforeProb + probData[i])
             {
-                return sampleIndex = data[i];
+                return sampleValue = data[i];
             }
 
             beforeProb += probData[i];
         }
 
-        return sampleIndex;
+        return sampleValue;
 
     }
 
