@@ -54,7 +54,7 @@ public class OpeningTextController : MonoBehaviour {
 
         for (int i = 0; i < openingTextList.Count; i++)
         {
-            StartCoroutine(OpeningTextDirection2(openingTextList[i]));
+            StartCoroutine(OpeningTextFadeOut(openingTextList[i]));
         }
 
         yield return new WaitForSeconds(2);
@@ -67,26 +67,24 @@ public class OpeningTextController : MonoBehaviour {
     {
         txt.gameObject.SetActive(true);
 
-        float fades = 0;
+        float alpha = 0;
 
-        while (fades < 1)
+        while (alpha < 1)
         {
-            Color fadeTextAlpha = new Color(txt.color.r, txt.color.g, txt.color.b, fades);
-            txt.color = fadeTextAlpha;
-            fades += 0.01f;
+            txt.color = new Color(txt.color.r, txt.color.g, txt.color.b, alpha);
+            alpha += 0.01f;
             yield return null;
         }
     }
 
-    IEnumerator OpeningTextDirection2(Text txt) // 텍스트 사라지기
+    IEnumerator OpeningTextFadeOut(Text txt) // 텍스트 사라지기
     {
-        float fades = 1;
+        float alpha = 1;
 
-        while (fades > 0)
+        while (alpha > 0)
         {
-            Color fadeTextAlpha = new Color(txt.color.r, txt.color.g, txt.color.b, fades);
-            txt.color = fadeTextAlpha;
-            fades -= 0.01f;
+            txt.color = new Color(txt.color.r, txt.color.g, txt.color.b, alpha);
+            alpha -= 0.01f;
             yield return null;
         }
     }
@@ -95,13 +93,12 @@ public class OpeningTextController : MonoBehaviour {
     {
         Image image = this.GetComponent<Image>();
 
-        float fades = 1;
+        float alpha = 1;
         
-        while (fades > 0)
+        while (alpha > 0)
         {
-            Color fadeAlpha = new Color(image.color.r, image.color.g, image.color.b, fades);
-            image.color = fadeAlpha;
-            fades -= 0.01f;
+            image.color = new Color(image.color.r, image.color.g, image.color.b, alpha);
+            alpha -= 0.01f;
             yield return null;
         }
 
