@@ -204,12 +204,12 @@ public class PopupClearAdventure : MonoBehaviour
     {
         // 모험의 최대단계
         int maxEpisodeNo = LoadAdventureEpisodeData.instance.dicData.Count;
-        int maxAreaNo = AdventureStageManager.instance.currentAreaNo;
-        int maxStageNo = AdventureStageManager.instance.maxAreaNo;
+        int currentAreaNo = AdventureStageManager.instance.currentAreaNo;
+        int maxAreaNo = AdventureStageManager.instance.maxAreaNo;
 
 
         // 모든 지역을 클리어 했으면, 돌아가기
-        if (AdventureStageManager.instance.currentEpiNo + 1 > maxEpisodeNo && maxAreaNo + 1 > maxStageNo)
+        if (AdventureStageManager.instance.currentEpiNo + 1 > maxEpisodeNo && currentAreaNo + 1 > maxAreaNo)
         {
             // 이 이상 모험의 에피소드와 단계는 진행 불가능 알림
             PopupManager.instance.CautionBar("caution_arrival_max_episode");
