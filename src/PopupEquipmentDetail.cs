@@ -175,141 +175,141 @@ public class PopupEquipmentDetail : MonoBehaviour
         for (int i = 0; i < equipmentStatText.Length; i++)
             equipmentStatText[i].gameObject.SetActive(false);
 
-        int equipCount = 0;
+        int statCount = 0;
         if (data.hp > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("hp");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.hp);
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("hp");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.hp);
+            statCount++;
         }
 
         if (data.hp_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("hp");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.hp_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("hp");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.hp_percent) + "%";
+            statCount++;
         }
 
         if (data.ad > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ad");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ad);
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("ad");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ad);
+            statCount++;
         }
 
         if (data.ad_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ad");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.ad_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("ad");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.ad_percent) + "%";
+            statCount++;
         }
 
         if (data.ap > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ap");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ap);
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("ap");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN0(data.ap);
+            statCount++;
         }
 
         if (data.ap_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("ap");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.ap_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("ap");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.ap_percent) + "%";
+            statCount++;
         }
 
         if (data.p_def > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("p_def");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.p_def) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("p_def");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.p_def) + "%";
+            statCount++;
         }
 
         if (data.p_def_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("p_def");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.p_def_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("p_def");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.p_def_percent) + "%";
+            statCount++;
         }
 
         if (data.m_def > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("m_def");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.m_def);
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("m_def");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.m_def);
+            statCount++;
         }
 
         if (data.m_def_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("m_def");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.m_def_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("m_def");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.m_def_percent) + "%";
+            statCount++;
         }
 
         if (data.atkspd > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("atkspd");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.atkspd);
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("atkspd");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.atkspd);
+            statCount++;
         }
 
         if (data.atkspd_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("atkspd");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.atkspd_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("atkspd");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.atkspd_percent) + "%";
+            statCount++;
         }
 
         if (data.crit_prob > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_prob");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_prob) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_prob");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_prob) + "%";
+            statCount++;
         }
 
         if (data.crit_prob_percent > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_prob");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_prob_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_prob");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_prob_percent) + "%";
+            statCount++;
         }
 
         if (data.crit_dmg > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_dmg");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_dmg) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_dmg");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_dmg) + "%";
+            statCount++;
         }
 
         if (data.crit_dmg_percent > 0.01f)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_dmg");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_dmg_percent) + "%";
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("crit_dmg");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + FloatToString.GetN1(data.crit_dmg_percent) + "%";
+            statCount++;
         }
 
         if (data.skill_count > 0)
         {
-            equipmentStatText[equipCount].gameObject.SetActive(true);
-            equipmentStatText[equipCount].text = LoadStringData.instance.LoadStringDataFromXML("skill_count");
-            equipmentStatText[equipCount].transform.Find("Value").GetComponent<Text>().text = "+" + data.skill_count;
-            equipCount++;
+            equipmentStatText[statCount].gameObject.SetActive(true);
+            equipmentStatText[statCount].text = LoadStringData.instance.LoadStringDataFromXML("skill_count");
+            equipmentStatText[statCount].transform.Find("Value").GetComponent<Text>().text = "+" + data.skill_count;
+            statCount++;
         }
     }
 
@@ -333,13 +333,13 @@ public class PopupEquipmentDetail : MonoBehaviour
     public void ClickUpgradeButton()
     {
         bool isGradeMax = true;
-        foreach (var data in LoadEquipmentUpgradeData.instance.dicData)
+        foreach (var upgradeEntry in LoadEquipmentUpgradeData.instance.dicData)
         {
-            if (data.Value.tier == this.data.tier)
+            if (upgradeEntry.Value.tier == this.data.tier)
             {
-                if (data.Value.grade - 1 == this.data.grade)
+                if (upgradeEntry.Value.grade - 1 == this.data.grade)
                 {
-                    PopupManager.instance.OpenEquipmentUpgradePopup(data.Value, this.data);
+                    PopupManager.instance.OpenEquipmentUpgradePopup(upgradeEntry.Value, this.data);
                     isGradeMax = false;
                 }
             }
@@ -354,13 +354,13 @@ public class PopupEquipmentDetail : MonoBehaviour
     public void ClickSellButton()
     {
 
-        foreach (var data in LoadEquipmentUpgradeData.instance.dicData)
+        foreach (var upgradeEntry in LoadEquipmentUpgradeData.instance.dicData)
         {
-            if (data.Value.tier == this.data.tier)
+            if (upgradeEntry.Value.tier == this.data.tier)
             {
-                if (data.Value.grade == this.data.grade)
+                if (upgradeEntry.Value.grade == this.data.grade)
                 {
-                    PopupManager.instance.OpenEquipmentSellPopup(data.Value, this.data);
+                    PopupManager.instance.OpenEquipmentSellPopup(upgradeEntry.Value, this.data);
                 }
             }
         }
