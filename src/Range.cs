@@ -33,8 +33,8 @@ public abstract class Range : MonoBehaviour {
         CalcRange();
         SearchTargetInRange();
         TargetSortByDistance();
-        ResistClosestTarget();
-        ResistNearestTarget();
+        SetClosestTarget();
+        SetNearestTarget();
     }
 
     /// <summary>
@@ -118,7 +118,7 @@ public abstract class Range : MonoBehaviour {
     /// Takes the first target-tagged entry in sorted order, which is the one furthest back along
     /// the facing direction.
     /// </summary>
-    void ResistClosestTarget(){
+    void SetClosestTarget(){
         if(allColliders.Count > 0){
             closestTarget = null;
             for(int i = 0; i < allColliders.Count; i++){
@@ -136,7 +136,7 @@ public abstract class Range : MonoBehaviour {
     /// Scans from the end, so it takes the target-tagged entry furthest ahead along the facing
     /// direction.
     /// </summary>
-    void ResistNearestTarget(){
+    void SetNearestTarget(){
         if(allColliders.Count > 0){
             nearestTarget = null;
             for(int i = allColliders.Count - 1; i >= 0; i--){
