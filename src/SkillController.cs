@@ -463,7 +463,7 @@ public class SkillController : MonoBehaviour
             {
                 // Each target rolls its own crit. crit_prob 25 passes on rolls 0 through 24.
                 float crit_random = Random.Range(0, 100);
-                bool isCEffect = false;
+                bool isCrit = false;
                 // A copy per target keeps one crit from raising the shared base amount for later
                 // targets.
                 float finalDamage = damage;
@@ -473,10 +473,10 @@ public class SkillController : MonoBehaviour
                     // crit_dmg is a bonus percentage, so 350 with crit_dmg 50 becomes 350 × 1.5 =
                     // 525.
                     finalDamage = damage * (1 + stat.crit_dmg / 100f);
-                    isCEffect = true;
+                    isCrit = true;
                 }
 
-                targets[i].TakeDamage(finalDamage, isCEffect);
+                targets[i].TakeDamage(finalDamage, isCrit);
             }
         }
         else if (skill.hitTypeDetailAgent[hitNo] == Skill.HitTypeDetailAgent.target)
@@ -509,15 +509,15 @@ public class SkillController : MonoBehaviour
                 }
 
                 float crit_random = Random.Range(0, 100);
-                bool isCEffect = false;
+                bool isCrit = false;
 
                 if (crit_random < stat.crit_prob)
                 {
                     damage = damage * (1 + stat.crit_dmg / 100f);
-                    isCEffect = true;
+                    isCrit = true;
                 }
 
-                targets[i].TakeDamage(damage, isCEffect);
+                targets[i].TakeDamage(damage, isCrit);
             }
         }
     }
@@ -636,16 +636,16 @@ public class SkillController : MonoBehaviour
             for (int i = 0; i < targets.Count; i++)
             {
                 float crit_random = Random.Range(0, 100);
-                bool isCEffect = false;
+                bool isCrit = false;
                 float finalHeal = heal;
 
                 if (crit_random < stat.crit_prob)
                 {
                     finalHeal = heal * (1 + stat.crit_dmg / 100f);
-                    isCEffect = true;
+                    isCrit = true;
                 }
 
-                targets[i].TakeHeal(finalHeal, isCEffect);
+                targets[i].TakeHeal(finalHeal, isCrit);
             }
         }
         else if (skill.hitTypeDetailAgent[hitNo] == Skill.HitTypeDetailAgent.target)
@@ -677,15 +677,15 @@ public class SkillController : MonoBehaviour
                 }
 
                 float crit_random = Random.Range(0, 100);
-                bool isCEffect = false;
+                bool isCrit = false;
 
                 if (crit_random < stat.crit_prob)
                 {
                     heal = heal * (1 + stat.crit_dmg / 100f);
-                    isCEffect = true;
+                    isCrit = true;
                 }
 
-                targets[i].TakeHeal(heal, isCEffect);
+                targets[i].TakeHeal(heal, isCrit);
 
             }
         }
@@ -815,8 +815,8 @@ public class SkillController : MonoBehaviour
         int summonId = (int)skill.value[hitNo];
         int summonLevel = this.stat.level;
 
-        GameObject preTarget = Resources.Load("Prefabs/Characters/" + LoadCharacterData.instance.dicCharacters[summonId].model) as GameObject;
-        GameObject summonedCharacter = Instantiate(preTarget, transform.position, Quaternion.identity);
+        GameObject summonPrefab = Resources.Load("Prefabs/Characters/" + LoadCharacterData.instance.dicCharacters[summonId].model) as GameObject;
+        GameObject summonedCharacter = Instantiate(summonPrefab, transform.position, Quaternion.identity);
 
         summonedCharacter.tag = this.gameObject.tag;
 
