@@ -245,12 +245,12 @@ public class SkillTapManager : MonoBehaviour
     {
         // downLineCount starts at -1 because index 0 always opens a row and raises it to 0.
         int downLineCount = -1;
-        int width = 0;
+        int column = 0;
         content.sizeDelta = new Vector2(content.sizeDelta.x, 0);
 
         for (int i = 0; i < skillList.Count; i++)
         {
-            GameObject skillIconTemp = Instantiate(skillIcon, skillIconsTransform);
+            GameObject possessSkillIcon = Instantiate(skillIcon, skillIconsTransform);
 
             // A new row starts every oneLineSkillIconCount icons, and that count must not be zero
             // or the modulo throws. With 4 per row, index 5 lands in row 1 at column 1, and each
@@ -258,24 +258,24 @@ public class SkillTapManager : MonoBehaviour
             if (i % oneLineSkillIconCount == 0)
             {
                 downLineCount++;
-                width = 0;
+                column = 0;
                 content.sizeDelta = new Vector2(content.sizeDelta.x, content.sizeDelta.y + contentLength);
             }
             else
             {
-                width++;
+                column++;
             }
 
             // Position is the start point plus one step per column and per row: column 1 of row 1
             // sits at startX + betweenX and startY + betweenY.
-            float posX = startSkillIconPosX + skillIconBetweenPosX * width;
+            float posX = startSkillIconPosX + skillIconBetweenPosX * column;
             float posY = startSkillIconPosY + downLineCount * skillIconBetweenPosY;
             
-            skillIconTemp.GetComponent<RectTransform>().anchoredPosition = new Vector2(posX, posY);
-            skillIconTemp.GetComponent<SkillIconController>().SetSkillIcon(skillList[i].id);
+            possessSkillIcon.GetComponent<RectTransform>().anchoredPosition = new Vector2(posX, posY);
+            possessSkillIcon.GetComponent<SkillIconController>().SetSkillIcon(skillList[i].id);
 
             // Kept so the next OpenSkillTap can destroy it.
-            possessSkillIcons.Add(skillIconTemp);
+            possessSkillIcons.Add(possessSkillIcon);
         }
     }
 
