@@ -30,8 +30,8 @@ public class SkillIconController : MonoBehaviour {
     // slot icon을 설정해준다.
     private void SetSlot()
     {
-       var slotLevel = LoadSkillData.instance.dicSkills[id].condition;
-       slot.sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/Slot/" + slotLevel);
+       var skillCondition = LoadSkillData.instance.dicSkills[id].condition;
+       slot.sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/Slot/" + skillCondition);
     }
 
     //스킬 이미지 변경
@@ -43,9 +43,9 @@ public class SkillIconController : MonoBehaviour {
     // 스킬이 해금되지 않은 경우 아이콘 색을 바꿔줌
     private void SetSkillLockedIcon()
     {
-        var unlockCheck = SkillDataController.Instance.LoadSkillUnlockInfo(id);
+        var isUnlocked = SkillDataController.Instance.LoadSkillUnlockInfo(id);
 
-        if (unlockCheck == false)
+        if (isUnlocked == false)
         {
             skillImg.color = lockedSkillImgColor;
         }
@@ -74,9 +74,9 @@ public class SkillIconController : MonoBehaviour {
 
     private void SetConditionIcon()
     {
-        var unlockCheck = SkillDataController.Instance.LoadSkillUnlockInfo(id);
+        var isUnlocked = SkillDataController.Instance.LoadSkillUnlockInfo(id);
 
-        if (unlockCheck == true)
+        if (isUnlocked == true)
         {
             conditionIcon.gameObject.SetActive(true);
             conditionIcon.gameObject.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Icons/Skill/Condition/" + LoadSkillData.instance.dicSkills[id].condition);
