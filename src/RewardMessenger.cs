@@ -14,7 +14,7 @@ public class RewardMessenger : SingletonComponent<RewardMessenger>
 	public List<RewardData> SetReward(string rewardName)
 	{
 		List<RewardData> data = new List<RewardData> ();
-		bool checkId = false;
+		bool rewardFound = false;
 
 		foreach (KeyValuePair<int, LoadRewardData.RewardData> rewardPair in LoadRewardData.instance.dicRewards) {
 			RewardData rewardObject = new RewardData ();
@@ -22,14 +22,14 @@ public class RewardMessenger : SingletonComponent<RewardMessenger>
 			if (rewardPair.Value.rewardName == rewardName) {
 				switch (rewardPair.Value.target) {
 				case "lottery":
-					checkId = true;
+					rewardFound = true;
 					for (int i = 0; i < rewardPair.Value.amount; ) {
 						data.AddRange (LotteryMessenger.Instance.DeliverLottery (int.Parse (rewardPair.Value.targetId)));
 						i++;
 					}
 					break;
 				default:
-					checkId = true;
+					rewardFound = true;
 					rewardObject.target = rewardPair.Value.target;
 					rewardObject.target_id = rewardPair.Value.targetId;
 					rewardObject.amount = rewardPair.Value.amount;
@@ -40,7 +40,7 @@ public class RewardMessenger : SingletonComponent<RewardMessenger>
 		}
 
 		//해당 리워드가 없다면
-		if (!checkId) {
+		if (!rewardFound) {
 			Debug.LogError ("ID : " + rewardName + "은 reward_data에 없는 ID입니다.");
 		}
 
