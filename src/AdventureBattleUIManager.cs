@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UESK;
 
 public class AdventureBattleUIManager : MonoBehaviour
 {

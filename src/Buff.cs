@@ -62,10 +62,10 @@ public class Buff : MonoBehaviour
     public int dotCount;
 
     /// <summary>
-    /// The effect's name, stored as a string; duraticonFxObj holds a GameObject field beside it.
+    /// The effect's name, stored as a string; durationFxObj holds a GameObject field beside it.
     /// </summary>
     public string durationFx;
-    public GameObject duraticonFxObj;
+    public GameObject durationFxObj;
 
     //타입이랑 버프타입 설정, 정보들 입력
     public void SetBuff(TypeDetail typeDetail, float value, float valuePercent, float durationTime, string durationFx)

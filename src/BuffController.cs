@@ -83,7 +83,7 @@ public class BuffController : MonoBehaviour {
                 }
                 break;
         }
-        buff.duraticonFxObj = LoadFxData.instance.ShowDurationFx(buff.durationFx, gameObject);
+        buff.durationFxObj = LoadFxData.instance.ShowDurationFx(buff.durationFx, gameObject);
     }
 
     void RemoveBuff(Buff buff) {
@@ -110,7 +110,7 @@ public class BuffController : MonoBehaviour {
             case Buff.Type.stun:
                 break;
         }
-        Destroy(buff.duraticonFxObj);
+        Destroy(buff.durationFxObj);
         Destroy(buff);
     }
 

@@ -536,7 +536,7 @@ public class LoadSkillData : MonoBehaviour {
             dicSkills[tempData.id] = tempData;
             // Each id goes to SkillDataController right after it is stored, so that singleton must
             // be reachable during this Awake; a repeated id is passed again.
-            SingletonComponent<SkillDataController>.Instance.ResistrateSkill(tempData.id);
+            SingletonComponent<SkillDataController>.Instance.RegisterSkill(tempData.id);
         }
     }
 }

@@ -156,7 +156,7 @@ public class PopupEquipmentDetail : MonoBehaviour
         equipUnequipButton.onClick.RemoveAllListeners();
         equipUnequipButton.onClick.AddListener(() =>
         {
-            ClickEquipUnEuqipButton();
+            ClickEquipUnequipButton();
         });
         upgradeButton.onClick.RemoveAllListeners();
         upgradeButton.onClick.AddListener(() =>
@@ -313,7 +313,7 @@ public class PopupEquipmentDetail : MonoBehaviour
         }
     }
 
-    public void ClickEquipUnEuqipButton()
+    public void ClickEquipUnequipButton()
     {
         if (!data.isEquip)
         {

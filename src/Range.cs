@@ -19,7 +19,7 @@ public abstract class Range : MonoBehaviour {
     float radarPosX;
     float radarPosY;
     public Collider2D closestTarget;
-    public Collider2D nearestTarget;
+    public Collider2D farthestTarget;
     [SerializeField] Collider2D[] colliders;
     [SerializeField] List<Collider2D> allColliders = new List<Collider2D>();
     public List<Collider2D> targets = new List<Collider2D>();
@@ -33,8 +33,8 @@ public abstract class Range : MonoBehaviour {
         CalcRange();
         SearchTargetInRange();
         TargetSortByDistance();
-        SetClosestTarget();
-        SetNearestTarget();
+        RegisterClosestTarget();
+        RegisterFarthestTarget();
     }
 
     /// <summary>
@@ -118,7 +118,7 @@ public abstract class Range : MonoBehaviour {
     /// Takes the first target-tagged entry in sorted order, which is the one furthest back along
     /// the facing direction.
     /// </summary>
-    void SetClosestTarget(){
+    void RegisterClosestTarget(){
         if(allColliders.Count > 0){
             closestTarget = null;
             for(int i = 0; i < allColliders.Count; i++){
@@ -136,18 +136,18 @@ public abstract class Range : MonoBehaviour {
     /// Scans from the end, so it takes the target-tagged entry furthest ahead along the facing
     /// direction.
     /// </summary>
-    void SetNearestTarget(){
+    void RegisterFarthestTarget(){
         if(allColliders.Count > 0){
-            nearestTarget = null;
+            farthestTarget = null;
             for(int i = allColliders.Count - 1; i >= 0; i--){
                 if(allColliders[i].gameObject.CompareTag(target.ToString())){
-                    nearestTarget = allColliders[i];
+                    farthestTarget = allColliders[i];
                     break;
                 }
             }
         }
         else{
-            nearestTarget = null;
+            farthestTarget = null;
         }
     }
     /// <summary>

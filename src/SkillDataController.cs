@@ -15,7 +15,7 @@ public class SkillDataController : SingletonComponent<SkillDataController>
         }
     }
 
-    public void ResistrateSkill(string id)
+    public void RegisterSkill(string id)
     {
         bool skillDuplicated = false;
         for (int i = 1; i <= allSkillCount; i++)
