@@ -62,12 +62,12 @@ public class HeroTapManager : MonoBehaviour
     public Text equipmentShopText;
 
     /// <summary>
-    /// Ids of heroes in the order they are browsed; currentSelectedHero is an index into this list,
+    /// Ids of heroes in the order they are browsed; currentSelectedHeroIndex is an index into this list,
     /// not an id.
     /// </summary>
     public List<int> heroIds = new List<int>();
     public List<GameObject> heroIcons = new List<GameObject>();
-    int currentSelectedHero;
+    int currentSelectedHeroIndex;
     /// <summary>
     /// Guards the one-time fill of heroIds, so reopening the screen does not append the same heroes
     /// again.
@@ -116,13 +116,13 @@ public class HeroTapManager : MonoBehaviour
             SetCurrentSelectHero(SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero());
         }
 
-        // Points currentSelectedHero at the participating hero's index and saves that hero as the
+        // Points currentSelectedHeroIndex at the participating hero's index and saves that hero as the
         // selected one, so the arrows start from it.
         for (int i = 0; i < heroIds.Count; i++)
         {
             if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() == heroIds[i])
             {
-                currentSelectedHero = i;
+                currentSelectedHeroIndex = i;
                 SingletonComponent<DataController>.Instance.SaveCurrentSelectedHero(heroIds[i]);
             }
         }
@@ -135,15 +135,15 @@ public class HeroTapManager : MonoBehaviour
     {
         // Steps forward and wraps from the last index to 0; with three heroes at index 2, the next
         // click shows heroIds[0].
-        if (currentSelectedHero + 1 < heroIds.Count)
+        if (currentSelectedHeroIndex + 1 < heroIds.Count)
         {
-            SetCurrentSelectHero(heroIds[currentSelectedHero + 1]);
-            currentSelectedHero += 1;
+            SetCurrentSelectHero(heroIds[currentSelectedHeroIndex + 1]);
+            currentSelectedHeroIndex += 1;
         }
         else
         {
             SetCurrentSelectHero(heroIds[0]);
-            currentSelectedHero = 0;
+            currentSelectedHeroIndex = 0;
         }
     }
 
@@ -152,15 +152,15 @@ public class HeroTapManager : MonoBehaviour
     {
         // Steps back and wraps from index 0 to the last entry; with three heroes at index 0, the
         // next click shows heroIds[2].
-        if (currentSelectedHero - 1 >= 0)
+        if (currentSelectedHeroIndex - 1 >= 0)
         {
-            SetCurrentSelectHero(heroIds[currentSelectedHero - 1]);
-            currentSelectedHero -= 1;
+            SetCurrentSelectHero(heroIds[currentSelectedHeroIndex - 1]);
+            currentSelectedHeroIndex -= 1;
         }
         else
         {
             SetCurrentSelectHero(heroIds[heroIds.Count - 1]);
-            currentSelectedHero = heroIds.Count - 1;
+            currentSelectedHeroIndex = heroIds.Count - 1;
         }
     }
 
@@ -182,12 +182,12 @@ public class HeroTapManager : MonoBehaviour
 
     public void SetHeroModel(int id)
     {
-        string PrefebName = LoadCharacterData.instance.dicCharacters[id].model;
+        string prefabName = LoadCharacterData.instance.dicCharacters[id].model;
 
         // The previous display model is destroyed before the new one is made, so only one model
         // sits under heroModelTransform.
         Destroy(heroModel);
-        heroModel = Instantiate(Resources.Load("Prefabs/Characters/" + PrefebName) as GameObject);
+        heroModel = Instantiate(Resources.Load("Prefabs/Characters/" + prefabName) as GameObject);
         // Switching off CharacterFsm and HpBarController leaves the instantiated prefab as a
         // display, while Stat is still set from the hero's saved level.
         heroModel.GetComponent<CharacterFsm>().enabled = false;
@@ -297,13 +297,13 @@ public class HeroTapManager : MonoBehaviour
             levelupButton.gameObject.SetActive(true);
 
             int hiredHeroLevel = SingletonComponent<DataController>.Instance.LoadHiredHeroLevel(id);
-            float temp = 1f;
+            float costMultiplier = 1f;
             // Cost is (levelUpBasicCost + (level - 1) × levelUpCostFactor) ×
             // levelUpCost5LvFactor^(level / 5), with integer division in the exponent and
             // truncation to int. At level 12 the exponent is 2; at level 4 it is 0, so the
             // multiplier is 1.
-            temp = Mathf.Pow(ConstantData.levelUpCost5LvFactor, (float)(hiredHeroLevel / 5));
-            levelupCostText.text = string.Empty + (int)((ConstantData.levelUpBasicCost + (hiredHeroLevel - 1) * ConstantData.levelUpCostFactor) * temp);
+            costMultiplier = Mathf.Pow(ConstantData.levelUpCost5LvFactor, hiredHeroLevel / 5);
+            levelupCostText.text = string.Empty + (int)((ConstantData.levelUpBasicCost + (hiredHeroLevel - 1) * ConstantData.levelUpCostFactor) * costMultiplier);
             levelupButtonText.text = LoadStringData.instance.LoadStringDataFromXML("level_up");
             // Rebinding instead of adding keeps a single listener, tied to this id, on the shared
             // button.
@@ -340,26 +340,26 @@ public class HeroTapManager : MonoBehaviour
     {
         // Does nothing if the selected hero already participates. Otherwise it saves that hero and
         // refreshes the ribbon and buttons, which hides the participate button.
-        if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() != heroIds[currentSelectedHero])
+        if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() != heroIds[currentSelectedHeroIndex])
         {
-            SingletonComponent<DataController>.Instance.SaveCurrentParticipateHero(heroIds[currentSelectedHero]);
-            SetPariticipationRibbon(heroIds[currentSelectedHero]);
-            CheckHiredHero(heroIds[currentSelectedHero]);
+            SingletonComponent<DataController>.Instance.SaveCurrentParticipateHero(heroIds[currentSelectedHeroIndex]);
+            SetPariticipationRibbon(heroIds[currentSelectedHeroIndex]);
+            CheckHiredHero(heroIds[currentSelectedHeroIndex]);
             LobbyTapManager.instance.SetParticipateHeroStatus();
         }
     }
 
     public void HireHero()
     {
-        int cost = LoadCharacterData.instance.dicCharacters[heroIds[currentSelectedHero]].cost;
+        int cost = LoadCharacterData.instance.dicCharacters[heroIds[currentSelectedHeroIndex]].cost;
         // Gold equal to the cost is enough: with 100 gold and a cost of 100, the hero is hired and
         // gold drops to 0.
         if (SingletonComponent<DataController>.Instance.gold >= cost)
         {
             // The hire is saved and the buttons switch to level-up before gold is taken; the
             // property bar is refreshed afterwards to show the new balance.
-            SingletonComponent<DataController>.Instance.SaveHireHero(heroIds[currentSelectedHero]);
-            CheckHiredHero(heroIds[currentSelectedHero]);
+            SingletonComponent<DataController>.Instance.SaveHireHero(heroIds[currentSelectedHeroIndex]);
+            CheckHiredHero(heroIds[currentSelectedHeroIndex]);
 
             SingletonComponent<DataController>.Instance.gold -= cost;
 
@@ -378,9 +378,9 @@ public class HeroTapManager : MonoBehaviour
     public void SetLevelUpButton(int id)
     {
         int hiredHeroLevel = SingletonComponent<DataController>.Instance.LoadHiredHeroLevel(id);
-        float temp = 1f;
-        temp = Mathf.Pow(ConstantData.levelUpCost5LvFactor, (float)(hiredHeroLevel / 5));
-        int levelUpCost = (int)((ConstantData.levelUpBasicCost + (hiredHeroLevel - 1) * ConstantData.levelUpCostFactor) * temp);
+        float costMultiplier = 1f;
+        costMultiplier = Mathf.Pow(ConstantData.levelUpCost5LvFactor, hiredHeroLevel / 5);
+        int levelUpCost = (int)((ConstantData.levelUpBasicCost + (hiredHeroLevel - 1) * ConstantData.levelUpCostFactor) * costMultiplier);
 
         if (SingletonComponent<DataController>.Instance.gold >= levelUpCost)
         {
