@@ -154,30 +154,30 @@ public class EquipmentTapManager : MonoBehaviour {
         }
         possessEquipmentsObj.Clear();
 
-        int row = 0;
         int column = 0;
+        int row = 0;
 
         for(int i = 0; i < possessEquipments.Count; i++) {
-            if(row > 4) {
-                column++;
+            if(column > 4) {
+                row++;
                 possessEquipmentIconTransform.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(possessEquipmentIconTransform.gameObject.GetComponent<RectTransform>().sizeDelta.x, possessEquipmentIconTransform.gameObject.GetComponent<RectTransform>().sizeDelta.y + 220);
-                row = 0;
+                column = 0;
             }
 
             if(possessEquipmentSortType == "all") {
                 GameObject equipment = Instantiate(Resources.Load("Prefabs/Icon/Equipment Icon") as GameObject, possessEquipmentIconTransform);
                 equipment.GetComponent<EquipmentIcon>().SetEquipmentIcon(possessEquipments[i]);
-                equipment.GetComponent<RectTransform>().anchoredPosition = new Vector2(iconsSortStartPos.x + (iconsSortPos.x * row), iconsSortStartPos.y + (iconsSortPos.y * column));
+                equipment.GetComponent<RectTransform>().anchoredPosition = new Vector2(iconsSortStartPos.x + (iconsSortPos.x * column), iconsSortStartPos.y + (iconsSortPos.y * row));
                 possessEquipmentsObj.Add(equipment);
 
-                row++;
+                column++;
             } else if(possessEquipments[i].part_type == possessEquipmentSortType) {
                 GameObject equipment = Instantiate(Resources.Load("Prefabs/Icon/Equipment Icon") as GameObject, possessEquipmentIconTransform);
                 equipment.GetComponent<EquipmentIcon>().SetEquipmentIcon(possessEquipments[i]);
-                equipment.GetComponent<RectTransform>().anchoredPosition = new Vector2(iconsSortStartPos.x + (iconsSortPos.x * row), iconsSortStartPos.y + (iconsSortPos.y * column));
+                equipment.GetComponent<RectTransform>().anchoredPosition = new Vector2(iconsSortStartPos.x + (iconsSortPos.x * column), iconsSortStartPos.y + (iconsSortPos.y * row));
                 possessEquipmentsObj.Add(equipment);
 
-                row++;
+                column++;
             }
         }
 
