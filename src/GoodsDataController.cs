@@ -38,14 +38,12 @@ public class GoodsDataController : SingletonComponent<GoodsDataController>
             return SetMagiciteGoods(no);
         }
 
-        MagiciteGoodsData data = LoadMagiciteGoodsData.instance.dicData[goodsId];
-
-        return data;
+        return LoadMagiciteGoodsData.instance.dicData[goodsId];
     }
 
     public MagiciteGoodsData SetMagiciteGoods(int no)
     {
-        List<MagiciteGoodsData> avaliableList = new List<MagiciteGoodsData>();        
+        List<MagiciteGoodsData> availableList = new List<MagiciteGoodsData>();        
         List<int> idList = new List<int>();
 
         for (int i = 0; i < ConstantData.magicite_goods_list_count; i++)
@@ -53,35 +51,35 @@ public class GoodsDataController : SingletonComponent<GoodsDataController>
             idList.Add(PlayerPrefs.GetInt("MagiciteGoodsList" + i, 0));
         }
 
-        foreach (System.Collections.Generic.KeyValuePair<int, MagiciteGoodsData> Instance in LoadMagiciteGoodsData.instance.dicData)
+        foreach (System.Collections.Generic.KeyValuePair<int, MagiciteGoodsData> goodsEntry in LoadMagiciteGoodsData.instance.dicData)
         {
-            if (Instance.Value.step <= magiciteGoodsStep && Instance.Value.step >= magiciteGoodsStep-2)
+            if (goodsEntry.Value.step <= magiciteGoodsStep && goodsEntry.Value.step >= magiciteGoodsStep-2)
             {                
-                if (!SingletonComponent<SkillDataController>.Instance.LoadSkillUnlockInfo(Instance.Value.goods_id))
+                if (!SingletonComponent<SkillDataController>.Instance.LoadSkillUnlockInfo(goodsEntry.Value.goods_id))
                 {                    
-                    bool overlaped = false;
+                    bool overlapped = false;
                     for(int i = 0; i < ConstantData.magicite_goods_list_count; i++)
                     {
                         if (i != no)
                         {
-                            if (Instance.Value.id == idList[i])
+                            if (goodsEntry.Value.id == idList[i])
                             {
-                                overlaped = true;                         
+                                overlapped = true;                         
                             }
                         }
                     }
-                    if (overlaped == false)
+                    if (overlapped == false)
                     {
-                        avaliableList.Add(Instance.Value);
+                        availableList.Add(goodsEntry.Value);
                     }
                 }
             }
         }
 
-        if (avaliableList.Count == 0) return null;
-        int randomNumber = UnityEngine.Random.Range(0, avaliableList.Count);        
-        SaveMagiciteGoods(no, avaliableList[randomNumber]);
+        if (availableList.Count == 0) return null;
+        int randomNumber = UnityEngine.Random.Range(0, availableList.Count);        
+        SaveMagiciteGoods(no, availableList[randomNumber]);
 
-        return avaliableList[randomNumber];
+        return availableList[randomNumber];
     }
 }
