@@ -28,9 +28,9 @@ public class GameManager : MonoBehaviour {
 	void Start () {
 		//스킬의 기본 잠금해제 처리를 여기에서 함
 		if (SingletonComponent<DataController>.Instance.RunApplicationCount == 1) {			
-			foreach (System.Collections.Generic.KeyValuePair<string, LoadSkillData.SkillData> tempSkillData in LoadSkillData.instance.dicSkills) {
-				if (tempSkillData.Value.type == "basic") {
-					SingletonComponent<SkillDataController>.Instance.SaveSkillUnlockInfo (tempSkillData.Key);
+			foreach (System.Collections.Generic.KeyValuePair<string, LoadSkillData.SkillData> skillEntry in LoadSkillData.instance.dicSkills) {
+				if (skillEntry.Value.type == "basic") {
+					SingletonComponent<SkillDataController>.Instance.SaveSkillUnlockInfo (skillEntry.Key);
 				}
 			}
 		}
@@ -72,14 +72,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void OnApplicationPause(bool pause){
-		bool hasFocus = false;
+		bool isInBackground = false;
 		//백그라운드로 갈때
 		if(pause){
-			hasFocus = true;
+			isInBackground = true;
 		}
 		//포어그라운드로 갈 떄
-		else if (hasFocus){
-			hasFocus = false;
+		else if (isInBackground){
+			isInBackground = false;
 		}
 	}
 
