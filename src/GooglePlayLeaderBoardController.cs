@@ -7,14 +7,14 @@ public class GooglePlayLeaderBoardController : SingletonComponent<GooglePlayLead
         switch (type)
         {
             case ArchievementData.Type.arrival_episode:
-                int i = SingletonComponent<ArchievementDataController>.Instance.arrival_episode;
-                Social.ReportScore(i, "LEADERBOARD_ID_ARRIVAL_EPISODE", (bool success) =>
+                int arrivalEpisode = SingletonComponent<ArchievementDataController>.Instance.arrival_episode;
+                Social.ReportScore(arrivalEpisode, "LEADERBOARD_ID_ARRIVAL_EPISODE", (bool success) =>
                 {
                 });
                 break;
             case ArchievementData.Type.clear_area_count:
-                int j = SingletonComponent<ArchievementDataController>.Instance.clear_area_count;
-                Social.ReportScore(j, "LEADERBOARD_ID_CLEAR_AREA_COUNT", (bool success) =>
+                int clearAreaCount = SingletonComponent<ArchievementDataController>.Instance.clear_area_count;
+                Social.ReportScore(clearAreaCount, "LEADERBOARD_ID_CLEAR_AREA_COUNT", (bool success) =>
                 {
                 });
                 break;
