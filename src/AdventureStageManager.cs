@@ -448,7 +448,7 @@ public class AdventureStageManager : MonoBehaviour
         player.GetComponent<SearchTarget>().target = Range.Target.Enemy;
         player.AddComponent<CheckAdventurePlayerDied>();
 
-        player.GetComponent<HpBarController>().DeactiveHpBar();
+        player.GetComponent<HpBarController>().DeactivateHpBar();
     }
 
     public IEnumerator SetEnemies (int epiNo, int areaNo, int stageNo)

@@ -173,7 +173,7 @@ public class HeroTapManager : MonoBehaviour
         SetHeroModel(id);
         SetHeroText(id);
         SetHeroStatus(id);
-        SetPariticipationRibbon(id);
+        SetParticipationRibbon(id);
         SetHeroSkill(id);
 
         // UpperBoard - lock UI
@@ -273,7 +273,7 @@ public class HeroTapManager : MonoBehaviour
         }
     }
 
-    public void SetPariticipationRibbon(int id)
+    public void SetParticipationRibbon(int id)
     {
         if (id == SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero())
         {
@@ -297,18 +297,17 @@ public class HeroTapManager : MonoBehaviour
             levelupButton.gameObject.SetActive(true);
 
             int hiredHeroLevel = SingletonComponent<DataController>.Instance.LoadHiredHeroLevel(id);
-            float costMultiplier = 1f;
             // Cost is (levelUpBasicCost + (level - 1) × levelUpCostFactor) ×
             // levelUpCost5LvFactor^(level / 5), with integer division in the exponent and
             // truncation to int. At level 12 the exponent is 2; at level 4 it is 0, so the
             // multiplier is 1.
-            costMultiplier = Mathf.Pow(ConstantData.levelUpCost5LvFactor, hiredHeroLevel / 5);
+            float costMultiplier = Mathf.Pow(ConstantData.levelUpCost5LvFactor, hiredHeroLevel / 5);
             levelupCostText.text = string.Empty + (int)((ConstantData.levelUpBasicCost + (hiredHeroLevel - 1) * ConstantData.levelUpCostFactor) * costMultiplier);
             levelupButtonText.text = LoadStringData.instance.LoadStringDataFromXML("level_up");
             // Rebinding instead of adding keeps a single listener, tied to this id, on the shared
             // button.
             levelupButton.onClick.RemoveAllListeners();
-            levelupButton.onClick.AddListener(() => SetLevelUpButton(id));
+            levelupButton.onClick.AddListener(() => ClickLevelUpButton(id));
 
             // The participate button appears only for a hired hero that is not already
             // participating.
@@ -343,7 +342,7 @@ public class HeroTapManager : MonoBehaviour
         if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() != heroIds[currentSelectedHeroIndex])
         {
             SingletonComponent<DataController>.Instance.SaveCurrentParticipateHero(heroIds[currentSelectedHeroIndex]);
-            SetPariticipationRibbon(heroIds[currentSelectedHeroIndex]);
+            SetParticipationRibbon(heroIds[currentSelectedHeroIndex]);
             CheckHiredHero(heroIds[currentSelectedHeroIndex]);
             LobbyTapManager.instance.SetParticipateHeroStatus();
         }
@@ -375,11 +374,10 @@ public class HeroTapManager : MonoBehaviour
     /// Runs from the level-up button bound in CheckHiredHero. The cost here repeats that method's
     /// formula, so both must change together or the shown price and the charged price differ.
     /// </summary>
-    public void SetLevelUpButton(int id)
+    public void ClickLevelUpButton(int id)
     {
         int hiredHeroLevel = SingletonComponent<DataController>.Instance.LoadHiredHeroLevel(id);
-        float costMultiplier = 1f;
-        costMultiplier = Mathf.Pow(ConstantData.levelUpCost5LvFactor, hiredHeroLevel / 5);
+        float costMultiplier = Mathf.Pow(ConstantData.levelUpCost5LvFactor, hiredHeroLevel / 5);
         int levelUpCost = (int)((ConstantData.levelUpBasicCost + (hiredHeroLevel - 1) * ConstantData.levelUpCostFactor) * costMultiplier);
 
         if (SingletonComponent<DataController>.Instance.gold >= levelUpCost)

@@ -23,7 +23,7 @@ public class HpBarController : MonoBehaviour
         hpBarSlider.value = stat.currentHp / stat.maxHp;
     }
 
-    public void DeactiveHpBar()
+    public void DeactivateHpBar()
     {
         hpBarSlider.gameObject.SetActive(false);
     }
