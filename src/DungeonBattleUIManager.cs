@@ -283,14 +283,14 @@ public class DungeonBattleUIManager : MonoBehaviour {
 	/// second 5, shown as 02:05. Minutes from 100 up print with more digits.
 	/// </summary>
 	public void SetLimitTime(int time) {
-		int minute = (int)(time / 60);
+		int minute = time / 60;
 		int second = time - (minute * 60);
 		string minuteString = minute.ToString();
-		string seocndString = second.ToString();
+		string secondString = second.ToString();
 
 		if (minute < 10) minuteString = "0" + minute;
-		if (second < 10) seocndString = "0" + seocndString;
-		limitTimeText.text = minuteString + ":" + seocndString;
+		if (second < 10) secondString = "0" + secondString;
+		limitTimeText.text = minuteString + ":" + secondString;
 	}
 
 	/// <summary>
