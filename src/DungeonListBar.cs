@@ -26,21 +26,21 @@ public class DungeonListBar : MonoBehaviour
         openLevelText.text = LoadStringData.instance.LoadStringDataFromXML("possible_enter_level");
         openLevelCount.text = data.open_level.ToString();
 
-        int clear_minit = data.clear_limit_time / 60;
-        int clear_sec = data.clear_limit_time - (clear_minit * 60);
+        int clear_min = data.clear_limit_time / 60;
+        int clear_sec = data.clear_limit_time - (clear_min * 60);
 
         clearTimeLimitTitle.text = LoadStringData.instance.LoadStringDataFromXML("time_limit");
 
-        if (clear_minit > 0 && clear_sec > 0)
+        if (clear_min > 0 && clear_sec > 0)
         {
-            clearTimeLimitText.text = clear_minit + LoadStringData.instance.LoadStringDataFromXML("minutes") + " "
+            clearTimeLimitText.text = clear_min + LoadStringData.instance.LoadStringDataFromXML("minutes") + " "
             + clear_sec + LoadStringData.instance.LoadStringDataFromXML("seconds");
         }
-        else if (clear_minit > 0 && clear_sec <= 0)
+        else if (clear_min > 0 && clear_sec <= 0)
         {
-            clearTimeLimitText.text = clear_minit + LoadStringData.instance.LoadStringDataFromXML("minutes");
+            clearTimeLimitText.text = clear_min + LoadStringData.instance.LoadStringDataFromXML("minutes");
         }
-        else if (clear_minit <= 0 && clear_sec > 0)
+        else if (clear_min <= 0 && clear_sec > 0)
         {
             clearTimeLimitText.text = clear_sec + LoadStringData.instance.LoadStringDataFromXML("seconds");
         }
