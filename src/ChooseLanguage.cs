@@ -19,11 +19,11 @@ public class ChooseLanguage : MonoBehaviour
 
     void SetPopup()
     {
-        List<LoadStringData.Language> seedList = System.Enum.GetValues(typeof(LoadStringData.Language)).Cast<LoadStringData.Language>().ToList();
+        List<LoadStringData.Language> languages = System.Enum.GetValues(typeof(LoadStringData.Language)).Cast<LoadStringData.Language>().ToList();
 
-        for (var i = 0; i < seedList.Count; i++)
+        for (var i = 0; i < languages.Count; i++)
         {
-            var _language = seedList[i];
+            var _language = languages[i];
             languageBtns[i].gameObject.SetActive(true);
             languageBtns[i].onClick.RemoveAllListeners();
             languageBtns[i].onClick.AddListener(()=>
@@ -31,7 +31,7 @@ public class ChooseLanguage : MonoBehaviour
                 LoadStringData.instance.SetLanguage(_language);
                 GameManager.instance.RestartGame();
             });
-            languageBtnTexts[i].text = seedList[i].ToString();
+            languageBtnTexts[i].text = languages[i].ToString();
         }
 
         exitBtnText.text = LoadStringData.instance.LoadStringDataFromXML("exit");
