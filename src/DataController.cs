@@ -250,7 +250,6 @@ public class DataController : SingletonComponent<DataController>
 
     public LoadStringData.Language LoadLanguageType()
     {
-        LoadStringData.Language _language = (LoadStringData.Language)System.Enum.Parse(typeof(LoadStringData.Language), PlayerPrefs.GetString("language", "English"));
-        return _language;
+        return (LoadStringData.Language)System.Enum.Parse(typeof(LoadStringData.Language), PlayerPrefs.GetString("language", "English"));
     }
 }
