@@ -67,36 +67,36 @@ public class CharacterStatSetting : SingletonComponent<CharacterStatSetting>
 
         this.equipmentPlusHp = this.equipmentPlusAd = this.equipmentPlusAp = this.equipmentPlusPDef= this.equipmentPlusAtkSpd = this.equipmentPlusSkillCount = 0;
         this.equipmentPlusCritProb = this.equipmentPlusCritDmg = 0;
-        foreach(Equipment d in equipEquipments)
+        foreach(Equipment equipment in equipEquipments)
         {
-            if(d.isEquip)
+            if(equipment.isEquip)
             {
-                this.equipmentPlusHp += d.hp;
-                this.hp += d.hp;
-                this.equipmentPlusHp += this.basicHp * (d.hp_percent / 100);
-                this.hp += this.basicHp * (d.hp_percent / 100);
-                this.equipmentPlusAd += d.ad;
-                this.ad += d.ad;
-                this.equipmentPlusAd += this.basicAd * (d.ad_percent / 100);
-                this.ad += this.basicAd * (d.ad_percent / 100);
-                this.equipmentPlusPDef += d.p_def;
-                this.pDef += d.p_def;
-                this.equipmentPlusPDef += this.basicPDef * (d.p_def_percent / 100);
-                this.pDef += this.basicPDef * (d.p_def_percent / 100);
-                this.equipmentPlusAtkSpd += d.atkspd;
-                this.atkSpd += d.atkspd;
-                this.equipmentPlusAtkSpd += this.basicAtkSpd * (d.atkspd_percent / 100);
-                this.atkSpd += this.basicAtkSpd * (d.atkspd_percent / 100);
-                this.equipmentPlusCritProb += d.crit_prob;
-                this.critProb += d.crit_prob;
-                this.equipmentPlusCritProb += this.basicCritProb * (d.crit_prob_percent / 100);
-                this.critProb += this.basicCritProb * (d.crit_prob_percent / 100);
-                this.equipmentPlusCritDmg += d.crit_dmg;
-                this.critDmg += d.crit_dmg;
-                this.equipmentPlusCritDmg += this.basicCritDmg * (d.crit_dmg_percent / 100);
-                this.critDmg += this.basicCritDmg * (d.crit_dmg_percent / 100);
-                this.equipmentPlusSkillCount += d.skill_count;
-                this.skillCount += d.skill_count;
+                this.equipmentPlusHp += equipment.hp;
+                this.hp += equipment.hp;
+                this.equipmentPlusHp += this.basicHp * (equipment.hp_percent / 100);
+                this.hp += this.basicHp * (equipment.hp_percent / 100);
+                this.equipmentPlusAd += equipment.ad;
+                this.ad += equipment.ad;
+                this.equipmentPlusAd += this.basicAd * (equipment.ad_percent / 100);
+                this.ad += this.basicAd * (equipment.ad_percent / 100);
+                this.equipmentPlusPDef += equipment.p_def;
+                this.pDef += equipment.p_def;
+                this.equipmentPlusPDef += this.basicPDef * (equipment.p_def_percent / 100);
+                this.pDef += this.basicPDef * (equipment.p_def_percent / 100);
+                this.equipmentPlusAtkSpd += equipment.atkspd;
+                this.atkSpd += equipment.atkspd;
+                this.equipmentPlusAtkSpd += this.basicAtkSpd * (equipment.atkspd_percent / 100);
+                this.atkSpd += this.basicAtkSpd * (equipment.atkspd_percent / 100);
+                this.equipmentPlusCritProb += equipment.crit_prob;
+                this.critProb += equipment.crit_prob;
+                this.equipmentPlusCritProb += this.basicCritProb * (equipment.crit_prob_percent / 100);
+                this.critProb += this.basicCritProb * (equipment.crit_prob_percent / 100);
+                this.equipmentPlusCritDmg += equipment.crit_dmg;
+                this.critDmg += equipment.crit_dmg;
+                this.equipmentPlusCritDmg += this.basicCritDmg * (equipment.crit_dmg_percent / 100);
+                this.critDmg += this.basicCritDmg * (equipment.crit_dmg_percent / 100);
+                this.equipmentPlusSkillCount += equipment.skill_count;
+                this.skillCount += equipment.skill_count;
             }
         }
     }
