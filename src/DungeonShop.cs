@@ -40,13 +40,13 @@ public class DungeonShop : MonoBehaviour
     }
     private void CreateGoods()
     {
-        int icCount = 0;
+        int iconCount = 0;
         foreach (var goodsValue in LoadMagiciteGoodsData.instance.dicData)
         {
             if (goodsValue.Value.step == currentDungeonShopStep)
             {
                 GameObject magiciteGoods;
-                if (icCount < 3)
+                if (iconCount < 3)
                 {
                     magiciteGoods = Instantiate(magiciteGoodsIcon, listTrfLane1);
                 }
@@ -55,14 +55,14 @@ public class DungeonShop : MonoBehaviour
                     magiciteGoods = Instantiate(magiciteGoodsIcon, listTrfLane2);
                 }
                 magiciteGoods.GetComponent<MagiciteGoodsIcon>().SetIcon(goodsValue.Value);
-                magiciteGoods.GetComponent<MagiciteGoodsIcon>().no = icCount;
-                GoodsDataController.Instance.SaveMagiciteGoods(icCount, goodsValue.Value);
+                magiciteGoods.GetComponent<MagiciteGoodsIcon>().no = iconCount;
+                GoodsDataController.Instance.SaveMagiciteGoods(iconCount, goodsValue.Value);
                 if (currentDungeonShopStep > dungeonStep)
                 {
                     magiciteGoods.GetComponent<MagiciteGoodsIcon>().LockIcon();
                 }
                 dungeonGoods.Add(magiciteGoods);
-                icCount++;
+                iconCount++;
             }
         }
     }
