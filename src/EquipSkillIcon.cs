@@ -92,12 +92,12 @@ public class EquipSkillIcon : MonoBehaviour
     {
         int currentParticipateHeroId = SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero();
         string currentEquipSkillId = SingletonComponent<SkillDataController>.Instance.LoadEquipSkill(currentParticipateHeroId, equipSkillNumber); //SkillDataController에서 해당 영웅의 해당 스킬 번호의 명을 가져옴
-        string currentSlotEquipId = SkillTapManager.instance.currentChooseEquipSkillId;
+        string chosenSkillId = SkillTapManager.instance.currentChooseEquipSkillId;
         int beforeSkillPoint = LoadSkillData.instance.dicSkills[currentEquipSkillId].skillPoint;
 
         if (SkillTapManager.instance.isEquipSkillMode)
         {
-            int choiceSkillPoint = LoadSkillData.instance.dicSkills[currentSlotEquipId].skillPoint;
+            int choiceSkillPoint = LoadSkillData.instance.dicSkills[chosenSkillId].skillPoint;
             if (SkillTapManager.instance.currentSkillPoint + choiceSkillPoint - beforeSkillPoint <= SkillTapManager.instance.maxSkillPoint)
             {
                 SkillTapManager.instance.currentSkillPoint = SkillTapManager.instance.currentSkillPoint + choiceSkillPoint - beforeSkillPoint;
@@ -122,8 +122,8 @@ public class EquipSkillIcon : MonoBehaviour
     {
         if (SkillTapManager.instance.isEquipSkillMode)
         {
-            string currentSlotEquipId = SkillTapManager.instance.currentChooseEquipSkillId;
-            int choiceSkillPoint = LoadSkillData.instance.dicSkills[currentSlotEquipId].skillPoint;
+            string chosenSkillId = SkillTapManager.instance.currentChooseEquipSkillId;
+            int choiceSkillPoint = LoadSkillData.instance.dicSkills[chosenSkillId].skillPoint;
 
             if (SkillTapManager.instance.currentSkillPoint + choiceSkillPoint <= SkillTapManager.instance.maxSkillPoint)
             {
