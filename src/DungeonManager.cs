@@ -27,7 +27,7 @@ public class DungeonManager : MonoBehaviour {
 	/// <summary>
 	/// Loaded background prefabs in order, reused as a repeating sequence.
 	/// </summary>
-	List<GameObject> background = new List<GameObject>();
+	List<GameObject> backgroundPrefabs = new List<GameObject>();
 	/// <summary>
 	/// Live background instances; replacements are appended after the current last one.
 	/// </summary>
@@ -97,15 +97,15 @@ public class DungeonManager : MonoBehaviour {
 	}
 
 	private void SetBackgrounds() {
-		background.Clear();
+		backgroundPrefabs.Clear();
 		for (int i = 0; i < dungeonData.bg.Length; i++) {
-			background.Add(Resources.Load("Prefabs/Bg/" + dungeonData.bg[i]) as GameObject);
+			backgroundPrefabs.Add(Resources.Load("Prefabs/Bg/" + dungeonData.bg[i]) as GameObject);
 		}
 		backgrounds.Clear();
-		for (int i = 0; i < background.Count; i++) {
+		for (int i = 0; i < backgroundPrefabs.Count; i++) {
 			// Initial tiles sit 5.6 units apart; for example, three backgrounds start at x, x+5.6
 			// and x+11.2.
-			GameObject _bg = Instantiate(background[i], new Vector2(backgroundStartPos.x + (i * 5.6f), backgroundStartPos.y), Quaternion.identity);
+			GameObject _bg = Instantiate(backgroundPrefabs[i], new Vector2(backgroundStartPos.x + (i * 5.6f), backgroundStartPos.y), Quaternion.identity);
 			backgrounds.Add(_bg);
 		}
 	}
@@ -151,12 +151,12 @@ public class DungeonManager : MonoBehaviour {
 						if (backgrounds[i].transform.position.x < battleCamera.transform.position.x - 8f) {
 							// Wraps the prefab index; with three prefabs the order runs 0, 1, 2,
 							// 0, 1, and so on.
-							if (currentBgNo == background.Count) {
+							if (currentBgNo == backgroundPrefabs.Count) {
 								currentBgNo = 0;
 							}
 							Destroy(backgrounds[i]);
 							backgrounds.Remove(backgrounds[i]);
-							GameObject _bg = Instantiate(background[currentBgNo], new Vector2(backgrounds[backgrounds.Count - 1].transform.position.x + 6.17f, backgroundStartPos.y), Quaternion.identity);
+							GameObject _bg = Instantiate(backgroundPrefabs[currentBgNo], new Vector2(backgrounds[backgrounds.Count - 1].transform.position.x + 6.17f, backgroundStartPos.y), Quaternion.identity);
 							backgrounds.Add(_bg);
 							currentBgNo++;
 						}
