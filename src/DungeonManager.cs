@@ -105,8 +105,7 @@ public class DungeonManager : MonoBehaviour {
 		for (int i = 0; i < backgroundPrefabs.Count; i++) {
 			// Initial tiles sit 5.6 units apart; for example, three backgrounds start at x, x+5.6
 			// and x+11.2.
-			GameObject _bg = Instantiate(backgroundPrefabs[i], new Vector2(backgroundStartPos.x + (i * 5.6f), backgroundStartPos.y), Quaternion.identity);
-			backgrounds.Add(_bg);
+			backgrounds.Add(Instantiate(backgroundPrefabs[i], new Vector2(backgroundStartPos.x + (i * 5.6f), backgroundStartPos.y), Quaternion.identity));
 		}
 	}
 
@@ -116,8 +115,7 @@ public class DungeonManager : MonoBehaviour {
 		platforms.Clear();
 		// Fifteen tiles 2.325 units apart; the last starts 32.55 units right of platformStartPos.
 		for (int i = 0; i < 15; i++) {
-			GameObject _pf = Instantiate(platform, new Vector2(platformStartPos.x + (i * 2.325f), platformStartPos.y), Quaternion.identity);
-			platforms.Add(_pf);
+			platforms.Add(Instantiate(platform, new Vector2(platformStartPos.x + (i * 2.325f), platformStartPos.y), Quaternion.identity));
 		}
 	}
 
@@ -138,8 +136,7 @@ public class DungeonManager : MonoBehaviour {
 						if (platforms[i].transform.position.x < battleCamera.transform.position.x - 15f) {
 							Destroy(platforms[i]);
 							platforms.Remove(platforms[i]);
-							GameObject _pf = Instantiate(platform, new Vector2(platforms[platforms.Count - 1].transform.position.x + 2.325f, platformStartPos.y), Quaternion.identity);
-							platforms.Add(_pf);
+							platforms.Add(Instantiate(platform, new Vector2(platforms[platforms.Count - 1].transform.position.x + 2.325f, platformStartPos.y), Quaternion.identity));
 						}
 					}
 				}
@@ -156,8 +153,7 @@ public class DungeonManager : MonoBehaviour {
 							}
 							Destroy(backgrounds[i]);
 							backgrounds.Remove(backgrounds[i]);
-							GameObject _bg = Instantiate(backgroundPrefabs[currentBgNo], new Vector2(backgrounds[backgrounds.Count - 1].transform.position.x + 6.17f, backgroundStartPos.y), Quaternion.identity);
-							backgrounds.Add(_bg);
+							backgrounds.Add(Instantiate(backgroundPrefabs[currentBgNo], new Vector2(backgrounds[backgrounds.Count - 1].transform.position.x + 6.17f, backgroundStartPos.y), Quaternion.identity));
 							currentBgNo++;
 						}
 					}
