@@ -29,10 +29,10 @@ public class AdventureStageManager : MonoBehaviour
     public Vector2 platformStartPos;
 
     // 배경, 플랫폼
-    private List<GameObject> background = new List<GameObject>();
+    private List<GameObject> backgroundPrefabs = new List<GameObject>();
     /// <summary>
-    /// background holds the episode's loaded prefabs in order; backgrounds holds the live instances
-    /// that BgAndPlatform recycles.
+    /// backgroundPrefabs holds the episode's loaded prefabs in order; backgrounds holds the live
+    /// instances that BgAndPlatform recycles.
     /// </summary>
     private List<GameObject> backgrounds = new List<GameObject>();
     /// <summary>
@@ -58,7 +58,7 @@ public class AdventureStageManager : MonoBehaviour
     private int currentStageNo;
     /// <summary>
     /// Index of the next background prefab placed while scrolling; it wraps to 0 at
-    /// background.Count and is reset when a new area opens.
+    /// backgroundPrefabs.Count and is reset when a new area opens.
     /// </summary>
     private int currentBgNo;
 
@@ -369,20 +369,20 @@ public class AdventureStageManager : MonoBehaviour
     // Epiosde No로 배경 리스트 (중간에 Platform 포함)
     public void SetBackground(int epiNo)
     {
-        background.Clear();
+        backgroundPrefabs.Clear();
         currentBgNo = 0;
 
         for (int i = 0; i < LoadAdventureEpisodeData.instance.dicData[epiNo].bg.Length; i++)
         {
-            background.Add((GameObject)Resources.Load("Prefabs/Bg/" + LoadAdventureEpisodeData.instance.dicData[epiNo].bg[i]));
+            backgroundPrefabs.Add((GameObject)Resources.Load("Prefabs/Bg/" + LoadAdventureEpisodeData.instance.dicData[epiNo].bg[i]));
         }
 
         backgrounds.Clear();
 
-        for (int i = 0; i < background.Count; i++)
+        for (int i = 0; i < backgroundPrefabs.Count; i++)
         {
             // One instance per prefab, 5.6 units apart, starting at backgroundStartPos.
-            GameObject bg = Instantiate(background[i], new Vector2(backgroundStartPos.x + 5.6f * i, backgroundStartPos.y), Quaternion.identity);
+            GameObject bg = Instantiate(backgroundPrefabs[i], new Vector2(backgroundStartPos.x + 5.6f * i, backgroundStartPos.y), Quaternion.identity);
             backgrounds.Add(bg);
         }
     }
@@ -501,7 +501,7 @@ public class AdventureStageManager : MonoBehaviour
                         // 카메라 뒤로 벗어난 Background
                         if (backgrounds[i].transform.position.x < battleCamera.transform.position.x - 8)
                         {
-                            if (currentBgNo == background.Count)
+                            if (currentBgNo == backgroundPrefabs.Count)
                             {
                                 currentBgNo = 0;
                             }
@@ -511,7 +511,7 @@ public class AdventureStageManager : MonoBehaviour
                             backgrounds.Remove(backgrounds[i]);
                             // Background 생성 Function
                             GameObject bg = Instantiate(
-                                background[currentBgNo],
+                                backgroundPrefabs[currentBgNo],
                                 new Vector2(backgrounds[backgrounds.Count - 1].transform.position.x + 6.17f, backgroundStartPos.y),
                                 Quaternion.identity
                             );

@@ -9,7 +9,7 @@ public class ConstantData : SingletonComponent<ConstantData> {
 	public static int firstHeroId = 10001;
     public static int firstHeroLevel = 1;
 
-	public static int firetHeroCardCount = 0;
+	public static int firstHeroCardCount = 0;
 
 	public static int equipSkillCount = 8;
 	public static int addEquipSkillCountCost = 50;

@@ -116,31 +116,31 @@ public class EquipmentController : MonoBehaviour {
         switch (data.part_type) {
             case "weapon":
                 if(equipWeapon != null) {
-                    UnequipEuipment(equipWeapon);
+                    UnequipEquipment(equipWeapon);
                 }
                 equipWeapon = data;
                 break;
             case "helmet":
                 if (equipHelmet != null) {
-                    UnequipEuipment(equipHelmet);
+                    UnequipEquipment(equipHelmet);
                 }
                 equipHelmet = data;
                 break;
             case "armor":
                 if (equipArmor != null) {
-                    UnequipEuipment(equipArmor);
+                    UnequipEquipment(equipArmor);
                 }
                 equipArmor = data;
                 break;
             case "amulet":
                 if (equipAmulet != null) {
-                    UnequipEuipment(equipAmulet);
+                    UnequipEquipment(equipAmulet);
                 }
                 equipAmulet = data;
                 break;
             case "ring":
                 if (equipRing != null) {
-                    UnequipEuipment(equipRing);
+                    UnequipEquipment(equipRing);
                 }
                 equipRing = data;
                 break;
@@ -156,7 +156,7 @@ public class EquipmentController : MonoBehaviour {
         AddAssociateSkill();
     }
 
-    public void UnequipEuipment(Equipment data) {
+    public void UnequipEquipment(Equipment data) {
         switch (data.part_type) {
             case "weapon":
                 equipWeapon = null;
@@ -199,7 +199,7 @@ public class EquipmentController : MonoBehaviour {
         // part_type, moves the item into possessEquipments, saves and recomputes stats; the sale is
         // then recorded and the item removed from the unworn list.
         if (data.isEquip) {
-            UnequipEuipment(data);
+            UnequipEquipment(data);
         }
         SingletonComponent<EquipmentDataController>.Instance.SaveEquipmentSold(data);
         RemoveDataPossessEquipments(data);

@@ -322,7 +322,7 @@ public class PopupEquipmentDetail : MonoBehaviour
 
         else if (data.isEquip)
         {
-            EquipmentController.instance.UnequipEuipment(data);
+            EquipmentController.instance.UnequipEquipment(data);
         }
         EquipmentTapManager.instance.SetCurrentParticipateHeroEquipments();
         EquipmentTapManager.instance.SetHeroStatusValue();
