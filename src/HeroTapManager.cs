@@ -62,8 +62,8 @@ public class HeroTapManager : MonoBehaviour
     public Text equipmentShopText;
 
     /// <summary>
-    /// Ids of heroes in the order they are browsed; currentSelectedHeroIndex is an index into this list,
-    /// not an id.
+    /// Ids of heroes in the order they are browsed; currentSelectedHeroIndex is an index into this
+    /// list, not an id.
     /// </summary>
     public List<int> heroIds = new List<int>();
     public List<GameObject> heroIcons = new List<GameObject>();
@@ -116,8 +116,8 @@ public class HeroTapManager : MonoBehaviour
             SetCurrentSelectHero(SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero());
         }
 
-        // Points currentSelectedHeroIndex at the participating hero's index and saves that hero as the
-        // selected one, so the arrows start from it.
+        // Points currentSelectedHeroIndex at the participating hero's index and saves that hero as
+        // the selected one, so the arrows start from it.
         for (int i = 0; i < heroIds.Count; i++)
         {
             if (SingletonComponent<DataController>.Instance.LoadCurrentParticipateHero() == heroIds[i])
